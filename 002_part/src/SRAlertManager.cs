@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent singleton; a duplicate removes only its component, not its GameObject.
+/// </summary>
+public class SRAlertManager : MonoBehaviour 
+{
+    private static SRAlertManager instance;
+    public static SRAlertManager Instance
+    {
+        get
+        {
+            return instance;
+        }       
+    }
+
+    void Awake() 
+    {
+        if (instance != null && instance != this )
+        {
+            Destroy(this);
+            return;
+        }
+        else
+        {
+            instance = this;
+            DontDestroyOnLoad(this.gameObject);
+        }
+	}
+	// Use this for initialization
+	void Start () 
+    {
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+	}
+
+    public void ShowAlert(string contecttext, string titletext = "")
+    {
+        // Needs a scene object at "SRAlert/Camera"; a fresh AlertLayer is parented under it at
+        // unit scale and origin.
+        Camera nguiCamera = GameObject.Find("SRAlert/Camera").camera;
+
+        UnityEngine.Object loadAssetTemp = Resources.Load("UI/AlertLayer");
+        GameObject instanceSpriteTemp = Instantiate(loadAssetTemp) as GameObject;
+        instanceSpriteTemp.transform.parent = nguiCamera.gameObject.transform;
+        instanceSpriteTemp.transform.localScale = Vector3.one;
+        instanceSpriteTemp.transform.localPosition = Vector3.zero;
+        SRAlert sra = instanceSpriteTemp.GetComponent<SRAlert>();
+        // The title argument is never applied.
+        sra.SetContectLabel(contecttext);
+    }
+
+
+}

@@ -1,0 +1,175 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using LitJson;
+
+/// <summary>
+/// One slot per entry of mGiftPartnerArr, chosen by mIndex; slots with an index past the array end
+/// hide themselves.
+/// </summary>
+public class SRGiftPartnerSlot : MonoBehaviour {
+
+	public int mIndex;
+	
+	UILabel mName;
+	UILabel mDesc;
+	UISprite mClassIcon;
+	
+	GameObject mLockIcon;
+	GameObject mGetedIcon;
+	GameObject mGetButton;
+
+	SysTable.PARTNER mData;
+	
+	/// <summary>
+	/// Every started slot registers here so a claim in one slot can refresh all of them.
+	/// </summary>
+	static public List<SRGiftPartnerSlot> mParts;
+	
+	static public void ResetAll()
+	{
+		for (int i=0;i<mParts.Count;i++)
+		{
+			mParts[i].Reset();
+		}
+	}
+	
+	// Use this for initialization
+	void Start () 
+	{
+		Transform ts = transform;
+		
+		mName = ts.FindChild("Name").GetComponent<UILabel>() as UILabel;
+		mDesc = ts.FindChild("desc").GetComponent<UILabel>() as UILabel;
+		mClassIcon  = ts.FindChild("ClassIcon").GetComponent<UISprite>() as UISprite;
+		
+		mLockIcon = ts.FindChild("lock").gameObject;
+		mGetedIcon = ts.FindChild("Geted").gameObject;
+		mGetButton = ts.FindChild("Button").gameObject;
+		
+		// Only slots backed by an array entry load partner data and a model; the rest keep mData
+		// null and are hidden by Reset.
+		if(mIndex < SRUserData.Instance.mGiftPartnerArr.Length)
+		{
+			mData =SysTable.Get<SysTable.PARTNER>(SRUserData.Instance.mGiftPartnerArr[mIndex].mPid);
+			
+			GameObject obj =  Helper.CreateCandymonModel(mData.ModelName);
+			if(obj != null){
+				tk2dSpineAnimation spineAnim = obj.GetComponent<tk2dSpineAnimation>();			
+				Vector3 vec = obj.transform.localScale;
+				obj.transform.parent = this.transform;
+				obj.transform.localPosition = new Vector3(0, 10, -10);
+				obj.transform.localScale = vec;
+			}
+			
+			Reset();
+		}
+		
+		else
+		{
+			mData = null;
+			Reset();
+		}		
+		
+		
+		if(mParts == null)
+		{
+			mParts = new List<SRGiftPartnerSlot>();
+		}
+		// A slot that starts twice is added twice and is then reset twice per ResetAll.
+		mParts.Add(this);
+		
+		Reset();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		
+	}
+
+	
+	/// <summary>
+	/// State order: owned shows Geted, else fewer owned partners than mUnlockCount shows the lock,
+	/// else the claim button. With mUnlockCount 10 and 9 partners owned, the lock shows.
+	/// </summary>
+	public void Reset()
+	{
+		if(mIndex >= SRUserData.Instance.mGiftPartnerArr.Length)
+		{
+			gameObject.SetActive(false);
+			return;
+		}
+		
+		
+		mName.text = mData.Name;
+		mDesc.text = "收集" + SRUserData.Instance.mGiftPartnerArr[mIndex].mUnlockCount + "个宠物将获得";
+		mClassIcon.spriteName = Helper.GetClassIconName(mData.PartnerClass);
+		
+		
+		
+
+		List<AHCandymonInfo> mRows = Account.Instance.MyPartners();
+		bool geted = false;
+		for(int i = 0;i<mRows.Count;++i)
+		{
+			AHCandymonInfo row = mRows[i];
+			if(row.Sid == SRUserData.Instance.mGiftPartnerArr[mIndex].mPid)
+			{
+				geted = true;
+			}
+		}
+		
+		mLockIcon.SetActive(false);
+		mGetedIcon.SetActive(false);
+		mGetButton.SetActive(false);
+		
+		if(geted)
+		{
+			mGetedIcon.SetActive(true);
+		}
+		
+		else if(SRUserData.Instance.mGiftPartnerArr[mIndex].mUnlockCount > mRows.Count)
+		{
+			mLockIcon.SetActive(true);
+		}
+		
+		else
+		{
+			mGetButton.SetActive(true);
+		}
+
+	}
+
+	
+	public void ShowContentView()
+	{
+		CandymonBookWindow.Self.SetData(mData);
+	}
+	
+
+	public void Get()
+	{
+		GetConnectionFinc();
+	}
+	
+	
+	/// <summary>
+	/// Writes the partner to the local save before updating the in-memory account, then refreshes
+	/// lists so every slot moves to Geted.
+	/// </summary>
+	void GetConnectionFinc()
+	{
+		int mid = SRUserData.Instance.mGiftPartnerArr[mIndex].mPid;
+		
+		NetModuleLocal.db.AddCandymon(mid);
+		NetModuleLocal.db.Save();
+		
+		Account.Instance.AddMyPartner(mid);
+		OutGameManager.Instance.SetPartnerList();
+		CandymonBookSlot.SetDatas();
+		
+		SRGiftPartnerSlot.ResetAll();
+	}
+	
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LitJson;
+using System.Security.Cryptography;
+
+public class SRMailContentWindow : PopupWindow 
+{
+	public static SRMailContentWindow Self = null;
+	
+	public UISprite mGiftSprite;
+	public UILabel mLabel;
+
+	UILabel mTitle;
+	UILabel mContent;
+	private MailDataSlot mData;
+	/// <summary>
+	/// Each window shows only the first reward's icon and count.
+	/// </summary>
+	static Dictionary<string,int> gs;
+	
+	// Use this for initialization
+	
+	void Awake()
+	{
+		Self = this; 
+		mTitle = transform.FindChild("Title").GetComponent<UILabel>() as UILabel;
+		mContent = transform.FindChild("Desc").GetComponent<UILabel>() as UILabel;
+	} 
+	void Start () 
+	{
+		base.Start();
+	}
+	void Update () 
+	{
+	}
+
+	public void Show(MailDataSlot _mail)
+	{
+		
+		mData = _mail;
+		mTitle.text = mData.title;
+		mContent.text = mData.content;
+		string temp = string.Empty;
+		List<SRGiftClass> giftArray = mData.reward;
+		
+		// Types not listed here leave the previous sprite and count on screen.
+		if (giftArray.Count>0)
+		{
+			switch (giftArray[0].type)
+			{
+			case "001"://金币
+				temp="store_img_coin01";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "002"://钻石
+				temp="store_img_dia01";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "003"://体力
+				temp="store_img_energy01";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "010":
+				temp="Mail_Physical";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "011":
+				temp="Mail_Shield";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "012":
+				temp="Mail_Exp";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "013":
+				temp="Mail_Relay";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "014":
+				temp="Mail_Soda";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			case "022":
+				temp="Partner_Box";
+				mLabel.text = "x"+giftArray[0].count.ToString();
+				break;
+			}
+			if (temp.Length>0)
+			{
+				mGiftSprite.spriteName = temp;
+			}
+		}
+		base.Show ();
+	}
+
+	
+	/// <summary>
+	/// Closing the window is what grants the rewards; every call adds all of mData.reward again, so
+	/// each close credits them once more.
+	/// </summary>
+	public void Hide()
+	{
+
+		for (int i=0;i<mData.reward.Count;i++)
+		{
+			SRGiftClass temp = mData.reward[i];
+			Debug.Log("++++++get mail gift index : "+i +" _gift.type : "+temp.type+" , _gift.count :" +temp.count);
+			SRUserData.Instance.AddItem(temp);
+		}
+		base.Hide();
+	}
+}

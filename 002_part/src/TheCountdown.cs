@@ -1,0 +1,221 @@
+using System.Linq;
+using System.Text;
+using System.IO;
+using UnityEngine;
+using LitJson;
+using System;
+
+public class TheCountdown : MonoBehaviour 
+{
+	private static TheCountdown instance;
+    public UILabel mLifeCountText;
+    public UIButton mLiftButton;
+    public GameObject Petdraw;
+    public int Mark;
+    public int Countdown;
+    public UISprite mBack;
+    public UISprite GiftPetdraw;
+
+    public UISprite chouqu;
+    private bool isReceive=false;
+    public string begin;
+    public int mTime;
+    private string name;
+    public int totalSeconds;
+    public TimeSpan lifeTime;
+    private  string fileContent ;
+    public static TheCountdown Instance
+    {
+        get { return instance; }
+    }
+
+	// Use this for initialization
+	void Start () 
+    {
+        // Every Start subtracts the seconds elapsed since the recorded begin time from the stored
+        // countdown.
+        DateTime begin1 = DateTime.Parse(OutGameManager.Instance.begin);
+        TimeSpan timeSpan1 = System.DateTime.Now.Subtract(begin1);
+
+        mTime = (int)(timeSpan1.TotalSeconds);
+        Countdown = PlayerPrefs.GetInt("Countdown", 300);
+        PlayerPrefs.SetInt("Countdown", Countdown - mTime);
+        Petdraw.SetActive(false);
+        chouqu.gameObject.SetActive(false);
+        Petdraw.gameObject.SetActive(false);
+        
+        name = PlayerPrefs.GetString("names", "banner_binggan");
+
+	}
+	
+	// Update is called once per frame
+	void Update () 
+    {
+        UpdateTime();
+        Refresh();
+        Debug.Log(Mark.ToString() + "woyebuzhidaoshisha");
+	}
+
+    /// <summary>
+    /// Reads the reward table and pays out the row whose index equals the current Mark stage.
+    /// </summary>
+    void GetFun(string _text)
+    {
+        if (_text == null)
+        {
+            return ;
+        }
+        JsonData jsondata = JsonMapper.ToObject(_text);
+
+        for (int index = 0; index < jsondata.Count; index++)
+        {
+            JsonData b = jsondata[index];
+            if (Mark == index)
+            {
+                switch (Mark)
+                {
+                    case 0:
+                        NetModuleLocal.db.AddMyCharacter(2);
+                        break;
+                    case 1:
+                        NetModuleLocal.db.AddMyCharacter(11);
+                        break;
+                    case 2:
+                        NetModuleLocal.db.AddCandyMonster(5);
+                        break;
+                    case 3:
+                        NetModuleLocal.db.AddCandyMonster(12);
+                        break;
+                    case 4:
+                        NetModuleLocal.db.NumCoins += 15000;
+                        break;
+                    case 5:
+                        RollManager.Instance.IsRandomPrize = true;
+                        GiftBox1yuanWindow.Self.Show();
+                        break;
+                    case 6:
+                        RollManager.Instance.IsRandomPrize = true;
+                        GiftBox_lyrewoman.Self.Show();
+                        break;
+                    case 7:
+                        OutGameManager.Instance.CandyMonBuy4();
+                        break;
+                    default:
+                        SRPayManager.Instance.StartPay(SRPayManager.PayType.Discount, SRPayManager.PayType.SuperLottery);
+                        break;
+                }
+
+                ATMSdk.Instance.onEvent(b["Umeng"].ToString());               //友盟统计
+                // The next countdown is the row's Time plus the current elapsed time, so the
+                // remaining time restarts at Time. For example, Time 600 and lifeTime 1000 store
+                // 1600, which leaves 600.
+                PlayerPrefs.SetInt("Countdown", (int)b["Time"] + (int)lifeTime.TotalSeconds);
+                PlayerPrefs.SetString("names", b["imgName"].ToString());
+
+                // Only the first five stages show a tip and switch back to the timer view.
+                if (Mark < 5)
+                { 
+				TheCountTipsWindow.Self.Show(b["Tips"].ToString(), 2f);
+                isReceive = true;      
+                }
+    			break;
+            }
+        }
+    }
+
+    void UpdateTime()
+    {
+        // Elapsed time is measured from the energy-candy timestamp, not from the begin time used
+        // in Start.
+        lifeTime = (System.DateTime.Now - Account.Instance.EnergyCandyInfo.energyCandyCount_date);
+        Mark = PlayerPrefs.GetInt("Mark", 0);
+		Countdown = PlayerPrefs.GetInt("Countdown", 300);
+        name = PlayerPrefs.GetString("names", "banner_binggan");
+        mBack.spriteName = name;
+        // Remaining seconds = stored countdown minus elapsed seconds.
+        totalSeconds = Countdown - (int)lifeTime.TotalSeconds;
+
+        // Holds the display just under the full countdown when the clock reads earlier than the
+        // timestamp.
+        if (totalSeconds >= Countdown)
+        {
+            totalSeconds = Countdown - 1;
+        }
+
+        // At zero the timer is hidden and the claim view takes its place.
+        if (totalSeconds <= 0)
+        {
+            UpdateUI();
+            return;
+        }
+
+        // Despite the names, "seconds" holds minutes and "minutes" holds seconds. For example,
+        // 3725 s gives hours 1, minutes 62 % 60 = 2, seconds 5, shown as 01:02:05.
+        int seconds = Mathf.Max(totalSeconds / 60, 0);
+        if (seconds >= 60)
+        {
+            seconds = Mathf.Max((totalSeconds / 60) % 60, 0);
+        }
+        int minutes = Mathf.Max(totalSeconds % 60, 0);
+
+        int hours = Mathf.Max((totalSeconds / 60) / 60, 0);
+
+        mLifeCountText.text = string.Format("{0:00}:{1:00}:{2:00}", hours, seconds, minutes);
+    }
+
+    void getMyGift()
+    {
+        OutGameManager.Instance.provenance = 9;
+        Mark = PlayerPrefs.GetInt("Mark", 0);
+        // A reward can be claimed only after the countdown reaches zero.
+        if (totalSeconds <= 0)
+        {
+            StringReader strReader = Helper.LoadTextAsset("Tables/DownCount");
+            fileContent = strReader.ReadToEnd();
+            GetFun(fileContent);
+            strReader.Close();
+            strReader.Dispose();
+            // The stage index stops advancing at 7.
+            if (Mark<7)
+            {
+                PlayerPrefs.SetInt("Mark", Mark + 1);
+            }
+        }
+        else
+        {
+            SysDlg_OK.Push("未到领取时间！", "领取失败", "确定", null);
+        }
+        // Local data is marked dirty and the UI is refreshed whether or not the claim succeeded.
+        NetModuleLocal.db.SetDirty();
+        SRUserData.Instance.FlushUIData();
+    }
+
+    void UpdateUI()
+    {
+        // Stages 0 to 4 show the claim button, while later stages hide the whole widget.
+        if (Mark <= 4)
+        {
+            Petdraw.SetActive(true);
+			mLifeCountText.gameObject.SetActive(false);
+            GiftPetdraw.gameObject.SetActive(false);
+        }
+        else
+        {
+            Petdraw.SetActive(false);
+            mLifeCountText.gameObject.SetActive(false);
+            GiftPetdraw.gameObject.SetActive(false);
+        }
+    }
+    void Refresh()
+    {
+        // Runs once after a claim, restoring the timer and gift icon, then clears the flag.
+        if (isReceive && Mark < 6)
+        {
+            Petdraw.SetActive(false);
+			mLifeCountText.gameObject.SetActive(true);
+            GiftPetdraw.gameObject.SetActive(true);
+            isReceive = false;
+        }
+    }
+
+}

@@ -30,6 +30,7 @@ namespace UnityEngine
 		internal static readonly List<AsyncOperation> sLoads = new List<AsyncOperation>();
 		internal static readonly List<WWW> sRequests = new List<WWW>();
 		internal static HashSet<KeyCode> sKeys = new HashSet<KeyCode>(), sKeysLast = new HashSet<KeyCode>(), sKeysNext = new HashSet<KeyCode>();
+		static List<GameObject> sDeferred;
 		static string sPendingLevel;
 		static bool sInEndOfFrame;
 
@@ -39,6 +40,11 @@ namespace UnityEngine
 		public static IList<GameObject> Objects
 		{
 			get { return sObjects.FindAll(go => !go.transform.root.gameObject.mPrefab); }
+		}
+
+		internal static List<GameObject> AllObjects
+		{
+			get { return sObjects; }
 		}
 
 		public static void Reset(string persistentDataPath)
@@ -61,6 +67,7 @@ namespace UnityEngine
 			sKeysLast.Clear();
 			sKeysNext.Clear();
 			sPendingLevel = null;
+			sDeferred = null;
 			QuitRequested = false;
 			Time.Reset();
 			Random.Reset();
@@ -222,7 +229,19 @@ namespace UnityEngine
 			Application.sLevelName = name;
 			Application.sLevel = sSceneOrder.IndexOf(name);
 			Time.sLevelStart = Time.sTime;
-			sScenes[name]();
+			// As in a scene, every object exists before the first Awake.
+			sDeferred = new List<GameObject>();
+			try
+			{
+				sScenes[name]();
+			}
+			finally
+			{
+				List<GameObject> made = sDeferred;
+				sDeferred = null;
+				foreach (GameObject go in made)
+					Refresh(go);
+			}
 			foreach (MonoBehaviour mb in sBehaviours.ToArray())
 			{
 				if (mb.mLive)
@@ -235,6 +254,11 @@ namespace UnityEngine
 		{
 			if (root.mDestroyed)
 				return;
+			if (sDeferred != null)
+			{
+				sDeferred.Add(root);
+				return;
+			}
 			foreach (GameObject go in root.transform.Walk())
 			{
 				foreach (Component c in go.mComponents.ToArray())

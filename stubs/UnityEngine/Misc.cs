@@ -30,7 +30,7 @@ namespace UnityEngine
 			get
 			{
 				Camera first = null;
-				foreach (GameObject go in EngineHost.Objects)
+				foreach (GameObject go in EngineHost.AllObjects)
 				{
 					if (!go.activeInHierarchy)
 						continue;

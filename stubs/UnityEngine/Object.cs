@@ -16,6 +16,11 @@ namespace UnityEngine
 	{
 	}
 
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HideInInspector : Attribute
+	{
+	}
+
 	public class Object
 	{
 		static int sNextId;

@@ -74,13 +74,14 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			Vector3 dir = direction.normalized;
 			float best = float.PositiveInfinity;
-			foreach (GameObject go in EngineHost.Objects)
+			foreach (GameObject go in EngineHost.AllObjects)
 			{
-				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+				if ((layerMask & (1 << go.layer)) == 0 || !go.activeInHierarchy)
 					continue;
-				foreach (Collider c in go.GetComponents<Collider>())
+				foreach (Component comp in go.mComponents)
 				{
-					if (!c.enabled)
+					var c = comp as Collider;
+					if (c == null || !c.enabled || c.mDestroyed)
 						continue;
 					Bounds b = c.bounds;
 					b.extents += half;

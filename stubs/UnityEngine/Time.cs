@@ -22,11 +22,7 @@ namespace UnityEngine
 			get { return Step; }
 		}
 
-		public static float fixedDeltaTime
-		{
-			get { return 0.02f; }
-			set { }
-		}
+		public static float fixedDeltaTime = 0.02f;
 
 		public static float time
 		{
@@ -54,6 +50,7 @@ namespace UnityEngine
 			sDeltaTime = 0f;
 			sFrameCount = 0;
 			timeScale = 1f;
+			fixedDeltaTime = 0.02f;
 		}
 
 		internal static void Advance()

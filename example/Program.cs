@@ -58,7 +58,9 @@ public static class Program
 				break;
 			case "input":
 				string[] p = rest.Split(new[] { ' ' }, 2);
-				Component input = GameObject.Find(p[0]).GetComponent("UIInput");
+				Type inputType = TypeNamed("UIInput");
+				GameObject target = GameObject.Find(p[0]);
+				Component input = inputType != null ? target.GetComponent(inputType) : target.GetComponent("UIInput");
 				if (input == null)
 					Console.WriteLine("no UIInput at " + p[0]);
 				else
@@ -93,6 +95,17 @@ public static class Program
 					Console.WriteLine(path + ": " + GetText(c, member));
 			}
 		}
+	}
+
+	static Type TypeNamed(string name)
+	{
+		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+		{
+			Type t = a.GetType(name);
+			if (t != null)
+				return t;
+		}
+		return null;
 	}
 
 	static string PathOf(Transform t)

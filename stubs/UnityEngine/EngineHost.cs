@@ -297,8 +297,6 @@ namespace UnityEngine
 
 		internal static void DestroyNow(Object obj)
 		{
-			if (!sDying.Add(obj))
-				return;
 			var go = obj as GameObject;
 			var comp = obj as Component;
 			if (comp is Transform)
@@ -306,6 +304,8 @@ namespace UnityEngine
 				Debug.LogError("Destroying the transform component is not allowed.");
 				return;
 			}
+			if (!sDying.Add(obj))
+				return;
 			var objects = go != null ? new List<GameObject>(go.transform.Walk()) : new List<GameObject>();
 			var comps = new List<Component>();
 			if (comp != null)
@@ -368,24 +368,28 @@ namespace UnityEngine
 		{
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = null;
-			if (ps.Length == 1)
-			{
-				Type pt = ps[0].ParameterType;
-				if (value == null && pt.IsValueType)
-					value = Activator.CreateInstance(pt);
-				else if (value != null && !pt.IsInstanceOfType(value) && value is IConvertible)
-					value = Convert.ChangeType(value, pt);
-				args = new[] { value };
-			}
 			try
 			{
+				if (ps.Length == 1)
+				{
+					Type pt = ps[0].ParameterType;
+					if (value == null && pt.IsValueType)
+						value = Activator.CreateInstance(pt);
+					else if (value != null && !pt.IsInstanceOfType(value))
+						value = pt.IsEnum ? Enum.Parse(pt, value.ToString()) : Convert.ChangeType(value, pt);
+					args = new[] { value };
+				}
 				return m.Invoke(c, args);
 			}
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
-				return null;
 			}
+			catch (Exception e) when (e is InvalidCastException || e is FormatException || e is ArgumentException || e is OverflowException)
+			{
+				Debug.LogError("Failed to call function " + m.Name + " of class " + c.GetType().Name + ": " + e.Message);
+			}
+			return null;
 		}
 
 		static object Call(MonoBehaviour mb, string method, object value = null)

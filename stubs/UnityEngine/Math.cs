@@ -189,7 +189,7 @@ namespace UnityEngine
 			double d = rad * Mathf.Rad2Deg % 360.0;
 			if (d < 0)
 				d += 360.0;
-			return Math.Abs(d - 360.0) < 1e-4 ? 0f : (float)d;
+			return Math.Abs(d - 360.0) < 1e-4 ? 0f : (float)(d + 0.0);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -153,7 +153,7 @@ namespace UnityEngine
 			if (sFields.TryGetValue(type, out var list))
 				return list;
 			var fields = new List<FieldInfo>();
-			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
@@ -170,7 +170,12 @@ namespace UnityEngine
 				return Serializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 				return Serializable(t.GetGenericArguments()[0]);
-			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsValueType && !t.IsGenericType) || (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t));
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsValueType && !t.IsGenericType) || SerializableClass(t);
+		}
+
+		static bool SerializableClass(Type t)
+		{
+			return t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
 		}
 
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
@@ -179,20 +184,32 @@ namespace UnityEngine
 			if (b != null)
 				((Behaviour)dst).mEnabled = b.mEnabled;
 			foreach (FieldInfo f in Fields(src.GetType()))
-				f.SetValue(dst, Remap(f.GetValue(src), map));
+				f.SetValue(dst, Remap(f.GetValue(src), map, 0));
 		}
 
-		static object Remap(object value, Dictionary<Object, Object> map)
+		static readonly MethodInfo sMemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		// Unity copies serialized values: arrays, lists and [Serializable] classes are copied (up to 7 deep), references into the clone re-pointed.
+		static object Remap(object value, Dictionary<Object, Object> map, int depth)
 		{
+			if (value == null || depth > 7)
+				return value;
+			if (SerializableClass(value.GetType()))
+			{
+				object copy = sMemberwiseClone.Invoke(value, null);
+				foreach (FieldInfo f in Fields(value.GetType()))
+					f.SetValue(copy, Remap(f.GetValue(value), map, depth + 1));
+				return copy;
+			}
 			if (value is Object o)
 				return map.TryGetValue(o, out var m) ? m : o;
 			if (value is Array a)
 			{
 				var copy = (Array)a.Clone();
-				if (typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+				if (!a.GetType().GetElementType().IsValueType)
 				{
 					for (int i = 0; i < copy.Length; i++)
-						copy.SetValue(Remap(copy.GetValue(i), map), i);
+						copy.SetValue(Remap(copy.GetValue(i), map, depth + 1), i);
 				}
 				return copy;
 			}
@@ -200,7 +217,7 @@ namespace UnityEngine
 			{
 				var copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list)
-					copy.Add(Remap(item, map));
+					copy.Add(Remap(item, map, depth + 1));
 				return copy;
 			}
 			return value;

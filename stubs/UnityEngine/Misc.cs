@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: cameras, renderers, screen, input, audio and device settings.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,11 +8,6 @@ namespace UnityEngine
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, Menu = 319
-	}
-
-	public enum ScreenOrientation
-	{
-		Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation
 	}
 
 	public class Camera : Behaviour
@@ -65,7 +59,6 @@ namespace UnityEngine
 		public static int width { get { return 800; } }
 		public static int height { get { return 480; } }
 		public static int sleepTimeout;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 	}
 
 	public static class QualitySettings

@@ -27,8 +27,6 @@ namespace UnityEngine
 	{
 		internal bool mAwoken, mLive, mStarted;
 
-		public bool useGUILayout;
-
 		public static void print(object message)
 		{
 			Debug.Log(message);

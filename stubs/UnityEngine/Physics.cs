@@ -51,11 +51,6 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = -5;
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(origin, direction, out RaycastHit hit, distance, layerMask);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Cast(origin, direction, Vector3.zero, out hitInfo, distance, layerMask);

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the application, scene loading and asynchronous operations.
 using System;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -26,13 +25,11 @@ namespace UnityEngine
 
 		public static string persistentDataPath { get; internal set; }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		public static string loadedLevelName { get { return sLevelName; } }
 		public static int loadedLevel { get { return sLevel; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Chinese; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel(string name)
 		{

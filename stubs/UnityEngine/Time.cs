@@ -17,11 +17,6 @@ namespace UnityEngine
 			get { return sDeltaTime; }
 		}
 
-		public static float unscaledDeltaTime
-		{
-			get { return Step; }
-		}
-
 		public static float fixedDeltaTime = 0.02f;
 
 		public static float time

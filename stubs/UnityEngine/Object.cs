@@ -87,11 +87,6 @@ namespace UnityEngine
 			return Clone(original, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Clone(original, null, null);
-		}
-
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (!Alive(original))

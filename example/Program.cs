@@ -44,11 +44,12 @@ public static class Program
 				EngineHost.Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			case "send":
-				string[] s = rest.Split(new[] { ' ' }, 3);
-				if (s.Length < 2)
+				string[] s = SplitPath(rest);
+				string[] m = s[1].Split(new[] { ' ' }, 2);
+				if (m[0].Length == 0)
 					Console.WriteLine("usage: send PATH METHOD [ARG]");
 				else
-					GameObject.Find(s[0]).SendMessage(s[1], s.Length > 2 ? s[2] : null, SendMessageOptions.RequireReceiver);
+					GameObject.Find(s[0]).SendMessage(m[0], m.Length > 1 ? m[1] : null, SendMessageOptions.RequireReceiver);
 				break;
 			case "key":
 				if (Enum.TryParse(rest, true, out KeyCode key))
@@ -57,14 +58,14 @@ public static class Program
 					Console.WriteLine("unknown key: " + rest);
 				break;
 			case "input":
-				string[] p = rest.Split(new[] { ' ' }, 2);
+				string[] p = SplitPath(rest);
 				Type inputType = TypeNamed("UIInput");
 				GameObject target = GameObject.Find(p[0]);
 				Component input = inputType != null ? target.GetComponent(inputType) : target.GetComponent("UIInput");
 				if (input == null)
 					Console.WriteLine("no UIInput at " + p[0]);
 				else
-					SetText(input, "text", p.Length > 1 ? p[1] : "");
+					SetText(input, "text", p[1]);
 				break;
 			case "show":
 				Show(rest);
@@ -95,6 +96,34 @@ public static class Program
 					Console.WriteLine(path + ": " + GetText(c, member));
 			}
 		}
+	}
+
+	// Paths may hold spaces ("UI Root/Camera"): the path is "quoted", or the longest leading words naming an object, or up to the last word with a slash.
+	static string[] SplitPath(string rest)
+	{
+		if (rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0)
+		{
+			int q = rest.IndexOf('"', 1);
+			return new[] { rest.Substring(1, q - 1), rest.Substring(q + 1).Trim() };
+		}
+		string[] words = rest.Split(' ');
+		for (int k = words.Length - 1; k > 1; k--)
+		{
+			string path = string.Join(" ", words, 0, k);
+			foreach (GameObject go in EngineHost.Objects)
+			{
+				string full = PathOf(go.transform);
+				if (full == path || full.EndsWith("/" + path))
+					return new[] { path, string.Join(" ", words, k, words.Length - k) };
+			}
+		}
+		int end = 1;
+		for (int k = 1; k < words.Length - 1; k++)
+		{
+			if (words[k].Contains("/"))
+				end = k + 1;
+		}
+		return new[] { string.Join(" ", words, 0, end), string.Join(" ", words, end, words.Length - end) };
 	}
 
 	static Type TypeNamed(string name)

@@ -1,5 +1,5 @@
 using System;
-using SysTable;
+using static SysTable;
 using UnityEngine;
 using System.IO;
 using System.Collections.Generic;

@@ -93,13 +93,16 @@ public static class CCSys
 	{
 		string key = name.ToLower();
 		Pool pool;
+		if (mRoot == null)
+		{
+			// The pools live under the root and are gone with it.
+			mPools.Clear();
+			mOwners.Clear();
+			mRoot = new GameObject("CCSys");
+			Object.DontDestroyOnLoad(mRoot);
+		}
 		if (!mPools.TryGetValue(key, out pool))
 		{
-			if (mRoot == null)
-			{
-				mRoot = new GameObject("CCSys");
-				Object.DontDestroyOnLoad(mRoot);
-			}
 			pool = new Pool(name, mRoot.transform);
 			mPools[key] = pool;
 		}

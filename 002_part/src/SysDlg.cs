@@ -25,7 +25,11 @@ public class SysDlg : MonoBehaviour
 
 	public static bool IsPushedAny
 	{
-		get { return mQueue.Count > 0; }
+		get
+		{
+			mQueue.RemoveAll(d => d == null);
+			return mQueue.Count > 0;
+		}
 	}
 
 	protected static void Push<T>(string text, string title, string[] buttons, Action onYes, Action onNo, float timeout, TimeoutAction timeoutAction) where T : SysDlg
@@ -43,6 +47,7 @@ public class SysDlg : MonoBehaviour
 		dlg.mTimeout = timeout;
 		dlg.mTimeoutAction = timeoutAction;
 
+		mQueue.RemoveAll(d => d == null);
 		mQueue.Add(dlg);
 		if (mQueue.Count == 1)
 			dlg.mShownTime = Time.realtimeSinceStartup;

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class LoadListener : MonoBehaviour
+{
+	public List<string> mEvents = new List<string>();
+
+	void AsyncLevelLoadingProgress(float progress) { mEvents.Add("progress"); }
+	void AsyncLevelLoadingDone() { mEvents.Add("done"); }
+}
+
+public class FrameworkTests
+{
+	static void Fresh()
+	{
+		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "frameworktests", System.Guid.NewGuid().ToString("N")));
+	}
+
+	[Fact]
+	public void LoadLevelAsyncHoldsUntilActivatedUnlessToldNotToWait()
+	{
+		Fresh();
+		EngineHost.RegisterScene("FwA", () => EngineHost.Make("A"));
+		EngineHost.RegisterScene("FwB", () => EngineHost.Make("B"));
+		EngineHost.LoadFirstScene("FwA");
+		var listener = new GameObject("Listener").AddComponent<LoadListener>();
+		Object.DontDestroyOnLoad(listener.gameObject);
+
+		CCSceneManager.asyncEventListener = listener.gameObject;
+		CCSceneManager.LoadLevelAsync("FwB");
+		EngineHost.Frames(10);
+		Assert.Equal("FwA", Application.loadedLevelName);
+		Assert.Equal("done", listener.mEvents[listener.mEvents.Count - 1]);
+		Assert.Single(listener.mEvents.FindAll(e => e == "done"));
+		CCSceneManager.ActivateLoadedLevel();
+		EngineHost.Frames(2);
+		Assert.Equal("FwB", Application.loadedLevelName);
+
+		CCSceneManager.LoadLevelAsync("FwA", false);
+		EngineHost.Frames(10);
+		Assert.Equal("FwA", Application.loadedLevelName);
+		Assert.Single(listener.mEvents.FindAll(e => e == "done"));
+	}
+
+	[Fact]
+	public void SysDlgQueuesAndAnswersBySendMessageOrTimeout()
+	{
+		Fresh();
+		var answers = new List<string>();
+		SysDlg_OK.Push("first", "T1", "OK", () => answers.Add("ok"));
+		SysDlg_YesNo.Push("second", "T2", "Yes", () => answers.Add("yes"), "No", () => answers.Add("no"), 2f, SysDlg.TimeoutAction.No);
+		Assert.True(SysDlg.IsPushedAny);
+		Assert.False(GameObject.Find("SysDlg_YesNo").activeSelf);
+		Assert.Equal("first", GameObject.Find("SysDlg_OK/Text").GetComponent<UILabel>().text);
+
+		GameObject.Find("SysDlg_OK").SendMessage("OnOk");
+		Assert.Equal("T2", GameObject.Find("SysDlg_YesNo/Title").GetComponent<UILabel>().text);
+		EngineHost.Wait(1.9f);
+		Assert.Equal(new[] { "ok" }, answers);
+		EngineHost.Wait(0.2f);
+		Assert.Equal(new[] { "ok", "no" }, answers);
+		Assert.False(SysDlg.IsPushedAny);
+	}
+}

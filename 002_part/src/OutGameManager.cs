@@ -1768,7 +1768,7 @@ public class OutGameManager : MonoBehaviour
 		BuyWindow.Self.Hide();
 	}
 
-	public void ShowBuyOkWindow(int upgradeIndex)
+	public void ShowBuyOkWindow(int upgradeIndex = -1)
 	{
 		BuyOkWindow.Self.Show("ui_com");
 		StartCoroutine(HideBuyOkWindow(0.5f, upgradeIndex));

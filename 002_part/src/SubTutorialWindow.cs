@@ -6,6 +6,8 @@ public class SubTutorialWindow : PopupWindow
     UILabel mText;
     GameObject[] mTypes;
 
+    public enum Type { Main, Character, MainItem, WalkTag, Candy }
+
     public static SubTutorialWindow Self = null;
     void Awake()
     {
@@ -27,6 +29,25 @@ public class SubTutorialWindow : PopupWindow
 	protected override void Start () {
         base.Start();
 	}
+    // Each hint shows once: bit (1 << type) of tutorial_sub records it (64 and up are the
+    // discount notices). A hint asked for while another is open waits for a later call.
+    public void Show(int type)
+    {
+        int bit = 1 << type;
+        if (IsShow || (Account.Instance.MyInfo.tutorial_sub & bit) != 0)
+        {
+            return;
+        }
+        Account.Instance.MyInfo.tutorial_sub |= bit;
+        NetConn.Request(new TutorialSubReq() { tutorial_sub = Account.Instance.MyInfo.tutorial_sub });
+
+        for (int index = 0; index < mTypes.Length; index++)
+        {
+            mTypes[index].SetActive(index == type);
+        }
+        Show();
+    }
+
     public override void Hide()
     {
         base.Hide();

@@ -1,0 +1,9 @@
+public class AskLastRunWindows : PopupWindow
+{
+	public static AskLastRunWindows Instance = null;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+}

@@ -1,0 +1,9 @@
+public class BoastSendWindowFromOutGame : PopupWindow
+{
+	public static BoastSendWindowFromOutGame Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

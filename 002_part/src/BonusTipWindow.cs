@@ -1,0 +1,9 @@
+public class BonusTipWindow : PopupWindow
+{
+	public static BonusTipWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

@@ -1,0 +1,9 @@
+public class BuyOkWindow : PopupWindow
+{
+	public static BuyOkWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

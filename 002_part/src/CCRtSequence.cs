@@ -1,0 +1,7 @@
+public class CCRtSequence
+{
+	public static void NextSheet()
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+}

@@ -1,0 +1,7 @@
+public class CCSequenceDataV2
+{
+	public void Precache()
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+}

@@ -1,0 +1,4 @@
+public class CandyRevelWindow : PopupWindow
+{
+	public static bool inFever;
+}

@@ -1,0 +1,15 @@
+public class CreateUserWindow : PopupWindow
+{
+	public static CreateUserWindow Self = null;
+	public int m_SelHeadId;
+
+	void Awake()
+	{
+		Self = this;
+	}
+
+	public void SelHead(int headId)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+}

@@ -1,0 +1,10 @@
+public class DeadControler
+{
+	public bool IsIng
+	{
+		get
+		{
+			throw new System.NotImplementedException("skeleton");
+		}
+	}
+}

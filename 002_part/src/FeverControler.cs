@@ -1,0 +1,10 @@
+public class FeverControler
+{
+	public bool IsIng
+	{
+		get
+		{
+			throw new System.NotImplementedException("skeleton");
+		}
+	}
+}

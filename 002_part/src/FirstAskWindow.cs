@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FirstAskWindow : MonoBehaviour
+{
+	public static FirstAskWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

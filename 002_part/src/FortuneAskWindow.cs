@@ -1,0 +1,14 @@
+public class FortuneAskWindow : PopupWindow
+{
+	public static FortuneAskWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+
+	public void Pick()
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InGameOutWindow : MonoBehaviour
+{
+	public static InGameOutWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

@@ -1,0 +1,10 @@
+public class JetBubbleControler
+{
+	public bool IsIng
+	{
+		get
+		{
+			throw new System.NotImplementedException("skeleton");
+		}
+	}
+}

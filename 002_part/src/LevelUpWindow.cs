@@ -1,0 +1,9 @@
+public class LevelUpWindow : PopupWindow
+{
+	public static LevelUpWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

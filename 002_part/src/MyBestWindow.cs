@@ -1,0 +1,9 @@
+public class MyBestWindow : PopupWindow
+{
+	public static MyBestWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

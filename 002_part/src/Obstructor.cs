@@ -1,0 +1,7 @@
+public class Obstructor
+{
+	public static void MakeAlertMarks()
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+}

@@ -1,0 +1,9 @@
+public class OptionWindow : PopupWindow
+{
+	public static OptionWindow Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

@@ -1,0 +1,4 @@
+public class PartnerSlotData
+{
+	public SysTable.PARTNER DATA;
+}

@@ -1,0 +1,7 @@
+public class SwimControler
+{
+	public void SetDive()
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+}

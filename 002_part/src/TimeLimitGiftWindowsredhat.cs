@@ -1,0 +1,9 @@
+public class TimeLimitGiftWindowsredhat : PopupWindow
+{
+	public static TimeLimitGiftWindowsredhat Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

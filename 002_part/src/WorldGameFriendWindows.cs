@@ -1,0 +1,9 @@
+public class WorldGameFriendWindows : PopupWindow
+{
+	public static WorldGameFriendWindows Self = null;
+
+	void Awake()
+	{
+		Self = this;
+	}
+}

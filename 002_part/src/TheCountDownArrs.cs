@@ -1,0 +1,6 @@
+/// <summary>
+/// Held by SRUserData.mTheCountDownData; nothing fills or reads it.
+/// </summary>
+public class TheCountDownArrs
+{
+}

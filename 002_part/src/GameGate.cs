@@ -624,6 +624,7 @@ public class GameGate : MonoBehaviour
             // wipe, so it survives.
             PlayerPrefs.DeleteAll();
             SRUserData.Instance.SaveInfoToDB(vipStatus, headNo, lotterynum, myInfo);
+            GetUserData(uId);
         }
         else
         {
@@ -638,6 +639,7 @@ public class GameGate : MonoBehaviour
         if (text == string.Empty)
             SetStatusMessage("服务器数据加载中……", "老用户调用GetUserData");
         else SetStatusMessage("网络数据加载中……", "新用户调用GetUserData");
+        LFServerManager.Instance.Send("user/get", SRUserData.Instance.UserDataId, GetUserDataFinc);
     }
 
     private void GetUserData()
@@ -671,6 +673,7 @@ public class GameGate : MonoBehaviour
     private void GetSysNoticeData()
     {
         SetStatusMessage("获取游戏公告", "获取游戏公告");
+        LFServerManager.Instance.Send("notice/list", SRUserData.Instance.UserDataId, GetNoticeCallFunc);
     }
 
     public void GetNoticeCallFunc(string _text)

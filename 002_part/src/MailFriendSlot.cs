@@ -150,11 +150,13 @@ public class MailFriendSlot : MonoBehaviour
 
     void Ok()
     {
+        LFServerManager.Instance.Send("friend/agree", SRUserData.Instance.UserDataId, AgreeFriengRequestCallFunc, "requestId", SRUserData.Instance.mFriendMailData[mIndex]._id);
+        LFServerManager.Instance.Send("friend/list", SRUserData.Instance.UserDataId, GetFriendLBDataFinc);
     }
 
     void Cancel()
     {
-        
+        LFServerManager.Instance.Send("friend/refuse", SRUserData.Instance.UserDataId, CancelFriengRequestCallFunc, "requestId", SRUserData.Instance.mFriendMailData[mIndex]._id);
     }
 
     void CancelFriengRequestCallFunc(string _text)

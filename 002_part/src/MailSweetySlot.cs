@@ -141,6 +141,7 @@ public class MailSweetySlot : MonoBehaviour
 
     void Ok()
     {
+        LFServerManager.Instance.Send("mail/take", SRUserData.Instance.UserDataId, GetCallFunc, "mailId", SRUserData.Instance.mSweetyMailData[mIndex].mailid);
         SRMailManager.Self.ResetAlertCount();
     }
 

@@ -199,6 +199,7 @@ public class MailSystemSlot : MonoBehaviour
         // The mail is passed to the content window before being removed from the list, then all
         // slots are rewound to match the shorter list.
         SRMailContentWindow.Self.Show(SRUserData.Instance.mSystemMailData[mIndex]);
+		LFServerManager.Instance.Send("mail/take", SRUserData.Instance.UserDataId, null, "mailId", SRUserData.Instance.mSystemMailData[mIndex].mailid);
 		SRUserData.Instance.mSystemMailData.RemoveAt(mIndex);
         SRMailManager.Self.ResetAlertCount();
 		ResetAll();

@@ -90,6 +90,7 @@ public class SRAddSweetFriendWindow : PopupWindow
 
     public void GetNearPeopData()
     {
+        LFServerManager.Instance.Send("friend/near", SRUserData.Instance.UserDataId, GetNearPeopDataFinc);
     }
 
 	public override void HideTrue()
@@ -140,6 +141,7 @@ public class SRAddSweetFriendWindow : PopupWindow
             return;
         }
         Debug.Log(InputLabel.text);
+        LFServerManager.Instance.Send("friend/search", SRUserData.Instance.UserDataId, SearchCallFunc, "gameId", InputLabel.text);
     }
    
     void SearchCallFunc(string _text)
@@ -153,14 +155,14 @@ public class SRAddSweetFriendWindow : PopupWindow
         if (jd["ret"].ToString() == "1000")
         {
             JsonData data = jd["data"];
-            // The parsed result is not stored anywhere; only the layer switch happens. Name is
-            // filled from gameId, not gameName.
+            // Name is filled from gameId, not gameName.
             StrangerSlot newData = new StrangerSlot();
             newData.uid = data["userId"].ToString();
             newData.gameid = data["gameId"].ToString();
             newData.name = data["gameId"].ToString();
             newData.lv = (int)data["gameLv"];
             newData.headIcon = (int)data["headIcon"];
+            m_SearchPeople.FlushByData(newData);
             ShowAddFriendLayer();
         }
     }

@@ -38,6 +38,7 @@ public class SRGiftCodeWindow : PopupWindow
 			SysDlg_OK.Push("请输入礼物码", "错误", "确定", null, 0, SysDlg.TimeoutAction.Yes);
 			return;
 		}
+		LFServerManager.Instance.Send("code/use", SRUserData.Instance.UserDataId, UseCodeCallFunc, "code", InputLabel.text);
 	}
 	public void UseCodeCallFunc(string _text)
 	{

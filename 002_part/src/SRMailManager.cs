@@ -78,10 +78,13 @@ public class SRMailManager : PopupWindow
 		}
 	}
 	/// <summary>
-	/// Left empty so the window opens only through GetMailDataCallFunc after mail data arrives.
+	/// Asks the server for the mail and the friends; the window opens in GetMailDataCallFunc when
+	/// the mail arrives.
 	/// </summary>
 	public override void Show()
 	{
+		LFServerManager.Instance.Send("mail/list", SRUserData.Instance.UserDataId, GetMailDataCallFunc);
+		LFServerManager.Instance.Send("friend/list", SRUserData.Instance.UserDataId, GetFriendLBDataFinc);
 	}
 
 	#endregion 
@@ -155,7 +158,8 @@ public class SRMailManager : PopupWindow
 	}
 	public void ReadAllFriengRequest()
 	{
-
+		LFServerManager.Instance.Send("friend/agreeall", SRUserData.Instance.UserDataId, AgreeAllFunc);
+		LFServerManager.Instance.Send("friend/list", SRUserData.Instance.UserDataId, GetFriendLBDataFinc);
 	}
 	/// <summary>
 	/// The response text is not checked; the friend mail list is cleared whatever the server

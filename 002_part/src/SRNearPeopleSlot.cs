@@ -67,7 +67,7 @@ public class SRNearPeopleSlot : MonoBehaviour {
 	}
 	public void AddFriendButton()
 	{
-
+		LFServerManager.Instance.Send("friend/add", SRUserData.Instance.UserDataId, SendAddFriendMsgCallBack, "gameId", m_id);
 	}
 
 	void SendAddFriendMsgCallBack(string _text)

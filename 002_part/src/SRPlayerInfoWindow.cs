@@ -194,13 +194,13 @@ public class SRPlayerInfoWindow : PopupWindow {
             return;
         }
         Hide();
-        SRUserData.Instance.GetFriendLBDataFinc(_text);
-        OutGameManager.Instance.UpdateFriendList();
+        LFServerManager.Instance.Send("friend/list", SRUserData.Instance.UserDataId, GetFriendLBDataFinc);
         SRMailManager.Self.ResetAlertCount();
     }
 
     public void Deletefriends()
     {
+        LFServerManager.Instance.Send("friend/delete", SRUserData.Instance.UserDataId, deletemfriend, "friendId", mData.uid);
         OutGameManager.Instance.UpdateFriendList();
     }
 

@@ -264,10 +264,6 @@ public class SRUserData : MonoBehaviour
 
         if (data["ret"].ToString() == "1000")
         {
-            // This passes the whole login reply to the attendance parser, which iterates the
-            // top-level object's entries and expects "itemValue" in each one.
-            Instance.GetAttendanceInfoFinc(_text);
-
             UserGameId = data["data"]["gameId"].ToString();
             UserHeadId = (int)data["data"]["headIcon"];
             mGiveFriendLifeArr = data["data"]["sendPhyArray"];
@@ -463,14 +459,14 @@ public class SRUserData : MonoBehaviour
 		JsonData dataArr = data;
         int rank = 0;
         LBSlot selfSlot = null;
-        // This always reads exactly seven entries, so the reply array must hold at least seven
-        // friends. slot.uid and slot.gameid are never filled from the JSON, so the send-energy
-        // lookup and the self check below compare against the default value.
-        for (int i = 0; i < 7; i++)
+        // At most seven friends are read.
+        for (int i = 0; i < 7 && i < dataArr.Count; i++)
         {
             JsonData friendData = dataArr[i];
             LBSlot slot = new LBSlot();
             slot.rank = ++rank;
+            slot.uid = friendData["userId"].ToString();
+            slot.gameid = friendData["gameId"].ToString();
             slot.name = friendData["gameName"] != null ? friendData["gameName"].ToString() : string.Empty;
             slot.heroid = friendData["curRole"]!=null? (int)friendData["curRole"] : 1;
             slot.herolv = friendData["roleLv"] != null ? (int)friendData["roleLv"] : 1;

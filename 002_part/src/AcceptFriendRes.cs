@@ -1,0 +1,4 @@
+public class AcceptFriendRes : Protocol.Protocol
+{
+	public override ProtocolID ProtocolID { get { return ProtocolID.AcceptFriendRes; } }
+}

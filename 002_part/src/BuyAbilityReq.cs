@@ -1,0 +1,6 @@
+public class BuyAbilityReq : Protocol.Protocol
+{
+	public int AbilityType;
+
+	public override ProtocolID ProtocolID { get { return ProtocolID.BuyAbility; } }
+}

@@ -1,0 +1,5 @@
+public class CharacterInfo
+{
+	public int Sid;
+	public int Level;
+}

@@ -1,0 +1,6 @@
+public class EventStartReq : Protocol.Protocol
+{
+	public int eventidx;
+
+	public override ProtocolID ProtocolID { get { return ProtocolID.EventStart; } }
+}

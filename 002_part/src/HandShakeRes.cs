@@ -1,0 +1,6 @@
+public class HandShakeRes : Protocol.Protocol
+{
+	public bool VersionOK;
+
+	public override ProtocolID ProtocolID { get { return ProtocolID.HandShakeRes; } }
+}

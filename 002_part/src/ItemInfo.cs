@@ -1,0 +1,5 @@
+public class ItemInfo
+{
+	public int Sid;
+	public int Count;
+}

@@ -1,0 +1,6 @@
+public class ItemInventoryRes : Protocol.Protocol
+{
+	public ItemInventory Inventory;
+
+	public override ProtocolID ProtocolID { get { return ProtocolID.ItemInventoryRes; } }
+}

@@ -1,0 +1,6 @@
+public class MyEventInfo
+{
+	public int idx;
+	public bool iscomplete;
+	public int state;
+}

@@ -1,0 +1,9 @@
+namespace Network
+{
+	public class WeekRankRewardInfo
+	{
+		public int rank;
+		public long suid;
+		public int score;
+	}
+}

@@ -1,0 +1,6 @@
+public class SelectCharacterReq : Protocol.Protocol
+{
+	public int Sid;
+
+	public override ProtocolID ProtocolID { get { return ProtocolID.SelectCharacter; } }
+}

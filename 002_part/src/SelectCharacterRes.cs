@@ -1,0 +1,4 @@
+public class SelectCharacterRes : Protocol.Protocol
+{
+	public override ProtocolID ProtocolID { get { return ProtocolID.SelectCharacterRes; } }
+}

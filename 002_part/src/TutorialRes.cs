@@ -1,0 +1,6 @@
+public class TutorialRes : Protocol.Protocol
+{
+	public int getCoin;
+
+	public override ProtocolID ProtocolID { get { return ProtocolID.TutorialRes; } }
+}

@@ -1,0 +1,4 @@
+// NetConn imports this namespace; nothing of it is left since ReqAndRes lives in NFUN.
+namespace WELRETRA
+{
+}

@@ -1,0 +1,6 @@
+public enum eMarketCode
+{
+	market_google,
+	KK_Store,
+	Google_Play,
+}

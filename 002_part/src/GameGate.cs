@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using LitJson;
+using Protocol;
 
 
 

@@ -17,7 +17,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		Remote,		// 要連線遠端AP
 	};
 
-	public delegate void HandlerFunc(WELRETRA.ReqAndRes rar);
+	public delegate void HandlerFunc(NFUN.ReqAndRes rar);
 	public NetMode netMode = NetMode.None;
 
 	public static AHLong mySuid = 0;
@@ -36,7 +36,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 	public int networkErrorCount = 0;
 	
 	// 最後中斷的請求
-	public WELRETRA.ReqAndRes lastOutstandingRar;
+	public NFUN.ReqAndRes lastOutstandingRar;
 	public bool lastOutstandingCritical;
 	
 	public string url = string.Empty;
@@ -150,7 +150,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		return SingletonMonoBehaviour<NetConn>.Instance._RequestAuth(kktId, kktNickname, portraitUrl, pushDeviceToken, dispatcher, dispatcherMethodName, alone);
 	}
 	
-	public static bool Request(Protocol req, GameObject dispatcher = null, string dispatcherMethodName = null, bool alone = false)
+	public static bool Request(Protocol.Protocol req, GameObject dispatcher = null, string dispatcherMethodName = null, bool alone = false)
 	{
 		return SingletonMonoBehaviour<NetConn>.Instance._Request(req, dispatcher, dispatcherMethodName, alone);
 	}
@@ -165,7 +165,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		return this._Request(MakeAuthReq(kktId, kktNickname, portraitUrl, pushDeviceToken), dispatcher, dispatcherMethodName, alone);
 	}
 
-	private bool _Request(Protocol req, GameObject dispatcher = null, string dispatcherMethodName = null, bool alone = false)
+	private bool _Request(Protocol.Protocol req, GameObject dispatcher = null, string dispatcherMethodName = null, bool alone = false)
 	{
 		// Once any network error is counted, every new request is refused and false is returned;
 		// the counter is not reset anywhere in this class.
@@ -189,7 +189,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		return SingletonMonoBehaviour<NetConn>.Instance._RequestAuth(kktId, kktNickname, portraitUrl, pushDeviceToken, action, alone);
 	}
 	
-	public static bool Request(Protocol req, HandlerFunc action, bool alone = false)
+	public static bool Request(Protocol.Protocol req, HandlerFunc action, bool alone = false)
 	{
 		return SingletonMonoBehaviour<NetConn>.Instance._Request(req, action, alone);
 	}
@@ -249,7 +249,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		return req;
 	}
 	
-	private bool _Request(Protocol req, HandlerFunc action, bool alone = false)
+	private bool _Request(Protocol.Protocol req, HandlerFunc action, bool alone = false)
 	{
 		if (networkErrorCount > 0)
 		{
@@ -271,7 +271,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 	/// <summary>
 	/// Only stores the failed request; the handling is done later in Update.
 	/// </summary>
-	public void OnNetworkError(WELRETRA.ReqAndRes outstandingRar, bool critical)
+	public void OnNetworkError(NFUN.ReqAndRes outstandingRar, bool critical)
 	{
 		this.lastOutstandingRar = outstandingRar;
 		this.lastOutstandingCritical = critical;
@@ -306,7 +306,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		}
 	}
 	
-	private void HandleNetworkError(WELRETRA.ReqAndRes outstandingRar, bool outstandingCritical)
+	private void HandleNetworkError(NFUN.ReqAndRes outstandingRar, bool outstandingCritical)
 	{
 		// Handshake and auth failures get no dialog or retry here, so the caller of those requests
 		// must handle them itself.
@@ -353,7 +353,7 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 		}
 	}
 
-	public void OnResponse(WELRETRA.ReqAndRes rar)
+	public void OnResponse(NFUN.ReqAndRes rar)
 	{
 	}
 	#endregion

@@ -2,11 +2,11 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using WELRETRA;
+using NFUN;
 
 public class NetModule : MonoBehaviour {
 	public class RequestItem {
-		public RequestItem(Protocol request, uint packetIndex, NetConn.HandlerFunc action) {
+		public RequestItem(Protocol.Protocol request, uint packetIndex, NetConn.HandlerFunc action) {
 			this.request = request;
 			this.packetIndex = packetIndex;
 			this.action = action;
@@ -15,14 +15,14 @@ public class NetModule : MonoBehaviour {
 			this.actionIsMethod = (action.Target != null);
 		}
 		
-		public RequestItem(Protocol request, uint packetIndex, GameObject go, string methodName) {
+		public RequestItem(Protocol.Protocol request, uint packetIndex, GameObject go, string methodName) {
 			this.request = request;
 			this.packetIndex = packetIndex;
 			this.go = go;
 			this.methodName = methodName;
 		}
 		
-		public Protocol request;
+		public Protocol.Protocol request;
 		public uint packetIndex;
 		public bool actionIsMethod;
 		public NetConn.HandlerFunc action;
@@ -92,7 +92,7 @@ public class NetModule : MonoBehaviour {
 		return RequestImpl(rar);
 	}
 	
-	public uint Request(Protocol req, GameObject dispatcher, string dispatcherMethodName, bool alone) {
+	public uint Request(Protocol.Protocol req, GameObject dispatcher, string dispatcherMethodName, bool alone) {
 		uint packetIndex = this.RequestImpl(req, alone);
 		// Requests with no dispatcher are still sent but never queued, so their replies are not
 		// matched by Process.
@@ -101,14 +101,14 @@ public class NetModule : MonoBehaviour {
 		return packetIndex;
 	}
 	
-	public uint Request(Protocol req, NetConn.HandlerFunc action, bool alone) {
+	public uint Request(Protocol.Protocol req, NetConn.HandlerFunc action, bool alone) {
 		uint packetIndex = this.RequestImpl(req, alone);
 		if (action != null) requestQueue.Add(new RequestItem(req, packetIndex, action));
 		RequestHook(req);
 		return packetIndex;
 	}
 	
-	private void RequestHook(Protocol req) {
+	private void RequestHook(Protocol.Protocol req) {
 	}
 	
 	/// <summary>
@@ -119,7 +119,7 @@ public class NetModule : MonoBehaviour {
 		return 0;
 	}
 	
-	public virtual uint RequestImpl(Protocol req, bool alone) {
+	public virtual uint RequestImpl(Protocol.Protocol req, bool alone) {
 		Debug.LogError("Do not call this function, must override this function");
 		return 0;
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using WELRETRA;
+using NFUN;
 
 /// <summary>
 /// Loading screen before the lobby: it fetches the player's info and opens OutGame once the reply

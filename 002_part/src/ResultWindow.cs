@@ -364,7 +364,7 @@ public class ResultWindow : MonoBehaviour
 		}
 		else
 		{
-			Protocol protocol = new PlayResultReq
+			Protocol.Protocol protocol = new PlayResultReq
 			{
 					Coin = Mathf.Max((int)mTotalCoin, 0),
 					Exp = Mathf.Max((int)mTotalXP, 0),

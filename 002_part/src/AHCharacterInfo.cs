@@ -1,0 +1,5 @@
+public class AHCharacterInfo
+{
+	public AHInt Sid;
+	public AHInt Level;
+}

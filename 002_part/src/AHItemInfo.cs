@@ -1,0 +1,5 @@
+public class AHItemInfo
+{
+	public AHInt Sid;
+	public AHInt Count;
+}

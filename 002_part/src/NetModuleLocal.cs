@@ -128,11 +128,11 @@ public class NetModuleLocal : NetModule
 		case ProtocolID.Review:
 			if (db.review)
 			{
-				return Fail(Result.InvalidRequest, new ReviewRes());
+				return Fail(Result.InvalidRequest, new ReviewRes() { MyCoin = db.NumCoins });
 			}
 			db.review = true;
 			db.NumCoins += REVIEW_COINS;
-			return new ReviewRes();
+			return new ReviewRes() { MyCoin = db.NumCoins };
 		case ProtocolID.EventList:
 			// The local server runs no events.
 			return new EventListRes() { listEvent = new List<DataEventInfo>(), listMyEvent = new List<MyEventInfo>() };

@@ -1,4 +1,6 @@
 public class ReviewRes : Protocol.Protocol
 {
+	public int MyCoin;
+
 	public override ProtocolID ProtocolID { get { return ProtocolID.ReviewRes; } }
 }

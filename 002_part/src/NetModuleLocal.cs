@@ -267,50 +267,40 @@ public class NetModuleLocal : NetModule
 		return new BuyAbilityRes() { AbilityType = type, MyCoin = db.NumCoins, PointUpLevel = db.PointUpLevel, ExpUpLevel = db.ExpUpLevel, PowerUpLevel = db.PowerUpLevel, CcTimeLevel = db.CcTimeLevel };
 	}
 
+	// a character's or partner's level: C_upcostLv / P_upcostLv hold the cost from each level
+	int LevelUpSkill(int level, int[] costs, bool paid)
+	{
+		return LevelUp(level, SKILL_MAX_LEVEL, level < costs.Length ? costs[level] : 0, paid);
+	}
+
 	Protocol.Protocol LevelUpCharacter(int sid, bool paid)
 	{
-		LevelUpCharacterRes res = new LevelUpCharacterRes() { Sid = sid };
 		NetLocalDB.CharacterInfo character = db.GetCharacter(sid);
 		if (character == null)
 		{
-			mResult = Result.NotOwned;
+			return Fail(Result.NotOwned, new LevelUpCharacterRes() { Sid = sid, MyCoin = db.NumCoins, MyFortunePoint = db.FortunePoints });
 		}
-		else
+		character.Level = LevelUpSkill(character.Level, SysTable.Get<SysTable.CHARACTERSKILL>(SysTable.Get<SysTable.CHARACTER>(sid).CharacterSkill).C_upcostLv, paid);
+		if (sid == db.UsedCharacterSid)
 		{
-			int[] costs = SysTable.Get<SysTable.CHARACTERSKILL>(SysTable.Get<SysTable.CHARACTER>(sid).CharacterSkill).C_upcostLv;
-			character.Level = LevelUp(character.Level, SKILL_MAX_LEVEL, costs[Math.Min(character.Level, costs.Length - 1)], paid);
-			if (sid == db.UsedCharacterSid)
-			{
-				db.UsedCharacterLevel = character.Level;
-			}
-			res.Level = character.Level;
+			db.UsedCharacterLevel = character.Level;
 		}
-		res.MyCoin = db.NumCoins;
-		res.MyFortunePoint = db.FortunePoints;
-		return res;
+		return new LevelUpCharacterRes() { Sid = sid, Level = character.Level, MyCoin = db.NumCoins, MyFortunePoint = db.FortunePoints };
 	}
 
 	Protocol.Protocol LevelUpCandymon(int sid)
 	{
-		LevelUpCandymonRes res = new LevelUpCandymonRes() { Sid = sid };
 		NetLocalDB.CandymonInfo candymon = db.GetCandymon(sid);
 		if (candymon == null)
 		{
-			mResult = Result.NotOwned;
+			return Fail(Result.NotOwned, new LevelUpCandymonRes() { Sid = sid, MyCoin = db.NumCoins, MyFortunePoint = db.FortunePoints });
 		}
-		else
+		candymon.Level = LevelUpSkill(candymon.Level, SysTable.Get<SysTable.PARTNERSKILL>(SysTable.Get<SysTable.PARTNER>(sid).Skill).P_upcostLv, false);
+		if (sid == db.UsedCandymonSid)
 		{
-			int[] costs = SysTable.Get<SysTable.PARTNERSKILL>(SysTable.Get<SysTable.PARTNER>(sid).Skill).P_upcostLv;
-			candymon.Level = LevelUp(candymon.Level, SKILL_MAX_LEVEL, costs[Math.Min(candymon.Level, costs.Length - 1)], false);
-			if (sid == db.UsedCandymonSid)
-			{
-				db.UsedCandymonLevel = candymon.Level;
-			}
-			res.Level = candymon.Level;
+			db.UsedCandymonLevel = candymon.Level;
 		}
-		res.MyCoin = db.NumCoins;
-		res.MyFortunePoint = db.FortunePoints;
-		return res;
+		return new LevelUpCandymonRes() { Sid = sid, Level = candymon.Level, MyCoin = db.NumCoins, MyFortunePoint = db.FortunePoints };
 	}
 
 	Protocol.Protocol BuyBoosterItem(int sid)

@@ -16,6 +16,7 @@ public static class Program
 				data = args[i + 1];
 		}
 		Scenes.Register();
+		GameServer.Start(GameUrls.server);
 		EngineHost.Reset(data);
 		EngineHost.LoadFirstScene("Boot");
 		string line;

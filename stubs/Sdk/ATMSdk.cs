@@ -14,13 +14,15 @@ public class ATMSdk : MonoBehaviour
 		get
 		{
 			if (instance == null)
-			{
-				GameObject go = new GameObject("ATMSdk");
-				DontDestroyOnLoad(go);
-				instance = go.AddComponent<ATMSdk>();
-			}
+				new GameObject("ATMSdk").AddComponent<ATMSdk>();
 			return instance;
 		}
+	}
+
+	void Awake()
+	{
+		instance = this;
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public bool mIsLoginDown = true;

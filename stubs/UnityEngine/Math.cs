@@ -174,7 +174,7 @@ namespace UnityEngine
 
 		static float Wrap(double rad)
 		{
-			double d = rad * Mathf.Rad2Deg % 360.0;
+			double d = Math.Round(rad * Mathf.Rad2Deg, 3) % 360.0;
 			if (d < 0)
 				d += 360.0;
 			return Math.Abs(d - 360.0) < 1e-4 ? 0f : (float)(d + 0.0);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Animatable : MonoBehaviour
+public class Animatable : CCPoolable
 {
 	public class Resource
 	{
@@ -8,7 +8,6 @@ public class Animatable : MonoBehaviour
 	}
 
 	public Resource resource;
-	public CCPoolable pool;
 
 	protected virtual void Awake()
 	{
@@ -16,21 +15,6 @@ public class Animatable : MonoBehaviour
 	}
 
 	protected virtual void Update()
-	{
-		throw new System.NotImplementedException("skeleton");
-	}
-
-	public virtual void Init()
-	{
-		throw new System.NotImplementedException("skeleton");
-	}
-
-	public virtual void Spawn()
-	{
-		throw new System.NotImplementedException("skeleton");
-	}
-
-	public virtual void Unspawn()
 	{
 		throw new System.NotImplementedException("skeleton");
 	}

@@ -66,4 +66,11 @@ public class GameSystem
 	{
 		return mExperimentalCharCount;
 	}
+
+	public CCSequenceDataV2 Sequence;
+
+	public void SetSequence(string name)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
 }

@@ -35,4 +35,74 @@ public class NetReqWindow : MonoBehaviour
 		Self.Show();
 		NetConn.Request(req, action, alone);
 	}
+
+	public void OnSelectCharacter(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnSetNextCharacterReq(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnInvitedFriendList(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnReview(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnEventDone(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnEnterGame(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnBuyAbility(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnBuyBoosterItem(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnBuyRandomBoosterItem(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnBuyCharacter(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnDrawCandymon(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnPlayResult(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnInviteFriend(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
+
+	public void OnSetMsgBlock(NFUN.ReqAndRes rar)
+	{
+		throw new System.NotImplementedException("skeleton");
+	}
 }

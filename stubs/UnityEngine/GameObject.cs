@@ -117,6 +117,20 @@ namespace UnityEngine
 			return c;
 		}
 
+		// The component class by its name (Unity 4); null when no class has that name.
+		public Component AddComponent(string className)
+		{
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				foreach (Type t in a.GetTypes())
+				{
+					if (t.Name == className && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+						return AddComponent(t);
+				}
+			}
+			return null;
+		}
+
 		public T GetComponent<T>() where T : Component
 		{
 			return (T)GetComponent(typeof(T));

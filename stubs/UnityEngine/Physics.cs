@@ -34,6 +34,11 @@ namespace UnityEngine
 		}
 	}
 
+	public class CapsuleCollider : Collider
+	{
+		public int direction = 1;
+	}
+
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }

@@ -1,30 +1,83 @@
 using System;
 using UnityEngine;
 
-// The scene table: for each scene the code loads, the objects it holds and their components.
+// The scene table: for each scene the code loads, the objects it holds and their components,
+// by the names and paths the code finds them at.
 public static class Scenes
 {
+	static readonly Type[] sLobbyWindows =
+	{
+		typeof(ActivityLotteryDescWindow), typeof(AddFriendWindow), typeof(BoastSendWindowFromOutGame), typeof(BonusTipWindow),
+		typeof(BuyAbWindow), typeof(BuyOkWindow), typeof(BuyWindow), typeof(CandyLifeShop), typeof(CandySendWindow),
+		typeof(CandylifeshopWindow), typeof(CandymonBookWindow), typeof(CandymonPickCoinWindow), typeof(CandymonPickLevelupWindow),
+		typeof(CandymonPickOkWindow), typeof(CreateUserWindow), typeof(DelGameFriendSendWindow), typeof(DiscountStoreWindow),
+		typeof(FortuneAskWindow), typeof(FortunePointSendWindow), typeof(GemSendAskWindow), typeof(GemSendWindow),
+		typeof(GiftBox1yuanWindow), typeof(GiftBoxBinrollWindow), typeof(GiftBoxNewplayerWindow), typeof(GiftBoxVipWindow),
+		typeof(GiftBox_lyrewoman), typeof(GiftBoxredhatWindow), typeof(GiftTipsWindow), typeof(InviteAcceptWindow),
+		typeof(InviteDeleteWindow), typeof(InviteSendWindow), typeof(MailNoticeWindow), typeof(MessageWindow),
+		typeof(NewLotteryWindow), typeof(OkWindow), typeof(OptionWindow), typeof(QnAWindow), typeof(SRAddSweetFriendWindow),
+		typeof(SRAttendanceWindow), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
+		typeof(SRMainTaskWindow), typeof(SRPartnerGiftWindow), typeof(SRPlayerInfoWindow), typeof(SRSysNoticeManager),
+		typeof(SRUserHeadWindow), typeof(SendOkWindow), typeof(SubTutorialWindow), typeof(TheCountTipsWindow),
+		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialWindow),
+		typeof(UpgradeTipsWindow), typeof(WalktagWindow), typeof(WeekRankWindow), typeof(WorldGameFriendWindows),
+	};
+
+	static readonly Type[] sRunWindows =
+	{
+		typeof(ResultWindow), typeof(ResumCountWindow), typeof(Rankingup), typeof(RankingUpWindow), typeof(InGameOutWindow),
+		typeof(FirstAskWindow), typeof(AskWalkTagWindow), typeof(AskWalktagWindows), typeof(AskLastrunWindow),
+		typeof(AskLastRunWindows), typeof(MianFeiLastRunWindows), typeof(MianfeiLastRunWindows1), typeof(MyBestWindow),
+		typeof(LevelUpWindow), typeof(WeeklyBestWindow), typeof(CandyRevelWindow),
+	};
+
 	public static void Register()
 	{
-		EngineHost.RegisterScene("Boot", () => Make("BootLoader", "BootLoader"));
+		EngineHost.RegisterScene("Boot", () => EngineHost.Make("BootLoader", typeof(BootLoader)));
 		EngineHost.RegisterScene("Init", () =>
 		{
 			EngineHost.Make("Main Camera", typeof(Camera));
-			Make("Splash", "Splash");
+			EngineHost.Make("Splash", typeof(Splash));
 		});
-		EngineHost.RegisterScene("Gate", () => Make("GameGate", "GameGate"));
-	}
-
-	// Game components not compiled yet are looked up by name and left out while absent.
-	static GameObject Make(string path, params string[] components)
-	{
-		GameObject go = EngineHost.Make(path);
-		foreach (string name in components)
+		EngineHost.RegisterScene("Gate", () =>
 		{
-			Type t = Type.GetType(name + ", Game");
-			if (t != null)
-				go.GetComponent(t);
-		}
-		return go;
+			EngineHost.Make("GameGate", typeof(GameGate));
+			EngineHost.Make("SRUserData", typeof(SRUserData));
+			EngineHost.Make("SRAlertManager", typeof(SRAlertManager));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/ServiceAgreements", typeof(ServiceAgreements));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/QuitWindow", typeof(GameGateQuitWindow));
+		});
+		EngineHost.RegisterScene("GameLoading", () => EngineHost.Make("GameLoader", typeof(GameLoader)));
+		EngineHost.RegisterScene("OutGameLoading", () => EngineHost.Make("OutGameLoader", typeof(OutGameLoader)));
+		EngineHost.RegisterScene("OutGame", () =>
+		{
+			EngineHost.Make("OutGameManager", typeof(OutGameManager));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/TheCountdown", typeof(TheCountdown));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/shopflag", typeof(shopflag));
+			EngineHost.Make("SRPayManager", typeof(SRPayManager));
+			EngineHost.Make("RollManager", typeof(RollManager));
+			EngineHost.Make("UITopBackManager", typeof(UITopBackManager));
+			EngineHost.Make("TopLayer/Anchor/NetReqWindow", typeof(NetReqWindow));
+			EngineHost.Make("TopLayer/Anchor/QuitWindow", typeof(GameOutWindow));
+			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));
+			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
+			foreach (Type t in sLobbyWindows)
+				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
+		});
+		foreach (string level in new[] { "InGame", "Tutorial", "Tutorial2" })
+			EngineHost.RegisterScene(level, () =>
+			{
+				EngineHost.Make("InGameManager", typeof(InGameManager));
+				EngineHost.Make("Character", typeof(Character));
+				EngineHost.Make("LevelViewer", typeof(LevelViewer));
+				EngineHost.Make("SRPayManager", typeof(SRPayManager));
+				EngineHost.Make("RollManager", typeof(RollManager));
+				EngineHost.Make("UI Root/Camera/CenterAnchor/NetReqWindow", typeof(NetReqWindow));
+				if (level != "InGame")
+					EngineHost.Make("UI Root/Camera/CenterAnchor/TutorialPictureWindow", typeof(TutorialPictureWindow));
+				foreach (Type t in sRunWindows)
+					EngineHost.Make("UI Root/Camera/CenterAnchor/" + t.Name, t);
+			});
+		EngineHost.RegisterScene("RetourToGate", () => EngineHost.Make("RetourToGate", typeof(RetourToGate)));
 	}
 }

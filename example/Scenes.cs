@@ -56,7 +56,8 @@ public static class Scenes
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/shopflag", typeof(shopflag));
 			EngineHost.Make("SRPayManager", typeof(SRPayManager));
 			EngineHost.Make("RollManager", typeof(RollManager));
-			EngineHost.Make("UITopBackManager", typeof(UITopBackManager));
+			for (int i = 0; i < 5; i++)
+				EngineHost.Make("TopLayer/Anchor/Back" + i, typeof(UITopBack));
 			EngineHost.Make("TopLayer/Anchor/NetReqWindow", typeof(NetReqWindow));
 			EngineHost.Make("TopLayer/Anchor/QuitWindow", typeof(GameOutWindow));
 			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));

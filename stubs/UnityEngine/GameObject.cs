@@ -112,6 +112,8 @@ namespace UnityEngine
 			if (type == typeof(Transform))
 				return mTransform;
 			var c = (Component)Activator.CreateInstance(type, true);
+			if (mBlank)
+				Deserialize(c);
 			Attach(c);
 			EngineHost.Refresh(this);
 			return c;

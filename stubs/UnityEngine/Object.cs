@@ -159,6 +159,21 @@ namespace UnityEngine
 			return sFields[type] = fields.ToArray();
 		}
 
+		// A component of a scene object or prefab comes from Unity's serializer: its serialized strings, arrays, lists
+		// and [Serializable] objects are never null.
+		internal static void Deserialize(Component c)
+		{
+			if (c.GetType().Assembly == sEngine)
+				return;
+			foreach (FieldInfo f in Fields(c.GetType()))
+			{
+				Type t = f.FieldType;
+				if (f.GetValue(c) != null || !(t.IsArray || t == typeof(string) || t.IsGenericType || SerializableClass(t)))
+					continue;
+				f.SetValue(c, t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : t == typeof(string) ? "" : Activator.CreateInstance(t, true));
+			}
+		}
+
 		static bool Serializable(Type t)
 		{
 			if (t.IsArray)

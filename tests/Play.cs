@@ -1,0 +1,88 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Inside a launch: the start as the host makes it, and the Gate's steps run behind its expiry check.
+public static class Play
+{
+	// The host's start: the scene table, the game's server, the engine on this device's data, the first scene.
+	public static void Start(string device)
+	{
+		Scenes.Register();
+		GameServer.Start(GameUrls.server);
+		EngineHost.Reset(device);
+		EngineHost.LoadFirstScene("Boot");
+	}
+
+	public static bool Until(Func<bool> done, int maxFrames = 3000)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+			EngineHost.Frame();
+		return done();
+	}
+
+	public static void ToScene(string scene)
+	{
+		Assert.True(Until(() => Application.loadedLevelName == scene), "scene " + scene + " not reached; at " + Application.loadedLevelName);
+	}
+
+	// A player who has played before on this device: signed in once, tutorial done, then changed by `edit`.
+	public static void Returning(Action<NetLocalDB> edit = null)
+	{
+		PlayerPrefs.SetString("lastloginid", "100001");
+		NetModuleLocal.db.Load();
+		NetModuleLocal.db.tutorial = eTutorialType.None;
+		if (edit != null)
+			edit(NetModuleLocal.db);
+		NetModuleLocal.db.Save();
+		PlayerPrefs.Save();
+	}
+
+	// The Gate's steps as its Update runs them in a build that has not expired: each step's coroutine in turn, then
+	// the activation of the level the last step loaded. Returns the step the flow stopped at.
+	public static string PassGate()
+	{
+		ToScene("Gate");
+		EngineHost.Frame();
+		GameGate gate = GameObject.Find("GameGate").GetComponent<GameGate>();
+		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+		FieldInfo next = typeof(GameGate).GetField("nextAsyncFlow", own), current = typeof(GameGate).GetField("asyncFlow", own);
+		for (int i = 0; i < 3000; i++)
+		{
+			object step = next.GetValue(gate);
+			string name = step.ToString();
+			if (name == "Done")
+			{
+				gate.SendMessage("SceneFadeOutDone");
+				EngineHost.Frame();
+				return name;
+			}
+			if (name == "Halted")
+				return name;
+			if (!step.Equals(current.GetValue(gate)))
+			{
+				current.SetValue(gate, step);
+				gate.StartCoroutine("Async" + name);
+			}
+			EngineHost.Frame();
+		}
+		return next.GetValue(gate).ToString();
+	}
+
+	// A returning player from the start to the lobby.
+	public static void ToLobby(string device, Action<NetLocalDB> edit = null)
+	{
+		Start(device);
+		ToScene("Gate");
+		Returning(edit);
+		Assert.Equal("Done", PassGate());
+		ToScene("OutGame");
+		EngineHost.Frames(30);
+	}
+
+	public static T Find<T>(string path) where T : Component
+	{
+		return GameObject.Find(path).GetComponent<T>();
+	}
+}

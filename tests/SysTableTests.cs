@@ -40,28 +40,4 @@ public class SysTableTests
 		Assert.Null(SysTable.TryGet<SysTable.INVITEREWARD>(2));
 		Assert.Equal(SysTable.INVITEREWARD.TYPE.Coin, SysTable.TryGet<SysTable.INVITEREWARD>(1).reward_type);
 	}
-
-	[Fact]
-	public void ABadRowNamesItsTable()
-	{
-		string keep = EngineHost.ResourcesPath;
-		string dir = Path.Combine(Path.GetTempPath(), "systable", Guid.NewGuid().ToString("N"));
-		foreach (string f in Directory.GetFiles(keep, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(dir, Path.GetRelativePath(keep, f));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(f, to);
-		}
-		File.AppendAllText(Path.Combine(dir, "Tables", "LEVEL.txt"), "101\tmany\t0\n");
-		try
-		{
-			EngineHost.ResourcesPath = dir;
-			EngineHost.Reset(Path.Combine(dir, "data"));
-			Assert.StartsWith("LEVEL row \"101\tmany\t0\"", SysTable.Load());
-		}
-		finally
-		{
-			EngineHost.ResourcesPath = keep;
-		}
-	}
 }

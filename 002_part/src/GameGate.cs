@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using LitJson;
+using Protocol;
 
 
 
@@ -624,6 +625,7 @@ public class GameGate : MonoBehaviour
             // wipe, so it survives.
             PlayerPrefs.DeleteAll();
             SRUserData.Instance.SaveInfoToDB(vipStatus, headNo, lotterynum, myInfo);
+            GetUserData(uId);
         }
         else
         {
@@ -638,6 +640,7 @@ public class GameGate : MonoBehaviour
         if (text == string.Empty)
             SetStatusMessage("服务器数据加载中……", "老用户调用GetUserData");
         else SetStatusMessage("网络数据加载中……", "新用户调用GetUserData");
+        LFServerManager.Instance.Send("user/get", SRUserData.Instance.UserDataId, GetUserDataFinc);
     }
 
     private void GetUserData()
@@ -671,6 +674,7 @@ public class GameGate : MonoBehaviour
     private void GetSysNoticeData()
     {
         SetStatusMessage("获取游戏公告", "获取游戏公告");
+        LFServerManager.Instance.Send("notice/list", SRUserData.Instance.UserDataId, GetNoticeCallFunc);
     }
 
     public void GetNoticeCallFunc(string _text)

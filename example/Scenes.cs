@@ -78,6 +78,9 @@ public static class Scenes
 					EngineHost.Make("UI Root/Camera/CenterAnchor/TutorialPictureWindow", typeof(TutorialPictureWindow));
 				foreach (Type t in sRunWindows)
 					EngineHost.Make("UI Root/Camera/CenterAnchor/" + t.Name, t);
+				EngineHost.Make("UI Root/Camera/CenterAnchor/ResultWindow", typeof(TweenScale));
+				for (int i = 0; i < 5; i++)
+					EngineHost.Make("UI Root/Camera/CenterAnchor/Back" + i, typeof(UITopBack));
 			});
 		EngineHost.RegisterScene("RetourToGate", () => EngineHost.Make("RetourToGate", typeof(RetourToGate)));
 	}

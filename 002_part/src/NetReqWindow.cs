@@ -91,9 +91,30 @@ public class NetReqWindow : MonoBehaviour
 		throw new System.NotImplementedException("skeleton");
 	}
 
+	/// <summary>
+	/// The run's result is saved: the account takes the server's totals, ResultWindow learns of a
+	/// level-up and the rank, and shows.
+	/// </summary>
 	public void OnPlayResult(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+			return;
+		PlayResultRes res = rar.Res as PlayResultRes;
+		Account account = Account.Instance;
+		if (res.Level > account.Level)
+		{
+			ResultWindow.Self.mLevelUp = true;
+			account.ShowLevelup = true;
+		}
+		account.MyInfo.Level = res.Level;
+		account.MyInfo.Exp = res.MyExp;
+		account.SetCoin(res.MyCoin);
+		account.SetDiamond(res.MyDiamond);
+		account.SetFortunePoint(res.MyFortunePoint);
+		account.AddPlayFPoint += res.BestScoreFPoint + res.WeekBestScoreFPoint + res.WinRewardFoutunePoints;
+		ResultWindow.Self.mRank = res.Rank;
+		ResultWindow.Self.Show();
 	}
 
 	public void OnInviteFriend(NFUN.ReqAndRes rar)

@@ -23,6 +23,8 @@ public class RankingUpWindow : MonoBehaviour
 		this.friendhead = t.FindChild("friendPhoto").GetComponent<UISprite>();
 		this.myRank = t.FindChild("MyRank").GetComponent<UILabel>();
 		this.friendRank = t.FindChild("friendRank").GetComponent<UILabel>();
+		this.myscore = t.FindChild("MyScore").GetComponent<UILabel>();
+		this.myhead = t.FindChild("MyPhoto").GetComponent<UISprite>();
 		// Start hides the window after Awake has already set Instance, so Show can still be
 		// reached while inactive.
 		this.gameObject.SetActive(false);

@@ -1,7 +1,12 @@
 using UnityEngine;
 
+/// <summary>
+/// A pooled object with a Spine animation. The skeletons are blank, with no frames: an animation
+/// that does not loop is over at the first Update that runs it forward, and a queued one follows.
+/// </summary>
 public class Animatable : CCPoolable
 {
+	[System.Serializable]
 	public class Resource
 	{
 		public int imageSizeX;
@@ -9,33 +14,62 @@ public class Animatable : CCPoolable
 
 	public Resource resource;
 
+	tk2dSpineAnimation mAnimation;
+	bool mPlaying;
+	string mQueuedName;
+	bool mQueuedLoop;
+	float mQueuedSpeed;
+
+	protected bool IsPlaying
+	{
+		get { return mPlaying; }
+	}
+
 	protected virtual void Awake()
 	{
-		throw new System.NotImplementedException("skeleton");
+		mAnimation = GetComponent<tk2dSpineAnimation>();
 	}
 
 	protected virtual void Update()
 	{
-		throw new System.NotImplementedException("skeleton");
+		if (mPlaying && !mAnimation.loop && mAnimation.animationSpeed > 0f)
+		{
+			mPlaying = false;
+			if (mQueuedName != null)
+				PlayAnimation(mQueuedName, mQueuedLoop, mQueuedSpeed);
+		}
 	}
 
 	public bool HasAnimation(string name)
 	{
-		throw new System.NotImplementedException("skeleton");
+		return mAnimation.HasAnimation(name);
 	}
 
 	public void PlayAnimation(string name, bool loop, float speed = 1f)
 	{
-		throw new System.NotImplementedException("skeleton");
+		mAnimation.animationName = name;
+		mAnimation.loop = loop;
+		mAnimation.animationSpeed = speed;
+		mPlaying = true;
+		mQueuedName = null;
 	}
 
 	public void PlayQueuedAnimation(string name, bool loop, float speed)
 	{
-		throw new System.NotImplementedException("skeleton");
+		if (mPlaying && !mAnimation.loop)
+		{
+			mQueuedName = name;
+			mQueuedLoop = loop;
+			mQueuedSpeed = speed;
+		}
+		else
+		{
+			PlayAnimation(name, loop, speed);
+		}
 	}
 
 	public void SetAnimationSpeed(float speed)
 	{
-		throw new System.NotImplementedException("skeleton");
+		mAnimation.animationSpeed = speed;
 	}
 }

@@ -71,6 +71,7 @@ public class GameSystem
 
 	public void SetSequence(string name)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Sequence = CCSequenceDataV2.Load(name);
+		CCRtSequence.Begin();
 	}
 }

@@ -63,7 +63,13 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnEnterGame(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Hide();
+		Account.Instance.SetEnergyCandy(((EnterGameRes)rar.Res).MyEnergyCandy);
+		OutGameManager.Instance.UseEnergyCandy(((EnterGameReq)rar.Req).useEnergyCandyCount);
 	}
 
 	public void OnBuyAbility(NFUN.ReqAndRes rar)

@@ -69,7 +69,7 @@ public static class Scenes
 			EngineHost.RegisterScene(level, () =>
 			{
 				EngineHost.Make("InGameManager", typeof(InGameManager));
-				EngineHost.Make("Character", typeof(Character));
+				EngineHost.Make("Character");
 				EngineHost.Make("LevelViewer", typeof(LevelViewer));
 				EngineHost.Make("SRPayManager", typeof(SRPayManager));
 				EngineHost.Make("RollManager", typeof(RollManager));

@@ -9,8 +9,13 @@ public class FXManager : MonoBehaviour
 		Instance = this;
 	}
 
+	/// <summary>
+	/// Spawns the effect's pooled object at the position and plays its animation.
+	/// </summary>
 	public FX Play(string name, Vector3 position, bool loop)
 	{
-		throw new System.NotImplementedException("skeleton");
+		FX fx = CCSys.Spawn(name, position).GetComponent<FX>();
+		fx.PlayAnimation("animation", loop);
+		return fx;
 	}
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// The tutorial's question window; it waits hidden, and while it shows Escape does not pause.
+/// </summary>
 public class FirstAskWindow : MonoBehaviour
 {
 	public static FirstAskWindow Self = null;
@@ -7,5 +10,6 @@ public class FirstAskWindow : MonoBehaviour
 	void Awake()
 	{
 		Self = this;
+		gameObject.SetActive(false);
 	}
 }

@@ -52,6 +52,7 @@ public static class Scenes
 		EngineHost.RegisterScene("OutGame", () =>
 		{
 			EngineHost.Make("OutGameManager", typeof(OutGameManager));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/Top/LevelMaxTextRoot", typeof(TweenScale));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/TheCountdown", typeof(TheCountdown));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/shopflag", typeof(shopflag));
 			EngineHost.Make("SRPayManager", typeof(SRPayManager));
@@ -59,7 +60,15 @@ public static class Scenes
 			for (int i = 0; i < 5; i++)
 				EngineHost.Make("TopLayer/Anchor/Back" + i, typeof(UITopBack));
 			EngineHost.Make("TopLayer/Anchor/NetReqWindow", typeof(NetReqWindow));
-			EngineHost.Make("TopLayer/Anchor/QuitWindow", typeof(GameOutWindow));
+			EngineHost.Make("TopLayer/Anchor/GameOutWindow", typeof(GameOutWindow));
+			for (int i = 0; i < 5; i++)
+			{
+				EngineHost.Make("ListRoot/CharacterList/Anchor/Offset/" + i, typeof(CharacterSlot));
+				EngineHost.Make("ListRoot/PartnerList/Anchor/Offset/" + i, typeof(PartnerSlot));
+				EngineHost.Make("ListRoot/WalkTagCharacterList/Anchor/Offset/" + i, typeof(WalkTagSlot));
+			}
+			for (int i = 0; i < 7; i++)
+				EngineHost.Make("TopLayer/Anchor/SRAttendanceWindow/mMainWindow/" + i, typeof(SRAttendanceSlot));
 			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));
 			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
 			foreach (Type t in sLobbyWindows)

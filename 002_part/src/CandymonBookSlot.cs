@@ -1,22 +1,99 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// An entry of the candymon book: every partner of the table, in id order, owned ones shown as
+/// owned. SetDatas fills the book's table with one slot a partner.
+/// </summary>
 public class CandymonBookSlot : MonoBehaviour
 {
 	public static List<SysTable.PARTNER> mDatas = new List<SysTable.PARTNER>();
+	static List<CandymonBookSlot> mSlots = new List<CandymonBookSlot>();
+
+	UILabel mName;
+	UISprite mClass;
+	GameObject mLock;
+	tk2dSpineAnimation mAnimation;
+	SysTable.PARTNER mData;
+
+	void Awake()
+	{
+		mName = transform.FindChild("Name").GetComponent<UILabel>();
+		mClass = transform.FindChild("Class").GetComponent<UISprite>();
+		mLock = transform.FindChild("Lock").gameObject;
+	}
+
+	void OnDestroy()
+	{
+		mSlots.Remove(this);
+	}
 
 	public static void SetDatas()
 	{
-		throw new System.NotImplementedException("skeleton");
+		mDatas.Clear();
+		mDatas.AddRange(SysTable.Datas<SysTable.PARTNER>().Values);
+		mDatas.Sort((a, b) => a.ID - b.ID);
+
+		Transform table = GameObject.Find("ListRoot/CandymonBookList/Anchor/Offset").transform;
+		Object prefab = Resources.Load("UI/CandymonBookSlot");
+		for (int i = mSlots.Count; i < mDatas.Count; ++i)
+		{
+			GameObject go = Instantiate(prefab) as GameObject;
+			go.transform.parent = table;
+			go.transform.localScale = Vector3.one;
+			go.transform.localPosition = Vector3.zero;
+			mSlots.Add(go.GetComponent<CandymonBookSlot>());
+		}
+		for (int i = 0; i < mSlots.Count; ++i)
+		{
+			mSlots[i].SetData(i < mDatas.Count ? mDatas[i] : null);
+		}
 	}
 
 	public static void Show()
 	{
-		throw new System.NotImplementedException("skeleton");
+		Enable(true);
 	}
 
 	public static void Hide()
 	{
-		throw new System.NotImplementedException("skeleton");
+		Enable(false);
+	}
+
+	static void Enable(bool enable)
+	{
+		for (int i = 0; i < mSlots.Count; ++i)
+		{
+			if (mSlots[i].mAnimation != null)
+			{
+				mSlots[i].mAnimation.enabled = enable;
+			}
+		}
+	}
+
+	void SetData(SysTable.PARTNER data)
+	{
+		gameObject.SetActive(data != null);
+		if (data == null)
+		{
+			return;
+		}
+		if (mData != data)
+		{
+			mData = data;
+			if (mAnimation != null)
+			{
+				Destroy(mAnimation.gameObject);
+			}
+			GameObject model = Helper.CreateCandymonModel(mData.ModelName);
+			mAnimation = model.GetComponent<tk2dSpineAnimation>();
+			Vector3 scale = model.transform.localScale;
+			model.transform.parent = transform;
+			model.transform.localPosition = new Vector3(0f, 10f, -10f);
+			model.transform.localScale = scale;
+		}
+		mName.text = mData.Name;
+		mClass.spriteName = Helper.GetClassIconName(mData.PartnerClass);
+		mLock.SetActive(Account.Instance.GetPartnerLv(mData.ID) == 0);
 	}
 }

@@ -1,9 +1,6 @@
-using UnityEngine;
-
-public class EnegyCandySlot : MonoBehaviour
+/// <summary>
+/// An energy-candy pack of the shop (a SHOP row of type ENEGYCANDY); shown as a coin pack is.
+/// </summary>
+public class EnegyCandySlot : CoinSlot
 {
-	public void SetData(int sid)
-	{
-		throw new System.NotImplementedException("skeleton");
-	}
 }

@@ -69,6 +69,11 @@ public class SRAddSweetFriendWindow : PopupWindow
         }
 
         m_SearchPeople = transform.FindChild("AddFriendById/slot").GetComponent<SRNearPeopleSlot>();
+        SelectFriendWindow = transform.FindChild("SelectFriendWindow").gameObject;
+        InputIdWindow = transform.FindChild("InputIdWindow").gameObject;
+        AddFriendById = transform.FindChild("AddFriendById").gameObject;
+        MyIdLabel = transform.FindChild("MyIdLabel").GetComponent<UILabel>();
+        InputLabel = transform.FindChild("InputIdWindow/InputLabel").GetComponent<UIInput>();
         MyIdLabel.text = SRUserData.Instance.UserGameId;
         ShowSelectFriendLayer();
 	}

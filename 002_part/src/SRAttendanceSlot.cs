@@ -27,6 +27,11 @@ public class SRAttendanceSlot : MonoBehaviour
 			mSlots = new List<SRAttendanceSlot>();
 		}
 		mSlots.Add(this);
+		mIndex = int.Parse(name);
+		mRewardIconSprite = transform.FindChild("mRewardIconSprite").GetComponent<UISprite>();
+		mCountLabel = transform.FindChild("mCountLabel").GetComponent<UILabel>();
+		mGetedObj = transform.FindChild("mGetedObj").gameObject;
+		mCanIconObj = transform.FindChild("mCanIconObj").gameObject;
 	}
 
 	// Use this for initialization

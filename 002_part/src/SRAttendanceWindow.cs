@@ -31,7 +31,10 @@ public class SRAttendanceWindow : PopupWindow
     void Awake()
     {
         Self = this;
-
+        mGiftBox = transform.FindChild("mGiftBox").gameObject;
+        mMainWindow = transform.FindChild("mMainWindow").gameObject;
+        mNoticeWindow = transform.FindChild("mNoticeWindow").gameObject;
+        mMessageLabel = transform.FindChild("mMainWindow/mMessageLabel").GetComponent<UILabel>();
     }
 
     void Start()

@@ -32,6 +32,11 @@ public class TheCountdown : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
+        mLifeCountText = transform.FindChild("mLifeCountText").GetComponent<UILabel>();
+        Petdraw = transform.FindChild("Petdraw").gameObject;
+        mBack = transform.FindChild("mBack").GetComponent<UISprite>();
+        GiftPetdraw = transform.FindChild("GiftPetdraw").GetComponent<UISprite>();
+        chouqu = transform.FindChild("chouqu").GetComponent<UISprite>();
         // Every Start subtracts the seconds elapsed since the recorded begin time from the stored
         // countdown.
         DateTime begin1 = DateTime.Parse(OutGameManager.Instance.begin);

@@ -136,7 +136,8 @@ public class TutorialHomeManager : PopupWindow
 	
 	void Awake()
 	{
-   
+		iconBox = transform.FindChild("iconBox").GetComponent<UISprite>();
+		skipSprite = transform.FindChild("skipButton/skipSprite").GetComponent<UISprite>();
 	}
 	
 	protected override void Start()

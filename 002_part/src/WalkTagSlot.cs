@@ -71,6 +71,7 @@ public class WalkTagSlot
 	
 	void Awake(){
 		mTransform = transform;
+		mIndex = int.Parse(name);
 		mName = mTransform.FindChild("Name").GetComponent<UILabel>();
 		mSelectButton = mTransform.FindChild("Info/SelectButton").GetComponent<UIButton>();
 		mSelectedButton = mTransform.FindChild("Info/SelectedButton").gameObject;
@@ -78,7 +79,7 @@ public class WalkTagSlot
 		mClass = mTransform.FindChild("Class").GetComponent<UISprite>();
 		mSelectButtonPosition = mSelectedButton.transform.localPosition;
 		
-		mDraggableCamera = GetComponent<UIDragCamera>().draggableCamera.camera.transform;
+		mDraggableCamera = mTransform.parent.parent.parent.FindChild("View Camera");
 		
 		// mDatas is created once and shared, so ClearDatas and SetData only work after some slot
 		// has woken.

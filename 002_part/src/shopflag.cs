@@ -15,6 +15,13 @@ public class shopflag : MonoBehaviour {
 	void Awake()
 	{
 		Instance = this;
+		levelflag = new GameObject[5];
+		levelflag1 = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			levelflag[i] = transform.FindChild("levelflag/" + i).gameObject;
+			levelflag1[i] = transform.FindChild("levelflag1/" + i).gameObject;
+		}
 	}
 	
 	// Use this for initialization

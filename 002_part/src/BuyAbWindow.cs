@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class BuyAbWindow : PopupWindow
 {
 	public static BuyAbWindow Self = null;
@@ -8,19 +10,32 @@ public class BuyAbWindow : PopupWindow
 	public UILabel mNewLevel;
 	public UILabel mOldDesc;
 	public UILabel mNewDesc;
+	UIButton mBuyButton;
+	GameObject mOneKeyFullButton;
 
 	void Awake()
 	{
 		Self = this;
+		Transform tm = transform;
+		mBuyItemIcon = tm.FindChild("Icon").GetComponent<UISprite>();
+		mBuyItemName = tm.FindChild("Name").GetComponent<UILabel>();
+		mBuyItemCost = tm.FindChild("Button/Text").GetComponent<UILabel>();
+		mOldLevel = tm.FindChild("OldLevel").GetComponent<UILabel>();
+		mNewLevel = tm.FindChild("NewLevel").GetComponent<UILabel>();
+		mOldDesc = tm.FindChild("OldDesc").GetComponent<UILabel>();
+		mNewDesc = tm.FindChild("NewDesc").GetComponent<UILabel>();
+		mBuyButton = tm.FindChild("Button").GetComponent<UIButton>();
+		// the paid one-key upgrade (OutGameManager.HideShopItemBuyPopup)
+		mOneKeyFullButton = tm.FindChild("Button1").gameObject;
 	}
 
 	public void BuyBtnEnable(bool enable)
 	{
-		throw new System.NotImplementedException("skeleton");
+		mBuyButton.isEnabled = enable;
 	}
 
 	public void OneKeyFullButton(bool show)
 	{
-		throw new System.NotImplementedException("skeleton");
+		mOneKeyFullButton.SetActive(show);
 	}
 }

@@ -10,24 +10,40 @@ public class BuyWindow : PopupWindow
 	public UILabel mBuyItemCost;
 	public GameObject mCountRoot;
 	public UILabel mCountText;
+	UIButton mBuyButton;
+	UIButton mCancelButton;
 
 	void Awake()
 	{
 		Self = this;
+		Transform tm = transform;
+		mBuyItemIcon = tm.FindChild("Icon").GetComponent<UISprite>();
+		mBuyItemIconBg = tm.FindChild("IconBg").GetComponent<UISprite>();
+		mBuyItemName = tm.FindChild("Name").GetComponent<UILabel>();
+		mBuyItemDesc = tm.FindChild("Desc").GetComponent<UILabel>();
+		mBuyItemCost = tm.FindChild("BuyButton/Text").GetComponent<UILabel>();
+		mCountRoot = tm.FindChild("Count").gameObject;
+		mCountText = tm.FindChild("Count/Count").GetComponent<UILabel>();
+		mBuyButton = tm.FindChild("BuyButton").GetComponent<UIButton>();
+		mCancelButton = tm.FindChild("CloseButton").GetComponent<UIButton>();
 	}
 
+	/// <summary>
+	/// Opens the window ready to buy: both buttons take taps again.
+	/// </summary>
 	public void SetBuy()
 	{
-		throw new System.NotImplementedException("skeleton");
+		BuyBtnEnable(true);
+		CancelBtnEnable(true);
 	}
 
 	public void BuyBtnEnable(bool enable)
 	{
-		throw new System.NotImplementedException("skeleton");
+		mBuyButton.isEnabled = enable;
 	}
 
 	public void CancelBtnEnable(bool enable)
 	{
-		throw new System.NotImplementedException("skeleton");
+		mCancelButton.isEnabled = enable;
 	}
 }

@@ -7,4 +7,15 @@ public class GiftBoxBinrollWindow : PopupWindow
 	{
 		Self = this;
 	}
+
+	void Buy()
+	{
+		if (NetModuleLocal.db.GiftBagsState[4].Equals("1"))
+		{
+			SysDlg_OK.Push("该礼包已购买", string.Empty, "确定", null, 0, SysDlg.TimeoutAction.Yes);
+			return;
+		}
+		Hide();
+		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_binroll);
+	}
 }

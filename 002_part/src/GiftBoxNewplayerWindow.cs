@@ -6,4 +6,15 @@ public class GiftBoxNewplayerWindow : PopupWindow
 	{
 		Self = this;
 	}
+
+	void Buy()
+	{
+		if (NetModuleLocal.db.GiftBagsState[0].Equals("1"))
+		{
+			SysDlg_OK.Push("该礼包已购买", string.Empty, "确定", null, 0, SysDlg.TimeoutAction.Yes);
+			return;
+		}
+		Hide();
+		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_NewPlayer);
+	}
 }

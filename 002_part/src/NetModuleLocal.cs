@@ -303,21 +303,25 @@ public class NetModuleLocal : NetModule
 		return new LevelUpCandymonRes() { Sid = sid, Level = candymon.Level, MyCoin = db.NumCoins, MyFortunePoint = db.FortunePoints };
 	}
 
+	/// <summary>
+	/// One booster for its coin cost; free when it comes in a bundle already paid for
+	/// (SRPayManager.addPayReward sets OutGameManager.isShopItem, the reply's handler clears it).
+	/// </summary>
 	Protocol.Protocol BuyBoosterItem(int sid)
 	{
-		SysTable.BOOSTER data = SysTable.Get<SysTable.BOOSTER>(sid);
+		int cost = OutGameManager.isShopItem ? 0 : SysTable.Get<SysTable.BOOSTER>(sid).Cost;
 		NetLocalDB.ItemInfo item = db.GetItem(sid);
 		if (item != null && item.Count >= BOOSTER_MAX_COUNT)
 		{
 			mResult = Result.MaxLevel;
 		}
-		else if (db.NumCoins < data.Cost)
+		else if (db.NumCoins < cost)
 		{
 			mResult = Result.CoinNotEnough;
 		}
 		else
 		{
-			db.NumCoins -= data.Cost;
+			db.NumCoins -= cost;
 			if (item == null)
 			{
 				item = new NetLocalDB.ItemInfo() { Sid = sid };
@@ -352,16 +356,25 @@ public class NetModuleLocal : NetModule
 	}
 
 	/// <summary>
-	/// Sent only after a payment has gone through, so the character is not charged here.
+	/// A character sold in the shop (no condition text) costs C_upcostLv[0], the coins from level 0
+	/// to 1; one with a condition comes only in a bundle, sent after its payment, and is free.
 	/// </summary>
 	Protocol.Protocol BuyCharacter(int sid)
 	{
+		SysTable.CHARACTER data = SysTable.Get<SysTable.CHARACTER>(sid);
+		string condition;
+		int cost = data.OpenCondition(out condition) ? SysTable.Get<SysTable.CHARACTERSKILL>(data.CharacterSkill).C_upcostLv[0] : 0;
 		if (db.GetCharacter(sid) != null)
 		{
 			mResult = Result.InvalidRequest;
 		}
+		else if (db.NumCoins < cost)
+		{
+			mResult = Result.CoinNotEnough;
+		}
 		else
 		{
+			db.NumCoins -= cost;
 			db.AddCharacter(sid);
 			// read by the "buy a new character" main task
 			db.MaintaskBuyPerson = 1;

@@ -68,27 +68,116 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnBuyAbility(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (!NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			BuyAbilityRes res = rar.Res as BuyAbilityRes;
+			AHMyInfo info = Account.Instance.MyInfo;
+			info.PointUpLevel = res.PointUpLevel;
+			info.ExpUpLevel = res.ExpUpLevel;
+			info.PowerUpLevel = res.PowerUpLevel;
+			info.CcTimeLevel = res.CcTimeLevel;
+			Account.Instance.SetCoin(res.MyCoin);
+			OutGameManager.Instance.SetCoin();
+			OutGameManager.Instance.SetUpgradeItems();
+			// the play menu button of each ability type (OutGameManager.ShowBuyFX)
+			OutGameManager.Instance.ShowBuyOkWindow(new int[] { 2, 1, 3, 0 }[res.AbilityType]);
+		}
+		UpdateBuyWindow(BuyAbWindow.Self);
 	}
 
 	public void OnBuyBoosterItem(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		// a bundle's boosters are answered free while this is set (NetModuleLocal.BuyBoosterItem)
+		OutGameManager.isShopItem = false;
+		Hide();
+		if (!NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			BuyBoosterItemRes res = rar.Res as BuyBoosterItemRes;
+			Account.Instance.SetCoin(res.MyCoin);
+			Account.Instance.SetBoosterItem((SysTable.BOOSTER.TYPE)res.Sid, res.BoosterCount);
+			OutGameManager.Instance.SetCoin();
+			OutGameManager.Instance.SetBoosterItemCount();
+			if (BuyWindow.Self.IsShow)
+			{
+				// the boosters 1 to 3 have play menu buttons (BoostButton01-03)
+				OutGameManager.Instance.ShowBuyOkWindow(res.Sid <= 3 ? res.Sid + 3 : -1);
+			}
+		}
+		UpdateBuyWindow(BuyWindow.Self);
 	}
 
 	public void OnBuyRandomBoosterItem(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		BuyRandomBoosterItemRes res = rar.Res as BuyRandomBoosterItemRes;
+		Account.Instance.SetCoin(res.MyCoin);
+		Account.Instance.AddRandomBoosterItem(res.Sid);
+		OutGameManager.Instance.SetCoin();
+		OutGameManager.Instance.ShowBuyOkWindow(9);
 	}
 
 	public void OnBuyCharacter(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		BuyCharacterRes res = rar.Res as BuyCharacterRes;
+		Account.Instance.AddCharacter(res.Sid);
+		Account.Instance.SetCoin(res.MyCoin);
+		Account.Instance.SetDiamond(res.MyDiamond);
+		OutGameManager.Instance.SetCoin();
+		OutGameManager.Instance.SetCash();
+		OutGameManager.Instance.SetCharacterList();
+		OutGameManager.Instance.SetWalkTagList();
+		WalkTagSlot.ResetSlots();
 	}
 
 	public void OnDrawCandymon(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		DrawCandymonRes res = rar.Res as DrawCandymonRes;
+		int oldLevel = Account.Instance.GetPartnerLv(res.CballSid);
+		Account.Instance.AddMyPartner(res.CballSid);
+		Account.Instance.SetPartnerLv(res.CballSid, res.Level);
+		Account.Instance.SetCoin(res.MyCoin);
+		Account.Instance.SetDiamond(res.MyDiamond);
+		OutGameManager.Instance.SetCoin();
+		OutGameManager.Instance.SetCash();
+		OutGameManager.Instance.SetPartnerList();
+		CandymonBookSlot.SetDatas();
+		SysTable.PARTNER data = SysTable.Get<SysTable.PARTNER>(res.CballSid);
+		if (oldLevel == 0)
+		{
+			CandymonPickOkWindow.Self.Show(data);
+		}
+		else if (res.Level > oldLevel)
+		{
+			CandymonPickLevelupWindow.Self.Show(data, res.Level);
+		}
+		else
+		{
+			CandymonPickCoinWindow.Self.Show(data);
+		}
+	}
+
+	// After a shop reply the open buy window shows the new level, count and cost, its buttons back on.
+	static void UpdateBuyWindow(PopupWindow window)
+	{
+		if (window.IsShow)
+		{
+			OutGameManager.Instance.UpdateShopItemBuyPopup();
+		}
 	}
 
 	public void OnPlayResult(NFUN.ReqAndRes rar)

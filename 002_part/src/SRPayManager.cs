@@ -253,6 +253,7 @@ public class SRPayManager : MonoBehaviour
                 NetModuleLocal.db.GiftBagsState[1] = "1";
                 NetModuleLocal.db.NumCoins += 18888;
                 IsSuperGod = false;
+                OutGameManager.isShopItem = true;
                 req = new BuyBoosterItemReq();
                 req.Sid = 3;
                 NetConn.Request(req, NetReqWindow.Self.OnBuyBoosterItem);
@@ -288,6 +289,7 @@ public class SRPayManager : MonoBehaviour
                 NetModuleLocal.db.NumCoins += 3000;
                 NetModuleLocal.db.NumDiamonds += 120;
                 IsNewPlayer = false;
+                OutGameManager.isShopItem = true;
                 req = new BuyBoosterItemReq();
                 req.Sid = 2;
                 NetConn.Request(req, NetReqWindow.Self.OnBuyBoosterItem);
@@ -295,6 +297,7 @@ public class SRPayManager : MonoBehaviour
                 {
                     IsNewPlayer = true;
                     IsNewPlayer1 = false;
+                    req = new BuyBoosterItemReq();
                     req.Sid = 1;
                     NetConn.Request(req, NetReqWindow.Self.OnBuyBoosterItem);
                 }
@@ -318,6 +321,7 @@ public class SRPayManager : MonoBehaviour
                 NetModuleLocal.db.NumEnergyCandies += 5;
                 IsGiftVip = false;
 
+                OutGameManager.isShopItem = true;
                 req = new BuyBoosterItemReq();
                 req.Sid = 2;
                 NetConn.Request(req, NetReqWindow.Self.OnBuyBoosterItem);

@@ -35,7 +35,7 @@ public class TimeLimitWindowsonekey : PopupWindow
              return;
          }
         Debug.Log("one key full level");
-        SRPayManager.Instance.StartPay(SRPayManager.PayType.RedHat, SRPayManager.UseType.def, fulllevel);
+        SRPayManager.Instance.StartPay(SRPayManager.PayType.CandyPower, SRPayManager.UseType.def, fulllevel);
     }
     
      void fulllevel()

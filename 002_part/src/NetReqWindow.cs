@@ -171,6 +171,24 @@ public class NetReqWindow : MonoBehaviour
 		}
 	}
 
+	public void OnLevelUpCharacter(NFUN.ReqAndRes rar)
+	{
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		LevelUpCharacterRes res = rar.Res as LevelUpCharacterRes;
+		Account.Instance.SetCharacterLv(res.Sid, res.Level);
+		Account.Instance.SetCoin(res.MyCoin);
+		if (Account.Instance.SelectCharacter.Data.ID == res.Sid)
+		{
+			Account.Instance.SelectCharacter.SkillLevel = res.Level;
+		}
+		OutGameManager.Instance.SetCoin();
+		CharacterSlot.ResetSlots();
+	}
+
 	// After a shop reply the open buy window shows the new level, count and cost, its buttons back on.
 	static void UpdateBuyWindow(PopupWindow window)
 	{

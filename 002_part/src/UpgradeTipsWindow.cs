@@ -103,5 +103,6 @@ public class UpgradeTipsWindow : PopupWindow {
 		ATMLevelupCharacterReq req = new ATMLevelupCharacterReq();
 		req.Sid = mData.ID;
 		req.OneKeyFull1 = true;
+		NetReqWindow.Request(req, NetReqWindow.Self.OnLevelUpCharacter);
 	}
 }

@@ -19,7 +19,7 @@ public static class Scenes
 		typeof(SRAttendanceWindow), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
 		typeof(SRMainTaskWindow), typeof(SRPartnerGiftWindow), typeof(SRPlayerInfoWindow), typeof(SRSysNoticeManager),
 		typeof(SRUserHeadWindow), typeof(SendOkWindow), typeof(SubTutorialWindow), typeof(TheCountTipsWindow),
-		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialWindow),
+		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialPictureWindow), typeof(TutorialWindow),
 		typeof(UpgradeTipsWindow), typeof(WalktagWindow), typeof(WeekRankWindow), typeof(WorldGameFriendWindows),
 	};
 

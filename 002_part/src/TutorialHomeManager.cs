@@ -136,7 +136,25 @@ public class TutorialHomeManager : PopupWindow
 	
 	void Awake()
 	{
-   
+		// The popups, the backdrop, the arrow, the skip sprite and the markers the arrow is put on are this window's children.
+		homePopup01 = transform.FindChild("homePopup01").GetComponent<TutorialHomePopup>();
+		homePopup02 = transform.FindChild("homePopup02").GetComponent<TutorialHomePopup2>();
+		backGround = transform.FindChild("backGround").GetComponent<UISprite>();
+		button = transform.FindChild("button").GetComponent<UIButton>();
+		iconBox = transform.FindChild("button/iconBox").GetComponent<UISprite>();
+		skipSprite = transform.FindChild("skipButton/skipSprite").GetComponent<UISprite>();
+		activeIndex2 = transform.FindChild("activeIndex2").gameObject;
+		activeIndex3 = transform.FindChild("activeIndex3").gameObject;
+		activeIndex11 = transform.FindChild("activeIndex11").gameObject;
+		activeIndex12 = transform.FindChild("activeIndex12").gameObject;
+		activeIndex21 = transform.FindChild("activeIndex21").gameObject;
+		activeIndex22 = transform.FindChild("activeIndex22").gameObject;
+		activeIndex23 = transform.FindChild("activeIndex23").gameObject;
+		activeIndex24 = transform.FindChild("activeIndex24").gameObject;
+		activeIndex31 = transform.FindChild("activeIndex31").gameObject;
+		activeIndex32 = transform.FindChild("activeIndex32").gameObject;
+		activeIndex33 = transform.FindChild("activeIndex33").gameObject;
+		activeIndex34 = transform.FindChild("activeIndex34").gameObject;
 	}
 	
 	protected override void Start()
@@ -320,6 +338,7 @@ public class TutorialHomeManager : PopupWindow
 		{
 			return;
 		}
+		HideImmediate();
 	}						
 	
 	public void TutorialHomeManager_Start()
@@ -408,7 +427,7 @@ public class TutorialHomeManager : PopupWindow
 	
 	/// <summary>
 	/// Runs one step. Most steps stop here and wait for a popup or a button to call StepNext. Steps
-	/// 2 and 10 advance on their own.
+	/// 2, 10 and 17 advance on their own.
 	/// </summary>
 	public IEnumerator TutorialHomeManager_Step(int index)
 	{
@@ -720,6 +739,19 @@ public class TutorialHomeManager : PopupWindow
 			
 			backGround.gameObject.SetActive(false);
 			button.gameObject.SetActive(false);	
+			
+			TutorialHomeManager_StepNext();
+		}
+		
+		else
+		{
+			// 18 to 20 have no step of their own: the last popup follows, and closing it ends the
+			// tutorial.
+			tutorialIndex = 21;
+			
+			yield return new WaitForSeconds(0.1f);
+			
+			TutorialScriptCheck(tutorialIndex, null);
 		}
 	}
 	

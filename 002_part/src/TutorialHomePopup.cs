@@ -11,6 +11,13 @@ public class TutorialHomePopup : PopupWindow
 	
 	void Awake()
 	{
+		// The text and the five arrow variants, Type0 to Type4, are children of the popup.
+		textLabel = transform.FindChild("Text").GetComponent<UILabel>();
+		typeObj = new GameObject[5];
+		for(int i = 0; i < typeObj.Length; ++i)
+		{
+			typeObj[i] = transform.FindChild("Type" + i).gameObject;
+		}
 	}
 	
 	protected override void Start()

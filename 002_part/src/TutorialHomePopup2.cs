@@ -8,6 +8,7 @@ public class TutorialHomePopup2 : PopupWindow
 
 	void Awake()
 	{
+		textLabel = transform.FindChild("Text").GetComponent<UILabel>();
 	}
 	
 	protected override void Start()

@@ -114,8 +114,8 @@ public class NetLocalDB
 	// lottery wheel
 	public int RollCountLeft;
 	public int RollCountRunned;
-	public AHInt RollUpLimit;
-	public int RollStageTargetId;
+	public AHInt RollUpLimit = 2;
+	public int RollStageTargetId = 1;
 	public string RollStageFinishedIds = string.Empty;
 	public string RollDailyTargetIds = string.Empty;
 	public string RollDailyFinishedIds = string.Empty;

@@ -175,6 +175,7 @@ public  class NewLotteryWindow : PopupWindow
 			NetModuleLocal.db.NumDiamonds -= needD;
 			Account.Instance.SetDiamond(NetModuleLocal.db.NumDiamonds);
 			NetModuleLocal.db.RollCountLeft+=getCnt;
+			NetModuleLocal.db.Save();
 			updateRollLeft();
 			OutGameManager.Instance.SetCash();
 		},

@@ -1193,6 +1193,7 @@ public class OutGameManager : MonoBehaviour
 	{
 		if(NetModuleLocal.db.RollCountLeft > 0 )
 		{
+			lotteryAlert.SetActive(true);
 			lotteryLable.text = string.Empty+ NetModuleLocal.db.RollCountLeft;
 		}
 		else

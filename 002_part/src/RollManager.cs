@@ -318,9 +318,8 @@ public class RollManager : MonoBehaviour
             List<RMData> rmList_C = arrayInQuality[(int)RMQuality.C];
             for (; rmLen > 0; rmLen--)
             {
-                // Draws from the first rmLen C entries only, not the whole C list; C must still
-                // hold enough entries or this index throws.
-                int randV = UnityEngine.Random.Range(0, rmLen);
+                // C must still hold enough entries or this index throws.
+                int randV = UnityEngine.Random.Range(0, rmList_C.Count);
                 mReward.Add(rmList_C[randV]);
                 rmList_C.RemoveAt(randV);
             }
@@ -486,7 +485,7 @@ public class RollManager : MonoBehaviour
         //
         int needScore = curData.num;
         int curScore = Account.Instance.HighScore;
-        if (needScore <= curScore + 100000000)
+        if (needScore <= curScore)
         {
             finishStageTarget(curData);
         }
@@ -580,8 +579,11 @@ public class RollManager : MonoBehaviour
         NetModuleLocal.db.RollStageFinishedIds = setStr;
         //
         NetModuleLocal.db.Save();
-        //
-        NewLotteryWindow.Self.updateRollLeft();
+        // After a run the lobby's window is gone.
+        if (NewLotteryWindow.Self != null)
+        {
+            NewLotteryWindow.Self.updateRollLeft();
+        }
     }
 
     public void finishDailyTarget(RMDailyData dd)

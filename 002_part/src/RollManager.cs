@@ -1100,5 +1100,6 @@ public class RollManager : MonoBehaviour
             default:
                 break;
         }
+        NetModuleLocal.db.Save();
     }
 }

@@ -7,8 +7,23 @@ public class FortuneAskWindow : PopupWindow
 		Self = this;
 	}
 
+	/// <summary>
+	/// Draws a fortune candy; the reply names a partner, as a candy ball draw's does.
+	/// </summary>
 	public void Pick()
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		NetReqWindow.Request(new DrawFortuneCandyReq(), OnDrawFortuneCandy);
+	}
+
+	void OnDrawFortuneCandy(NFUN.ReqAndRes rar)
+	{
+		NetReqWindow.Self.Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		NetModuleLocal.db.AddCandyMonster((rar.Res as DrawFortuneCandyRes).FortuneCandySid);
+		OutGameManager.Instance.SetPartnerList();
 	}
 }

@@ -516,6 +516,11 @@ public class GameGate : MonoBehaviour
         while (waitCheckEnergyCandy)
             yield return null;
 
+        waitEventList = true;
+        NetConn.Request(new EventListReq() { ver = 2 }, OnEventList);
+        while (waitEventList)
+            yield return null;
+
         int charcnt = SysTable.Count<SysTable.CHARACTER>();
         // One flag for each character row. Rows are read with 1-based ids, so index i maps to id
         // i+1.

@@ -123,6 +123,10 @@ public class NetLocalDB
 	public int RollFreshDay;
 	public int FirstRollTime;
 
+	// the events this server runs, and the player's progress in them
+	public List<DataEventInfo> Events = new List<DataEventInfo>();
+	public List<MyEventInfo> MyEvents = new List<MyEventInfo>();
+
 	public int NumDiamonds
 	{
 		get { return mNumDiamonds; }

@@ -134,12 +134,11 @@ public class NetModuleLocal : NetModule
 			db.NumCoins += REVIEW_COINS;
 			return new ReviewRes() { MyCoin = db.NumCoins };
 		case ProtocolID.EventList:
-			// The local server runs no events.
-			return new EventListRes() { listEvent = new List<DataEventInfo>(), listMyEvent = new List<MyEventInfo>() };
+			return new EventListRes() { listEvent = new List<DataEventInfo>(db.Events), listMyEvent = db.MyEvents.ConvertAll(e => new MyEventInfo() { idx = e.idx, iscomplete = e.iscomplete, state = e.state }) };
 		case ProtocolID.EventStart:
-			return Fail(Result.InvalidRequest, new EventStartRes());
+			return StartEvent(((EventStartReq)req).eventidx);
 		case ProtocolID.EventDone:
-			return Fail(Result.InvalidRequest, new EventDoneRes());
+			return FinishEvent(((EventDoneReq)req).eventidx);
 		case ProtocolID.Unreg:
 			PlayerPrefs.DeleteAll();
 			db.Load();
@@ -549,6 +548,33 @@ public class NetModuleLocal : NetModule
 		db.Highscore = Math.Max(db.Highscore, req.Score);
 		db.WeeklyHighscore = Math.Max(db.WeeklyHighscore, req.Score);
 		return new PlayResultRes() { Level = db.Level, MyExp = db.Exp, MyCoin = db.NumCoins, MyDiamond = db.NumDiamonds, MyFortunePoint = db.FortunePoints };
+	}
+
+	// Only a running event starts; one already started stays as it is.
+	Protocol.Protocol StartEvent(int idx)
+	{
+		DateTime now = DateTime.Now;
+		DataEventInfo info = db.Events.Find(e => e.idx == idx);
+		if (info == null || info.startDate > now || info.endDate <= now)
+		{
+			return Fail(Result.InvalidRequest, new EventStartRes());
+		}
+		if (!db.MyEvents.Exists(e => e.idx == idx))
+		{
+			db.MyEvents.Add(new MyEventInfo() { idx = idx });
+		}
+		return new EventStartRes();
+	}
+
+	Protocol.Protocol FinishEvent(int idx)
+	{
+		MyEventInfo myEvent = db.MyEvents.Find(e => e.idx == idx);
+		if (myEvent == null)
+		{
+			return Fail(Result.InvalidRequest, new EventDoneRes());
+		}
+		myEvent.iscomplete = true;
+		return new EventDoneRes();
 	}
 
 	/// <summary>

@@ -56,9 +56,17 @@ public class NetReqWindow : MonoBehaviour
 		throw new System.NotImplementedException("skeleton");
 	}
 
+	// The event is complete; CheckEvent moves on to the next one.
 	public void OnEventDone(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		int idx = (rar.Req as EventDoneReq).eventidx;
+		Account.Instance.EventListRes.listMyEvent.Find(e => e.idx == idx).iscomplete = true;
+		OutGameManager.Instance.CheckEvent();
 	}
 
 	public void OnEnterGame(NFUN.ReqAndRes rar)

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class SRAttendanceSlot : MonoBehaviour
 {	
 	/// <summary>
-	/// Filled in Awake and never cleared, so ResetAll throws a null reference if no slot has woken
+	/// Filled in Awake, in calendar order, so ResetAll throws a null reference if no slot has woken
 	/// yet.
 	/// </summary>
 	public static List<SRAttendanceSlot> mSlots = null;
@@ -26,6 +26,12 @@ public class SRAttendanceSlot : MonoBehaviour
 		{
 			mSlots = new List<SRAttendanceSlot>();
 		}
+		mSlots.RemoveAll(s => s == null);
+		mIndex = mSlots.Count;
+		mRewardIconSprite = transform.FindChild("Icon").GetComponent<UISprite>();
+		mCountLabel = transform.FindChild("Count").GetComponent<UILabel>();
+		mGetedObj = transform.FindChild("Geted").gameObject;
+		mCanIconObj = transform.FindChild("CanIcon").gameObject;
 		mSlots.Add(this);
 	}
 

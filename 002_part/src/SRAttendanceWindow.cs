@@ -3,8 +3,8 @@ using System.IO;
 using System;
 using LitJson;
 /// <summary>
-/// Daily sign-in popup; shows only when the stored "time" day-of-year matches today, otherwise ends
-/// the flow at once.
+/// Daily sign-in popup; shows only when the stored "time" (the day-of-year of the last sign-in) is not
+/// today, otherwise ends the flow at once.
 /// </summary>
 public class SRAttendanceWindow : PopupWindow
 {
@@ -31,14 +31,16 @@ public class SRAttendanceWindow : PopupWindow
     void Awake()
     {
         Self = this;
-
+        mMainWindow = transform.FindChild("MainWindow").gameObject;
+        mNoticeWindow = transform.FindChild("NoticeWindow").gameObject;
+        mMessageLabel = transform.FindChild("MainWindow/Message").GetComponent<UILabel>();
     }
 
     void Start()
     {
         base.Start();
-        // Defaults to today, so with no saved value the window counts as due.
-        time = PlayerPrefs.GetInt("time", System.DateTime.Now.DayOfYear);//获取签到的时间，上次的时间
+        // With no saved value the window counts as due.
+        time = PlayerPrefs.GetInt("time", 0);//获取签到的时间，上次的时间
     }
 
     void Update()
@@ -51,7 +53,7 @@ public class SRAttendanceWindow : PopupWindow
         OutGameManager.IsshowA = false;
 
         // Day-of-year only: the same date in a later year also matches.
-        if (time == System.DateTime.Now.DayOfYear)
+        if (time != System.DateTime.Now.DayOfYear)
         {
             Main();
             base.Show();
@@ -85,6 +87,10 @@ public class SRAttendanceWindow : PopupWindow
 
     void Get()
     {
+        if (time == System.DateTime.Now.DayOfYear)
+        {
+            return;
+        }
         BonusTipWindow.Self.Show();
         day = PlayerPrefs.GetInt("getday");
         if (day == 0)
@@ -99,6 +105,12 @@ public class SRAttendanceWindow : PopupWindow
             Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, 3);
             Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, 2);
         }
+        // A round is 7 days; after day 7 the next sign-in is day 1 again.
+        PlayerPrefs.SetInt("getday", day % 7 + 1);
+        time = System.DateTime.Now.DayOfYear;
+        PlayerPrefs.SetInt("time", time);
+        //增加玩家的抽奖积分，每天增加签到20积分
+        NetModuleLocal.db.AddLotteryPoint(NetLocalDB.eGetLotteryType.Attendance, 20);
         getGift();
     }
 
@@ -177,8 +189,6 @@ public class SRAttendanceWindow : PopupWindow
                     SRUserData.Instance.mSpecialAttendanceRewardData.Add(specialArrayData);
                 }
         }
-        //增加玩家的抽奖积分，每天增加签到20积分
-        NetModuleLocal.db.AddLotteryPoint(NetLocalDB.eGetLotteryType.Attendance, 20);
     }
 
     /// <summary>
@@ -195,13 +205,12 @@ public class SRAttendanceWindow : PopupWindow
 
         day = PlayerPrefs.GetInt("getday");
         JsonData activity = JsonMapper.ToObject(fileContent);
-        // Grants only the normal reward of entry day-1; with getday 0 nothing matches and no table
-        // reward is granted.
+        // Grants the reward of entry day-1 that the slots show (special or normal).
         for (int i = 0; i <= activity.Count; i++)
         {
             if (i == day - 1)
             {
-                SRUserData.Instance.FlushGameItem(activity[day - 1]["itemValue"]["normal"]);
+                SRUserData.Instance.FlushGameItem(activity[day - 1]["itemValue"][SRUserData.Instance.isspecial == 1 ? "special" : "normal"]);
                 break;
             }
 

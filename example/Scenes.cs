@@ -62,8 +62,14 @@ public static class Scenes
 			EngineHost.Make("TopLayer/Anchor/QuitWindow", typeof(GameOutWindow));
 			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));
 			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
+			// the task list's slots start before their window hides itself
+			EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List", typeof(UIDraggablePanel));
+			for (int i = 0; i < 9; i++)
+				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/Slot" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
+			for (int i = 0; i < 7; i++)
+				EngineHost.Make("TopLayer/Anchor/SRAttendanceWindow/MainWindow/Day" + i, typeof(SRAttendanceSlot));
 		});
 		foreach (string level in new[] { "InGame", "Tutorial", "Tutorial2" })
 			EngineHost.RegisterScene(level, () =>

@@ -35,6 +35,12 @@ public class SRMainTaskSlot : MonoBehaviour
 	{
 		mTransform = transform;
 		mDragPanelContents = GetComponent<UIDragPanelContents>() as UIDragPanelContents;
+		mTaskDesLabel = mTransform.FindChild("TaskDes").GetComponent<UILabel>();
+		mCoutnLabel = mTransform.FindChild("Count").GetComponent<UILabel>();
+		mRewardLabel = mTransform.FindChild("Reward").GetComponent<UILabel>();
+		mProgressSprite = mTransform.FindChild("Progress").GetComponent<UISprite>();
+		mNofunObj = mTransform.FindChild("Nofun").gameObject;
+		mGetObj = mTransform.FindChild("Get").gameObject;
 	}
 	void Start () 
 	{
@@ -42,6 +48,9 @@ public class SRMainTaskSlot : MonoBehaviour
 		{
 			mSlots = new List<SRMainTaskSlot>();
 		}
+		// Slots start in list order; those of an earlier lobby are gone.
+		mSlots.RemoveAll(s => s == null);
+		mIndex = mSlots.Count;
 		mSlots.Add(this);
 		mStartListY = mTransform.localPosition.y;
 	}
@@ -164,7 +173,7 @@ public class SRMainTaskSlot : MonoBehaviour
 			SRMainTaskWindow.Self.Hide();
 			return;
 		}
-		NetModuleLocal.db.mNumDiamonds -= 20;
+		NetModuleLocal.db.NumDiamonds -= 20;
 		NetModuleLocal.db.Save();
 		StringReader stingreader = Helper.LoadTextAsset("Tables/maintask");
 		fileContent = stingreader.ReadToEnd ();

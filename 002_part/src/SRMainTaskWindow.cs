@@ -9,6 +9,7 @@ public class SRMainTaskWindow : PopupWindow
 	void Awake()
 	{
 		Self = this;
+		empty = transform.FindChild("Empty").gameObject;
 	}
 
 	void Start () 

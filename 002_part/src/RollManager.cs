@@ -254,6 +254,8 @@ public class RollManager : MonoBehaviour
 
         //非阻塞模式 只检查并完成时间
         checkStageHour();
+        // Characters are won and bought in the lobby, so their goal is checked here.
+        checkCharacter();
 
         genRewards();
     }

@@ -31,9 +31,10 @@ public class SRAttendanceWindow : PopupWindow
     void Awake()
     {
         Self = this;
-        mMainWindow = transform.FindChild("MainWindow").gameObject;
-        mNoticeWindow = transform.FindChild("NoticeWindow").gameObject;
-        mMessageLabel = transform.FindChild("MainWindow/Message").GetComponent<UILabel>();
+        mGiftBox = transform.FindChild("mGiftBox").gameObject;
+        mMainWindow = transform.FindChild("mMainWindow").gameObject;
+        mNoticeWindow = transform.FindChild("mNoticeWindow").gameObject;
+        mMessageLabel = transform.FindChild("mMainWindow/mMessageLabel").GetComponent<UILabel>();
     }
 
     void Start()

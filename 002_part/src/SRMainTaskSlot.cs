@@ -35,12 +35,13 @@ public class SRMainTaskSlot : MonoBehaviour
 	{
 		mTransform = transform;
 		mDragPanelContents = GetComponent<UIDragPanelContents>() as UIDragPanelContents;
-		mTaskDesLabel = mTransform.FindChild("TaskDes").GetComponent<UILabel>();
-		mCoutnLabel = mTransform.FindChild("Count").GetComponent<UILabel>();
-		mRewardLabel = mTransform.FindChild("Reward").GetComponent<UILabel>();
-		mProgressSprite = mTransform.FindChild("Progress").GetComponent<UISprite>();
-		mNofunObj = mTransform.FindChild("Nofun").gameObject;
-		mGetObj = mTransform.FindChild("Get").gameObject;
+		mIndex = int.Parse(name);
+		mTaskDesLabel = mTransform.FindChild("mTaskDesLabel").GetComponent<UILabel>();
+		mCoutnLabel = mTransform.FindChild("mCoutnLabel").GetComponent<UILabel>();
+		mRewardLabel = mTransform.FindChild("mRewardLabel").GetComponent<UILabel>();
+		mProgressSprite = mTransform.FindChild("mProgressSprite").GetComponent<UISprite>();
+		mNofunObj = mTransform.FindChild("mNofunObj").gameObject;
+		mGetObj = mTransform.FindChild("mGetObj").gameObject;
 	}
 	void Start () 
 	{
@@ -48,9 +49,6 @@ public class SRMainTaskSlot : MonoBehaviour
 		{
 			mSlots = new List<SRMainTaskSlot>();
 		}
-		// Slots start in list order; those of an earlier lobby are gone.
-		mSlots.RemoveAll(s => s == null);
-		mIndex = mSlots.Count;
 		mSlots.Add(this);
 		mStartListY = mTransform.localPosition.y;
 	}

@@ -9,7 +9,7 @@ public class SRMainTaskWindow : PopupWindow
 	void Awake()
 	{
 		Self = this;
-		empty = transform.FindChild("Empty").gameObject;
+		empty = transform.FindChild("empty").gameObject;
 	}
 
 	void Start () 

@@ -71,6 +71,10 @@ public static class Scenes
 				EngineHost.Make("TopLayer/Anchor/SRAttendanceWindow/mMainWindow/" + i, typeof(SRAttendanceSlot));
 			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));
 			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
+			// the task list's slots start before their window hides itself
+			EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List", typeof(UIDraggablePanel));
+			for (int i = 0; i < 9; i++)
+				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
 		});

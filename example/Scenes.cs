@@ -31,6 +31,14 @@ public static class Scenes
 		typeof(LevelUpWindow), typeof(WeeklyBestWindow), typeof(CandyRevelWindow),
 	};
 
+	// The lobby's scrolled lists: the panel and its first row.
+	static readonly (string, Type)[] sLobbyLists =
+	{
+		("TopLayer/Anchor/SRMailManager/SweetMailWindow/List", typeof(MailSweetySlot)),
+		("TopLayer/Anchor/SRMailManager/FriendMailWindow/List", typeof(MailFriendSlot)),
+		("TopLayer/Anchor/SRMailManager/SysMailWindow/List", typeof(MailSystemSlot)),
+	};
+
 	public static void Register()
 	{
 		EngineHost.RegisterScene("Boot", () => EngineHost.Make("BootLoader", typeof(BootLoader)));
@@ -64,6 +72,13 @@ public static class Scenes
 			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
+			for (int i = 0; i < 8; i++)
+				EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Ranking/List/" + i, typeof(FriendSlot));
+			foreach ((string list, Type row) in sLobbyLists)
+			{
+				EngineHost.Make(list, typeof(UIDraggablePanel));
+				EngineHost.Make(list + "/0", row);
+			}
 		});
 		foreach (string level in new[] { "InGame", "Tutorial", "Tutorial2" })
 			EngineHost.RegisterScene(level, () =>

@@ -39,6 +39,8 @@ public class MailSystemSlot : MonoBehaviour
 		mDragPanelContents = GetComponent<UIDragPanelContents>();
 		mName = mTransform.FindChild("name").GetComponent<UILabel>();
 		mContent = mTransform.FindChild("content").GetComponent<UILabel>();
+		mMailSprite = mTransform.FindChild("gift").GetComponent<UISprite>();
+		mLabel = mTransform.FindChild("gift/count").GetComponent<UILabel>();
 		mOriIndex = mIndex;
 		mFirstPosition = mTransform.localPosition;
     }

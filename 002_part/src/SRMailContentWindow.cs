@@ -25,6 +25,8 @@ public class SRMailContentWindow : PopupWindow
 		Self = this; 
 		mTitle = transform.FindChild("Title").GetComponent<UILabel>() as UILabel;
 		mContent = transform.FindChild("Desc").GetComponent<UILabel>() as UILabel;
+		mGiftSprite = transform.FindChild("Gift").GetComponent<UISprite>();
+		mLabel = transform.FindChild("Gift/Count").GetComponent<UILabel>();
 	} 
 	void Start () 
 	{
@@ -95,8 +97,8 @@ public class SRMailContentWindow : PopupWindow
 
 	
 	/// <summary>
-	/// Closing the window is what grants the rewards; every call adds all of mData.reward again, so
-	/// each close credits them once more.
+	/// Closing the window is what grants the rewards; they are emptied as they are credited, so a
+	/// second close grants nothing.
 	/// </summary>
 	public void Hide()
 	{
@@ -107,6 +109,7 @@ public class SRMailContentWindow : PopupWindow
 			Debug.Log("++++++get mail gift index : "+i +" _gift.type : "+temp.type+" , _gift.count :" +temp.count);
 			SRUserData.Instance.AddItem(temp);
 		}
+		mData.reward.Clear();
 		base.Hide();
 	}
 }

@@ -22,8 +22,21 @@ public class SRMailManager : PopupWindow
 	void Awake()
 	{
 		Self = this;
-		
-		
+		mEmptyRoot = transform.FindChild("Empty").gameObject;
+		SweetMailWindow = transform.FindChild("SweetMailWindow").gameObject;
+		FriendMailWindow = transform.FindChild("FriendMailWindow").gameObject;
+		SysMailWindow = transform.FindChild("SysMailWindow").gameObject;
+		// Each tab page carries the three tab buttons, each with its alert badge.
+		GameObject[] pages = { SweetMailWindow, FriendMailWindow, SysMailWindow };
+		SweetAlerts = new UILabel[3];
+		FriendAlerts = new UILabel[3];
+		SysAlerts = new UILabel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			SweetAlerts[i] = pages[i].transform.FindChild("Sweet/alert/Label").GetComponent<UILabel>();
+			FriendAlerts[i] = pages[i].transform.FindChild("Friend/alert/Label").GetComponent<UILabel>();
+			SysAlerts[i] = pages[i].transform.FindChild("Sys/alert/Label").GetComponent<UILabel>();
+		}
 	} 
 	
 	void Start () 
@@ -186,6 +199,7 @@ public class SRMailManager : PopupWindow
 	
 	void ReadAll()
 	{
+		LFServerManager.Instance.Send("mail/takeall", SRUserData.Instance.UserDataId, ReceiveAllPhyFunc, "phyCount", NetModuleLocal.db.NumEnergyCandies.ToString());
 	}
 	
 	/// <summary>
@@ -199,6 +213,7 @@ public class SRMailManager : PopupWindow
 		JsonData jd = JsonMapper.ToObject(_text);
 		if (jd["ret"].ToString()=="1000")
 		{
+			NetModuleLocal.db.NumEnergyCandies = (int)jd["data"]["phyPower"]["phyCount"];
 			Account.Instance.SetEnergyCandy((int)jd["data"]["phyPower"]["phyCount"]);
 			OutGameManager.Instance.SetLifeCount();
 		}

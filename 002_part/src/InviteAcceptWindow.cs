@@ -39,6 +39,8 @@ public class InviteAcceptWindow : PopupWindow
         req.InviteNickname = mData.Nickname;
         req.InviteSuid = mData.Suid;
         req.Accept = (short)1;
+        NetConn.Request(req, null, null, false);
+        NetReqWindow.Request(new InvitedFriendList2Req(), NetReqWindow.Self.OnInvitedFriendList);
 
         Hide();
     }

@@ -38,11 +38,12 @@ public class InviteDeleteWindow : PopupWindow
 
     void Send()
     {
-        // Built with accept 0 but never sent.
         AcceptFriendReq req = new AcceptFriendReq();
         req.InviteNickname = mData.Nickname;
         req.InviteSuid = mData.Suid;
         req.Accept = (short)0;
+        NetConn.Request(req, null, null, false);
+        NetReqWindow.Request(new InvitedFriendList2Req(), NetReqWindow.Self.OnInvitedFriendList);
 
         Hide();
     }

@@ -48,7 +48,13 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnInvitedFriendList(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.InviteFriends = ((InvitedFriendList2Res)rar.Res).InviteFriends;
+		InviteFriendSlot.UpdateList(Account.Instance.InviteFriends);
 	}
 
 	public void OnReview(NFUN.ReqAndRes rar)
@@ -98,11 +104,21 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnInviteFriend(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		SendOkWindow.Self.Show("已发送好友邀请");
 	}
 
 	public void OnSetMsgBlock(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.MyInfo.friendblocktype = ((SetMsgBlockReq)rar.Req).friendblocktype;
 	}
 }

@@ -11,6 +11,15 @@ public class SRNearPeopleSlot : MonoBehaviour {
 	public GameObject mBut;
 	public GameObject mButFun;
 	string m_id;
+
+	void Awake()
+	{
+		mName = transform.FindChild("Name").GetComponent<UILabel>();
+		mLevel = transform.FindChild("Level").GetComponent<UILabel>();
+		mIcon = transform.FindChild("Icon").GetComponent<UISprite>();
+		mBut = transform.FindChild("Add").gameObject;
+		mButFun = transform.FindChild("Sent").gameObject;
+	}
 	// Use this for initialization
 	void Start () 
 	{

@@ -84,6 +84,13 @@ public static class GameServer
 			return MailList(me);
 		case "mail/take":
 			return Store.TakeMail(me, Field(f, "mailId")) ? Ok(null) : Reply(1002, "邮件不存在", null);
+		case "mail/takeall":
+			// The candy mails are taken into the count the client sent.
+			JsonData phy = new JsonData();
+			phy["phyCount"] = int.Parse(Field(f, "phyCount")) + Store.Mails.RemoveAll(m => m.To == me.Id && m.From != "systemId");
+			JsonData taken = new JsonData();
+			taken["phyPower"] = phy;
+			return Ok(taken);
 		case "friend/list":
 			return FriendList(me);
 		case "friend/near":
@@ -103,6 +110,8 @@ public static class GameServer
 		case "friend/agreeall":
 			Store.AnswerRequests(me, null, true);
 			return Ok(null);
+		case "friend/sendphy":
+			return Store.SendCandy(me, Field(f, "friendId")) ? Ok(null) : Reply(1006, "不是好友", null);
 		case "friend/delete":
 			return Store.Unfriend(me, Field(f, "friendId")) ? Ok(null) : Reply(1006, "不是好友", null);
 		case "code/use":

@@ -149,6 +149,28 @@ public class GameServerStore
 		return answered.Count > 0;
 	}
 
+	// An energy candy to a friend: a candy mail to them, and the day it was sent in the sender's sendPhyArray.
+	public bool SendCandy(Player p, string friendId)
+	{
+		if (!p.Friends.Contains(friendId))
+			return false;
+		AddMail(friendId, p.Id, "能量糖果", string.Empty);
+		JsonData sent = p.Data["sendPhyArray"];
+		for (int i = 0; i < sent.Count; i++)
+		{
+			if (sent[i]["userId"].ToString() == friendId)
+			{
+				sent[i]["timestamp"] = Now();
+				return true;
+			}
+		}
+		JsonData entry = new JsonData();
+		entry["userId"] = friendId;
+		entry["timestamp"] = Now();
+		sent.Add(entry);
+		return true;
+	}
+
 	public bool Unfriend(Player p, string friendId)
 	{
 		Player f = Find(friendId);

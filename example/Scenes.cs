@@ -16,7 +16,7 @@ public static class Scenes
 		typeof(GiftBox_lyrewoman), typeof(GiftBoxredhatWindow), typeof(GiftTipsWindow), typeof(InviteAcceptWindow),
 		typeof(InviteDeleteWindow), typeof(InviteSendWindow), typeof(MailNoticeWindow), typeof(MessageWindow),
 		typeof(NewLotteryWindow), typeof(OkWindow), typeof(OptionWindow), typeof(QnAWindow), typeof(SRAddSweetFriendWindow),
-		typeof(SRAttendanceWindow), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
+		typeof(SRAttendanceWindow), typeof(SRGiftCodeResult), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
 		typeof(SRMainTaskWindow), typeof(SRPartnerGiftWindow), typeof(SRPlayerInfoWindow), typeof(SRSysNoticeManager),
 		typeof(SRUserHeadWindow), typeof(SendOkWindow), typeof(SubTutorialWindow), typeof(TheCountTipsWindow),
 		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialWindow),
@@ -37,6 +37,7 @@ public static class Scenes
 		("TopLayer/Anchor/SRMailManager/SweetMailWindow/List", typeof(MailSweetySlot)),
 		("TopLayer/Anchor/SRMailManager/FriendMailWindow/List", typeof(MailFriendSlot)),
 		("TopLayer/Anchor/SRMailManager/SysMailWindow/List", typeof(MailSystemSlot)),
+		("TopLayer/Anchor/WorldGameFriendWindows/List", typeof(GameFriendSlot)),
 	};
 
 	public static void Register()

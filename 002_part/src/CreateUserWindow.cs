@@ -10,6 +10,6 @@ public class CreateUserWindow : PopupWindow
 
 	public void SelHead(int headId)
 	{
-		throw new System.NotImplementedException("skeleton");
+		m_SelHeadId = headId;
 	}
 }

@@ -17,6 +17,8 @@ public class SRGiftCodeResult : PopupWindow
 	void Awake()
 	{
         Self = this;
+        mFailLabel = transform.FindChild("Fail").gameObject;
+        mContentLabel = transform.FindChild("Content").GetComponent<UILabel>();
 	}
 
 	void Start()

@@ -12,7 +12,7 @@ public class SRGiftCodeWindow : PopupWindow
 	void Awake()
 	{
 		Self = this;
-
+		InputLabel = transform.FindChild("Input").GetComponent<UIInput>();
 	}
 
 	void Start () 

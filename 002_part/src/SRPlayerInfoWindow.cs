@@ -22,6 +22,18 @@ public class SRPlayerInfoWindow : PopupWindow {
     void Awake()
     {
         Self = this;
+        Transform t = transform;
+        mNameLabel = t.FindChild("Name").GetComponent<UILabel>();
+        mLvLabel = t.FindChild("Lv").GetComponent<UILabel>();
+        mIDLabel = t.FindChild("ID").GetComponent<UILabel>();
+        mScoresLabel = t.FindChild("Score").GetComponent<UILabel>();
+        mGoldLabel = t.FindChild("Gold").GetComponent<UILabel>();
+        mNameBtn = t.FindChild("NameBtn").GetComponent<UIButton>();
+        mHead = t.FindChild("Head").GetComponent<UISprite>();
+        mModelRoot = t.FindChild("ModelRoot").gameObject;
+        mHeadBtn = t.FindChild("HeadBtn").gameObject;
+        InputLabel = t.FindChild("Input").GetComponent<UIInput>();
+        Deletefriend = t.FindChild("Delete").GetComponent<UIButton>();
     }
 
 	// Use this for initialization

@@ -450,6 +450,7 @@ public class SRUserData : MonoBehaviour
             }
             LBSlot selfLBSlot = GetSelfLBSlot(1, true);
             mFirendLBData.Add(selfLBSlot);
+            NetModuleLocal.db.FriendLBData = _text;
             return;
         }
 

@@ -31,7 +31,7 @@ public static class Scenes
 		typeof(LevelUpWindow), typeof(WeeklyBestWindow), typeof(CandyRevelWindow),
 	};
 
-	// The lobby's scrolled lists: the panel and its first row.
+	// The lobby's scrolled lists: the panel and its nine rows.
 	static readonly (string, Type)[] sLobbyLists =
 	{
 		("TopLayer/Anchor/SRMailManager/SweetMailWindow/List", typeof(MailSweetySlot)),
@@ -87,7 +87,8 @@ public static class Scenes
 			foreach ((string list, Type row) in sLobbyLists)
 			{
 				EngineHost.Make(list, typeof(UIDraggablePanel));
-				EngineHost.Make(list + "/0", row);
+				for (int i = 0; i < 9; i++)
+					EngineHost.Make(list + "/" + i, row);
 			}
 		});
 		foreach (string level in new[] { "InGame", "Tutorial", "Tutorial2" })

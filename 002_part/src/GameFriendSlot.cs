@@ -47,6 +47,7 @@ public class GameFriendSlot : MonoBehaviour
     {
         mInfo = null;
         mTransform = transform;
+        mIndex = int.Parse(name);
         BG = mTransform.FindChild("BG").GetComponent<UISprite>();
         mSelfName = mTransform.FindChild("Info/selfName").GetComponent<UILabel>();
         mScore = mTransform.FindChild("Info/Score").GetComponent<UILabel>();

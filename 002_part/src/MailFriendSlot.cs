@@ -40,7 +40,8 @@ public class MailFriendSlot : MonoBehaviour
 		mName = mTransform.FindChild("title").GetComponent<UILabel>();
 		mContent = mTransform.FindChild("content").GetComponent<UILabel>();
         mHead = mTransform.FindChild("head").GetComponent<UISprite>();
-		// The inspector-set index is the slot's home row; ResetAll returns here.
+		mIndex = int.Parse(name);
+		// The index (the row's name) is the slot's home row; ResetAll returns here.
 		mOriIndex = mIndex;
 		mFirstPosition = mTransform.localPosition;
     }

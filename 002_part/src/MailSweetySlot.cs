@@ -37,6 +37,7 @@ public class MailSweetySlot : MonoBehaviour
         mDragPanelContents = GetComponent<UIDragPanelContents>();
         mName = mTransform.FindChild("name").GetComponent<UILabel>();
         mContent = mTransform.FindChild("content").GetComponent<UILabel>();
+        mIndex = int.Parse(name);
         mOriIndex = mIndex;
         mFirstPosition = mTransform.localPosition;
     }

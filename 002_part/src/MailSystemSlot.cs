@@ -41,6 +41,7 @@ public class MailSystemSlot : MonoBehaviour
 		mContent = mTransform.FindChild("content").GetComponent<UILabel>();
 		mMailSprite = mTransform.FindChild("gift").GetComponent<UISprite>();
 		mLabel = mTransform.FindChild("gift/count").GetComponent<UILabel>();
+		mIndex = int.Parse(name);
 		mOriIndex = mIndex;
 		mFirstPosition = mTransform.localPosition;
     }

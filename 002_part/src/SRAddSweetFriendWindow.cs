@@ -61,11 +61,6 @@ public class SRAddSweetFriendWindow : PopupWindow
     void Awake()
 	{
         Self = this;
-        SelectFriendWindow = transform.FindChild("SelectFriendWindow").gameObject;
-        InputIdWindow = transform.FindChild("InputIdWindow").gameObject;
-        AddFriendById = transform.FindChild("AddFriendById").gameObject;
-        MyIdLabel = transform.FindChild("InputIdWindow/MyId").GetComponent<UILabel>();
-        InputLabel = transform.FindChild("InputIdWindow/Input").GetComponent<UIInput>();
         // Grid children must be named "0" to "19"; a missing one throws here.
         for (int i = 0; i < 20; i++)
         {

@@ -16,7 +16,7 @@ public static class Scenes
 		typeof(GiftBox_lyrewoman), typeof(GiftBoxredhatWindow), typeof(GiftTipsWindow), typeof(InviteAcceptWindow),
 		typeof(InviteDeleteWindow), typeof(InviteSendWindow), typeof(MailNoticeWindow), typeof(MessageWindow),
 		typeof(NewLotteryWindow), typeof(OkWindow), typeof(OptionWindow), typeof(QnAWindow), typeof(SRAddSweetFriendWindow),
-		typeof(SRAttendanceWindow), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
+		typeof(SRAttendanceWindow), typeof(SRGiftCodeResult), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
 		typeof(SRMainTaskWindow), typeof(SRPartnerGiftWindow), typeof(SRPlayerInfoWindow), typeof(SRSysNoticeManager),
 		typeof(SRUserHeadWindow), typeof(SendOkWindow), typeof(SubTutorialWindow), typeof(TheCountTipsWindow),
 		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialPictureWindow), typeof(TutorialWindow),
@@ -29,6 +29,15 @@ public static class Scenes
 		typeof(FirstAskWindow), typeof(AskWalkTagWindow), typeof(AskWalktagWindows), typeof(AskLastrunWindow),
 		typeof(AskLastRunWindows), typeof(MianFeiLastRunWindows), typeof(MianfeiLastRunWindows1), typeof(MyBestWindow),
 		typeof(LevelUpWindow), typeof(WeeklyBestWindow), typeof(CandyRevelWindow),
+	};
+
+	// The lobby's scrolled lists: the panel and its nine rows.
+	static readonly (string, Type)[] sLobbyLists =
+	{
+		("TopLayer/Anchor/SRMailManager/SweetMailWindow/List", typeof(MailSweetySlot)),
+		("TopLayer/Anchor/SRMailManager/FriendMailWindow/List", typeof(MailFriendSlot)),
+		("TopLayer/Anchor/SRMailManager/SysMailWindow/List", typeof(MailSystemSlot)),
+		("TopLayer/Anchor/WorldGameFriendWindows/List", typeof(GameFriendSlot)),
 	};
 
 	public static void Register()
@@ -77,6 +86,14 @@ public static class Scenes
 				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
+			for (int i = 0; i < 8; i++)
+				EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Ranking/List/" + i, typeof(FriendSlot));
+			foreach ((string list, Type row) in sLobbyLists)
+			{
+				EngineHost.Make(list, typeof(UIDraggablePanel));
+				for (int i = 0; i < 9; i++)
+					EngineHost.Make(list + "/" + i, row);
+			}
 		});
 		foreach (string level in new[] { "InGame", "Tutorial", "Tutorial2" })
 			EngineHost.RegisterScene(level, () =>

@@ -39,6 +39,9 @@ public class MailSystemSlot : MonoBehaviour
 		mDragPanelContents = GetComponent<UIDragPanelContents>();
 		mName = mTransform.FindChild("name").GetComponent<UILabel>();
 		mContent = mTransform.FindChild("content").GetComponent<UILabel>();
+		mMailSprite = mTransform.FindChild("gift").GetComponent<UISprite>();
+		mLabel = mTransform.FindChild("gift/count").GetComponent<UILabel>();
+		mIndex = int.Parse(name);
 		mOriIndex = mIndex;
 		mFirstPosition = mTransform.localPosition;
     }

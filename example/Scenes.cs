@@ -16,10 +16,10 @@ public static class Scenes
 		typeof(GiftBox_lyrewoman), typeof(GiftBoxredhatWindow), typeof(GiftTipsWindow), typeof(InviteAcceptWindow),
 		typeof(InviteDeleteWindow), typeof(InviteSendWindow), typeof(MailNoticeWindow), typeof(MessageWindow),
 		typeof(NewLotteryWindow), typeof(OkWindow), typeof(OptionWindow), typeof(QnAWindow), typeof(SRAddSweetFriendWindow),
-		typeof(SRAttendanceWindow), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
+		typeof(SRAttendanceWindow), typeof(SRGiftCodeResult), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
 		typeof(SRMainTaskWindow), typeof(SRPartnerGiftWindow), typeof(SRPlayerInfoWindow), typeof(SRSysNoticeManager),
 		typeof(SRUserHeadWindow), typeof(SendOkWindow), typeof(SubTutorialWindow), typeof(TheCountTipsWindow),
-		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialWindow),
+		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialPictureWindow), typeof(TutorialWindow),
 		typeof(UpgradeTipsWindow), typeof(WalktagWindow), typeof(WeekRankWindow), typeof(WorldGameFriendWindows),
 	};
 
@@ -29,6 +29,15 @@ public static class Scenes
 		typeof(FirstAskWindow), typeof(AskWalkTagWindow), typeof(AskWalktagWindows), typeof(AskLastrunWindow),
 		typeof(AskLastRunWindows), typeof(MianFeiLastRunWindows), typeof(MianfeiLastRunWindows1), typeof(MyBestWindow),
 		typeof(LevelUpWindow), typeof(WeeklyBestWindow), typeof(CandyRevelWindow),
+	};
+
+	// The lobby's scrolled lists: the panel and its nine rows.
+	static readonly (string, Type)[] sLobbyLists =
+	{
+		("TopLayer/Anchor/SRMailManager/SweetMailWindow/List", typeof(MailSweetySlot)),
+		("TopLayer/Anchor/SRMailManager/FriendMailWindow/List", typeof(MailFriendSlot)),
+		("TopLayer/Anchor/SRMailManager/SysMailWindow/List", typeof(MailSystemSlot)),
+		("TopLayer/Anchor/WorldGameFriendWindows/List", typeof(GameFriendSlot)),
 	};
 
 	public static void Register()
@@ -52,6 +61,7 @@ public static class Scenes
 		EngineHost.RegisterScene("OutGame", () =>
 		{
 			EngineHost.Make("OutGameManager", typeof(OutGameManager));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/Top/LevelMaxTextRoot", typeof(TweenScale));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/TheCountdown", typeof(TheCountdown));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/shopflag", typeof(shopflag));
 			EngineHost.Make("SRPayManager", typeof(SRPayManager));
@@ -59,17 +69,37 @@ public static class Scenes
 			for (int i = 0; i < 5; i++)
 				EngineHost.Make("TopLayer/Anchor/Back" + i, typeof(UITopBack));
 			EngineHost.Make("TopLayer/Anchor/NetReqWindow", typeof(NetReqWindow));
-			EngineHost.Make("TopLayer/Anchor/QuitWindow", typeof(GameOutWindow));
+			EngineHost.Make("TopLayer/Anchor/GameOutWindow", typeof(GameOutWindow));
+			for (int i = 0; i < 5; i++)
+			{
+				EngineHost.Make("ListRoot/CharacterList/Anchor/Offset/" + i, typeof(CharacterSlot));
+				EngineHost.Make("ListRoot/PartnerList/Anchor/Offset/" + i, typeof(PartnerSlot));
+				EngineHost.Make("ListRoot/WalkTagCharacterList/Anchor/Offset/" + i, typeof(WalkTagSlot));
+			}
+			for (int i = 0; i < 7; i++)
+				EngineHost.Make("TopLayer/Anchor/SRAttendanceWindow/mMainWindow/" + i, typeof(SRAttendanceSlot));
 			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));
 			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
+			// the task list's slots start before their window hides itself
+			EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List", typeof(UIDraggablePanel));
+			for (int i = 0; i < 9; i++)
+				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
+			for (int i = 0; i < 8; i++)
+				EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Ranking/List/" + i, typeof(FriendSlot));
+			foreach ((string list, Type row) in sLobbyLists)
+			{
+				EngineHost.Make(list, typeof(UIDraggablePanel));
+				for (int i = 0; i < 9; i++)
+					EngineHost.Make(list + "/" + i, row);
+			}
 		});
 		foreach (string level in new[] { "InGame", "Tutorial", "Tutorial2" })
 			EngineHost.RegisterScene(level, () =>
 			{
 				EngineHost.Make("InGameManager", typeof(InGameManager));
-				EngineHost.Make("Character", typeof(Character));
+				EngineHost.Make("Character");
 				EngineHost.Make("LevelViewer", typeof(LevelViewer));
 				EngineHost.Make("SRPayManager", typeof(SRPayManager));
 				EngineHost.Make("RollManager", typeof(RollManager));
@@ -78,6 +108,9 @@ public static class Scenes
 					EngineHost.Make("UI Root/Camera/CenterAnchor/TutorialPictureWindow", typeof(TutorialPictureWindow));
 				foreach (Type t in sRunWindows)
 					EngineHost.Make("UI Root/Camera/CenterAnchor/" + t.Name, t);
+				EngineHost.Make("UI Root/Camera/CenterAnchor/ResultWindow", typeof(TweenScale));
+				for (int i = 0; i < 5; i++)
+					EngineHost.Make("UI Root/Camera/CenterAnchor/Back" + i, typeof(UITopBack));
 			});
 		EngineHost.RegisterScene("RetourToGate", () => EngineHost.Make("RetourToGate", typeof(RetourToGate)));
 	}

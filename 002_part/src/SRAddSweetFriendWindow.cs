@@ -65,10 +65,16 @@ public class SRAddSweetFriendWindow : PopupWindow
         for (int i = 0; i < 20; i++)
         {
             SRNearPeopleSlot temp = transform.FindChild("SelectFriendWindow/List/Grid/" + i).GetComponent<SRNearPeopleSlot>();
+            temp.m_index = i;
             mNearPeopleSlots.Add(temp);
         }
 
         m_SearchPeople = transform.FindChild("AddFriendById/slot").GetComponent<SRNearPeopleSlot>();
+        SelectFriendWindow = transform.FindChild("SelectFriendWindow").gameObject;
+        InputIdWindow = transform.FindChild("InputIdWindow").gameObject;
+        AddFriendById = transform.FindChild("AddFriendById").gameObject;
+        MyIdLabel = transform.FindChild("MyIdLabel").GetComponent<UILabel>();
+        InputLabel = transform.FindChild("InputIdWindow/InputLabel").GetComponent<UIInput>();
         MyIdLabel.text = SRUserData.Instance.UserGameId;
         ShowSelectFriendLayer();
 	}

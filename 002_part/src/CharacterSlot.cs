@@ -20,6 +20,10 @@ public class CharacterSlot : MonoBehaviour
 	GameObject mInfo;
 	GameObject mSelectButton;
 	GameObject mSelectedButton;
+	GameObject mBuyButton;
+	GameObject mLevelUpButton;
+	UILabel mBuyCost;
+	UILabel mLevelUpCost;
 	GameObject mModel;
 	tk2dSpineAnimation mAnimation;
 	Transform mDraggableCamera;
@@ -36,6 +40,10 @@ public class CharacterSlot : MonoBehaviour
 		mLevel = tm.FindChild("Info/Level").GetComponent<UILabel>();
 		mSelectButton = tm.FindChild("Info/SelectButton").gameObject;
 		mSelectedButton = tm.FindChild("Info/SelectedButton").gameObject;
+		mBuyButton = tm.FindChild("BuyButton").gameObject;
+		mBuyCost = tm.FindChild("BuyButton/Text").GetComponent<UILabel>();
+		mLevelUpButton = tm.FindChild("Info/LevelUpButton").gameObject;
+		mLevelUpCost = tm.FindChild("Info/LevelUpButton/Text").GetComponent<UILabel>();
 		mDraggableCamera = tm.parent.parent.parent.FindChild("View Camera");
 	}
 
@@ -174,6 +182,34 @@ public class CharacterSlot : MonoBehaviour
 		bool selected = Account.Instance.SelectCharacter.Data.ID == mData.ID;
 		mSelectButton.SetActive(!selected);
 		mSelectedButton.SetActive(selected);
+		// C_upcostLv[i] is the cost from level i, 0 being the purchase; characters with a condition
+		// text are not sold here.
+		int[] costs = SysTable.Get<SysTable.CHARACTERSKILL>(mData.CharacterSkill).C_upcostLv;
+		string condition;
+		mBuyButton.SetActive(level == 0 && mData.OpenCondition(out condition));
+		mLevelUpButton.SetActive(level > 0 && level < costs.Length);
+		mBuyCost.text = mLevelUpCost.text = string.Format("{0:N0}", costs[Mathf.Min(level, costs.Length - 1)]);
+	}
+
+	void BuyCharacter()
+	{
+		Request(new BuyCharacterReq() { Sid = mData.ID }, NetReqWindow.Self.OnBuyCharacter);
+	}
+
+	void LevelUpCharacter()
+	{
+		Request(new LevelUpCharacterReq() { Sid = mData.ID }, NetReqWindow.Self.OnLevelUpCharacter);
+	}
+
+	// The coins are checked before the request, as the shop's other coin purchases are.
+	void Request(Protocol.Protocol req, NetConn.HandlerFunc handler)
+	{
+		if (SysTable.Get<SysTable.CHARACTERSKILL>(mData.CharacterSkill).C_upcostLv[Account.Instance.GetCharacterLv(mData.ID)] > Account.Instance.Coin)
+		{
+			MessageWindow.Self.Show("通知", StringTable.Get(348), OutGameManager.Instance.gameObject, "GoCoinShop", -50.0f, "button_font_buy");
+			return;
+		}
+		NetReqWindow.Request(req, handler);
 	}
 
 	void SelectCharacter()

@@ -21,4 +21,15 @@ public class CoinSlot : MonoBehaviour
 		mName.text = mData.Name;
 		mCost.text = string.Format("{0:N0}", mData.Price);
 	}
+
+	// The packs are paid in diamonds.
+	void Buy()
+	{
+		if (mData.Price > Account.Instance.Cash)
+		{
+			MessageWindow.Self.Show("通知", StringTable.Get(349), OutGameManager.Instance.gameObject, "GoGemShop", -50.0f, "button_font_buy");
+			return;
+		}
+		NetReqWindow.Request(new BuyProductReq() { Sid = mData.ID }, NetReqWindow.Self.OnBuyProduct);
+	}
 }

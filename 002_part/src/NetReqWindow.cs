@@ -209,6 +209,41 @@ public class NetReqWindow : MonoBehaviour
 		CharacterSlot.ResetSlots();
 	}
 
+	public void OnLevelUpCandymon(NFUN.ReqAndRes rar)
+	{
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		LevelUpCandymonRes res = rar.Res as LevelUpCandymonRes;
+		Account.Instance.SetPartnerLv(res.Sid, res.Level);
+		Account.Instance.SetCoin(res.MyCoin);
+		if (Account.Instance.SelectPartner.Data.ID == res.Sid)
+		{
+			Account.Instance.SelectPartner.SkillLevel = res.Level;
+		}
+		OutGameManager.Instance.SetCoin();
+		PartnerSlot.ResetSlots();
+	}
+
+	public void OnBuyProduct(NFUN.ReqAndRes rar)
+	{
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		BuyProductRes res = rar.Res as BuyProductRes;
+		Account.Instance.SetCoin(res.MyCoin);
+		Account.Instance.SetDiamond(res.MyDiamond);
+		Account.Instance.SetEnergyCandy(res.MyEnergyCandy);
+		OutGameManager.Instance.SetCoin();
+		OutGameManager.Instance.SetCash();
+		OutGameManager.Instance.SetLifeCount();
+		OutGameManager.Instance.ShowBuyOkWindow();
+	}
+
 	// After a shop reply the open buy window shows the new level, count and cost, its buttons back on.
 	static void UpdateBuyWindow(PopupWindow window)
 	{

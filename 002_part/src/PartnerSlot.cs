@@ -19,6 +19,8 @@ public class PartnerSlot : MonoBehaviour
 	GameObject mInfo;
 	GameObject mSelectButton;
 	GameObject mSelectedButton;
+	GameObject mLevelUpButton;
+	UILabel mLevelUpCost;
 	GameObject mModel;
 	tk2dSpineAnimation mAnimation;
 	Transform mDraggableCamera;
@@ -35,6 +37,8 @@ public class PartnerSlot : MonoBehaviour
 		mLevel = tm.FindChild("Info/Level").GetComponent<UILabel>();
 		mSelectButton = tm.FindChild("Info/SelectButton").gameObject;
 		mSelectedButton = tm.FindChild("Info/SelectedButton").gameObject;
+		mLevelUpButton = tm.FindChild("Info/LevelUpButton").gameObject;
+		mLevelUpCost = tm.FindChild("Info/LevelUpButton/Text").GetComponent<UILabel>();
 		mDraggableCamera = tm.parent.parent.parent.FindChild("View Camera");
 	}
 
@@ -152,6 +156,20 @@ public class PartnerSlot : MonoBehaviour
 		bool selected = Account.Instance.SelectPartner.Data.ID == mData.ID;
 		mSelectButton.SetActive(!selected);
 		mSelectedButton.SetActive(selected);
+		// P_upcostLv[i] is the cost from level i
+		int[] costs = SysTable.Get<SysTable.PARTNERSKILL>(mData.Skill).P_upcostLv;
+		mLevelUpButton.SetActive(level > 0 && level < costs.Length);
+		mLevelUpCost.text = string.Format("{0:N0}", costs[Mathf.Min(level, costs.Length - 1)]);
+	}
+
+	void LevelUpCandymon()
+	{
+		if (SysTable.Get<SysTable.PARTNERSKILL>(mData.Skill).P_upcostLv[Account.Instance.GetPartnerLv(mData.ID)] > Account.Instance.Coin)
+		{
+			MessageWindow.Self.Show("通知", StringTable.Get(348), OutGameManager.Instance.gameObject, "GoCoinShop", -50.0f, "button_font_buy");
+			return;
+		}
+		NetReqWindow.Request(new LevelUpCandymonReq() { Sid = mData.ID }, NetReqWindow.Self.OnLevelUpCandymon);
 	}
 
 	void SelectCandymon()

@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby shop: ability upgrades, boosters, characters, the pet draw, gift bags; each purchase kept over a restart.
+public class ShopTests
+{
+	static GameObject Lobby
+	{
+		get { return GameObject.Find("OutGameManager"); }
+	}
+
+	// What the saved db holds of the shop, read again in a second launch on the same device.
+	static string Saved(string device)
+	{
+		if (device != null)
+			Play.ToLobby(device);
+		NetLocalDB d = NetModuleLocal.db;
+		return d.NumCoins + " " + d.NumDiamonds + " " + d.PointUpLevel + " " + (d.GetItem(1) == null ? 0 : d.GetItem(1).Count) + " "
+			+ d.CharacterInven.Count + " " + d.CandymonInven.Count + " " + d.CandymonInven.FindAll(c => c.Level > 1).Count + " " + string.Join("", d.GiftBagsState);
+	}
+
+	static void AssertKept(string body)
+	{
+		string device = Launch.NewDevice();
+		string saved = (string)Launch.Run(typeof(ShopTests), body, device);
+		Assert.Equal(saved, Launch.Run(typeof(ShopTests), nameof(Saved), device));
+	}
+
+	[Fact]
+	public void AnUpgradeBoughtRaisesItsLevelByOneAndTakesItsPrice()
+	{
+		AssertKept(nameof(Upgrade));
+	}
+
+	static string Upgrade(string device)
+	{
+		// candy points level 2 costs 500
+		Play.ToLobby(device, db => db.NumCoins = 1200);
+		Lobby.SendMessage("CandyPointUpgradePopup");
+		Assert.Equal("500", BuyAbWindow.Self.mBuyItemCost.text);
+		Lobby.SendMessage("BuyShopItem");
+		EngineHost.Frames(5);
+		Assert.Equal(2, Account.Instance.PointUpLv);
+		Assert.Equal(700, Account.Instance.Coin);
+		Assert.Equal("LV.2", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Root/PlayMenu/CandyPointUpButton/Level").text);
+		// the open window moves on to the next level
+		Assert.Equal("3", BuyAbWindow.Self.mNewLevel.text);
+		return Saved(null);
+	}
+
+	[Fact]
+	public void ABoosterBoughtShowsItsNewCount()
+	{
+		AssertKept(nameof(Booster));
+	}
+
+	static string Booster(string device)
+	{
+		// the EXP booster costs 500
+		Play.ToLobby(device, db => db.NumCoins = 1200);
+		Lobby.SendMessage("BoostItem1Popup");
+		Lobby.SendMessage("BuyShopItem");
+		EngineHost.Frames(5);
+		Lobby.SendMessage("BuyShopItem");
+		EngineHost.Frames(5);
+		Assert.Equal(2, Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.EXPx2));
+		Assert.Equal(200, Account.Instance.Coin);
+		Assert.Equal("2", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Root/PlayMenu/BoostButton01/Count/Count").text);
+		Assert.Equal("2", BuyWindow.Self.mCountText.text);
+		return Saved(null);
+	}
+
+	[Fact]
+	public void ACharacterBoughtAppearsInTheList()
+	{
+		AssertKept(nameof(Character));
+	}
+
+	static string Character(string device)
+	{
+		// character 3 is sold for its first level's cost, 500 coins
+		Play.ToLobby(device, db => db.NumCoins = 1200);
+		Lobby.SendMessage("GoCharacterShop");
+		EngineHost.Frames(5);
+		GameObject slot = GameObject.Find("ListRoot/CharacterList/Anchor/Offset/" + CharacterSlot.mDatas.FindIndex(d => d.ID == 3));
+		slot.SendMessage("BuyCharacter");
+		EngineHost.Frames(5);
+		Assert.Equal(1, Account.Instance.GetCharacterLv(3));
+		Assert.Equal(700, Account.Instance.Coin);
+		// owned characters come first: it is the second, with its level shown
+		Assert.Equal(3, CharacterSlot.mDatas[1].ID);
+		Assert.Equal("1", Play.Find<UILabel>("ListRoot/CharacterList/Anchor/Offset/1/Info/Level").text);
+		return Saved(null);
+	}
+
+	[Fact]
+	public void APetDrawAddsAPetOrLevelsOne()
+	{
+		AssertKept(nameof(PetDraw));
+	}
+
+	static string PetDraw(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 3500);
+		int pets = Account.Instance.MyPartners().Count, levels = PartnerLevels();
+		Lobby.SendMessage("ShopCandymonBuy");
+		Lobby.SendMessage("CandyMonBuy1");
+		EngineHost.Frames(5);
+		Assert.Equal(500, Account.Instance.Coin);
+		Assert.True(CandymonPickOkWindow.Self.IsShow ? Account.Instance.MyPartners().Count == pets + 1 : PartnerLevels() == levels + 1);
+		return Saved(null);
+	}
+
+	static int PartnerLevels()
+	{
+		return Account.Instance.MyPartners().ConvertAll(p => (int)p.Level).Sum();
+	}
+}

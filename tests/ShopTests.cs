@@ -117,4 +117,70 @@ public class ShopTests
 	{
 		return Account.Instance.MyPartners().ConvertAll(p => (int)p.Level).Sum();
 	}
+
+	[Fact]
+	public void APaidGiftBagGrantsItsContentOnlyWhenPaidAndOnce()
+	{
+		AssertKept(nameof(GiftBag));
+	}
+
+	static string GiftBag(string device)
+	{
+		// today's time-limited gift is the first, the lyre-woman bag
+		Play.ToLobby(device, db =>
+		{
+			db.giftcount = 1;
+			db.gifttime = DateTime.Now.DayOfYear;
+		});
+		GameObject window = GameObject.Find("TopLayer/Anchor/GiftBox_lyrewoman");
+		string before = Saved(null);
+		Lobby.SendMessage("TimeLimitGift");
+		EngineHost.Wait(0.2f);
+		Assert.True(GiftBox_lyrewoman.Self.IsShow);
+		window.SendMessage("Buy");
+		EngineHost.Frames(5);
+		GameObject.Find("SysDlg_OK").SendMessage("OnOk");
+		Assert.Equal(before, Saved(null));
+
+		int coins = Account.Instance.Coin;
+		BillingActivity.PayNext = true;
+		Lobby.SendMessage("TimeLimitGift");
+		EngineHost.Wait(0.2f);
+		window.SendMessage("Buy");
+		EngineHost.Frames(5);
+		Assert.Equal(coins + 18888, Account.Instance.Coin);
+		Assert.Equal(1, Account.Instance.GetCharacterLv(12));
+		Assert.Equal(1, Account.Instance.GetPartnerLv(10));
+		Assert.Equal("1", NetModuleLocal.db.GiftBagsState[21]);
+
+		// bought: a second tap is refused and nothing is charged or granted
+		string bought = Saved(null);
+		BillingActivity.PayNext = true;
+		window.SendMessage("Buy");
+		GameObject.Find("SysDlg_OK").SendMessage("OnOk");
+		Assert.True(BillingActivity.PayNext);
+		Assert.Equal(bought, Saved(null));
+		return bought;
+	}
+
+	[Fact]
+	public void ABundlesBoostersComeWithItsPaymentAndCostNoCoins()
+	{
+		Launch.Run(typeof(ShopTests), nameof(BundleBoosters), Launch.NewDevice());
+	}
+
+	static void BundleBoosters(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 100);
+		// the lamp bag as the lottery wheel offers it (RollManager.ShowGiftbox)
+		Lobby.SendMessage("ShowLottery");
+		GiftBox1yuanWindow.Self.Show();
+		BillingActivity.PayNext = true;
+		GiftBox1yuanWindow.Self.SendMessage("Buy");
+		EngineHost.Frames(5);
+		Assert.Equal(100 + 18888, Account.Instance.Coin);
+		Assert.Equal(1, Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.WALKTAG));
+		Assert.Equal(1, Account.Instance.GetPartnerLv(21));
+		Assert.False(OutGameManager.isShopItem);
+	}
 }

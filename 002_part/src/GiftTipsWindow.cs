@@ -13,6 +13,7 @@ public class GiftTipsWindow : PopupWindow
     void Awake()
     {
         Self = this;
+        mContent = transform.FindChild("Content").GetComponent<UILabel>();
     }
     /// <summary>
     /// Shows the text, then hides after the delay, 0.5 s by default.

@@ -84,6 +84,9 @@ public static class Scenes
 			EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List", typeof(UIDraggablePanel));
 			for (int i = 0; i < 9; i++)
 				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
+			// the gift pets' slots, one a SRUserData.mGiftPartnerArr entry, start before their window hides itself
+			for (int i = 0; i < 2; i++)
+				EngineHost.Make("TopLayer/Anchor/SRPartnerGiftWindow/" + i, typeof(SRGiftPartnerSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
 			for (int i = 0; i < 8; i++)

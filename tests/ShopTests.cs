@@ -119,6 +119,26 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ACoinPackIsBoughtWithDiamonds()
+	{
+		AssertKept(nameof(CoinPack));
+	}
+
+	static string CoinPack(string device)
+	{
+		// the first pack: 10000 coins for 20 diamonds
+		Play.ToLobby(device, db => db.NumDiamonds = 25);
+		Lobby.SendMessage("GoCoinShop");
+		EngineHost.Frames(5);
+		GameObject.Find("ListRoot/CoinList/Anchor/Offset").GetComponentsInChildren<CoinSlot>()[0].SendMessage("Buy");
+		EngineHost.Frames(5);
+		Assert.Equal(10000, Account.Instance.Coin);
+		Assert.Equal(5, Account.Instance.Cash);
+		Assert.Equal("10,000", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Top/CoinBar/Label").text);
+		return Saved(null);
+	}
+
+	[Fact]
 	public void APaidGiftBagGrantsItsContentOnlyWhenPaidAndOnce()
 	{
 		AssertKept(nameof(GiftBag));

@@ -38,6 +38,7 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 	void Start () 
 	{
 		Transform ts = transform;
+		mIndex = int.Parse(name);
 		
 		mName = ts.FindChild("Name").GetComponent<UILabel>() as UILabel;
 		mDesc = ts.FindChild("desc").GetComponent<UILabel>() as UILabel;

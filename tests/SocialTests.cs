@@ -211,10 +211,14 @@ public class SocialTests
 		Tap("TopLayer/Anchor/SRUserHeadWindow", "Enter");
 		Tap(info, "Hide");
 		Assert.False(SysDlg.IsPushedAny);
-		NetModuleLocal.db.Load();
-		Assert.Equal("小明", NetModuleLocal.db.Nickname);
-		Assert.Equal(3, (int)NetModuleLocal.db.UserHeadId);
 		Assert.Equal("小明", Text(Board + "0/Info/Name"));
 		Assert.Equal("player_head_3", Play.Find<UISprite>(Board + "0/Info/Sprite").spriteName);
+
+		// Kept by the next log-in, which takes the profile from the server.
+		OutGameManager.Instance.GoGate();
+		Assert.Equal("Done", Play.PassGate());
+		Play.ToScene("OutGame");
+		Assert.Equal("小明", NetModuleLocal.db.Nickname);
+		Assert.Equal(3, (int)NetModuleLocal.db.UserHeadId);
 	}
 }

@@ -170,6 +170,7 @@ public class SRPlayerInfoWindow : PopupWindow {
             {
                 NetModuleLocal.db.Nickname = InputLabel.text;
                 NetModuleLocal.db.Save();
+                LFServerManager.Instance.Send("user/update", SRUserData.Instance.UserDataId, null, "gameName", InputLabel.text);
                 Account.Instance.MyInfo.Nickname = InputLabel.text;
                 SRUserData.Instance.GetFriendLBDataFinc(null);
                 SRUserData.Instance.GetWorldLBDataFinc(null);

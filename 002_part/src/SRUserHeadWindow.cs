@@ -29,10 +29,11 @@ public class SRUserHeadWindow : PopupWindow {
     public void Enter()
     {
         Hide();
-        // The choice is written to the local db and saved before the in-memory user data and the
-        // open profile window are updated.
+        // The choice is written to the local db and the server before the in-memory user data and
+        // the open profile window are updated.
         NetModuleLocal.db.UserHeadId = m_SelHeadId;
         NetModuleLocal.db.Save();
+        LFServerManager.Instance.Send("user/update", SRUserData.Instance.UserDataId, null, "headIcon", m_SelHeadId.ToString());
         SRUserData.Instance.UserHeadId = m_SelHeadId;
         SRPlayerInfoWindow.Self.SetHeadId(m_SelHeadId);
         SRUserData.Instance.GetFriendLBDataFinc(null);

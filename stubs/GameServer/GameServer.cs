@@ -80,6 +80,13 @@ public static class GameServer
 		{
 		case "user/get":
 			return Ok(me.Data);
+		case "user/update":
+			// The profile fields the client changes: its name and its avatar.
+			if (f.ContainsKey("gameName"))
+				me.Data["gameName"] = f["gameName"];
+			if (f.ContainsKey("headIcon"))
+				me.Data["headIcon"] = int.Parse(f["headIcon"]);
+			return Ok(null);
 		case "mail/list":
 			return MailList(me);
 		case "mail/take":

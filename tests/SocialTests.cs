@@ -61,9 +61,10 @@ public class SocialTests
 			GameServer.Store.AddMail(me.Id, amy.Id, "糖果", "");
 			GameServer.Store.AddMail(me.Id, amy.Id, "糖果", "");
 			GameServer.Store.AddRequest(amy, me);
+			GameServer.Store.AddRequest(GameServer.Store.AddPlayer("bob"), me);
 		});
 		Tap("OutGameManager", "ShowMail");
-		Assert.Equal("4", Text("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Buttons/email/alert/Label"));
+		Assert.Equal("5", Text("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Buttons/email/alert/Label"));
 		Assert.Equal("x500", Text(Mail + "SysMailWindow/List/0/gift/count"));
 		Assert.Equal("周末礼物", Text(Mail + "SysMailWindow/List/0/content"));
 		Assert.Equal(amy.Data["gameName"].ToString(), Text(Mail + "SweetMailWindow/List/1/name"));
@@ -85,11 +86,13 @@ public class SocialTests
 		Assert.Equal(candies + 2, Account.Instance.Life);
 		Assert.Empty(GameServer.Store.Mails);
 
-		// The request accepted: the friend is on the friend board.
+		// amy's request accepted puts her on the friend board; bob's declined does not.
 		Tap(Mail + "FriendMailWindow/List/0", "Ok");
+		Tap(Mail + "FriendMailWindow/List/0", "Cancel");
 		Assert.Empty(GameServer.Store.Requests);
 		Assert.Equal(amy.Data["gameName"].ToString(), Text(Board + "1/Info/Name"));
 		Assert.Equal("2 名", Text(Board + "1/Info/Ranking"));
+		Assert.False(GameObject.Find(Board + "2").activeSelf);
 	}
 
 	[Fact]

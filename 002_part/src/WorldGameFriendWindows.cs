@@ -1,3 +1,7 @@
+/// <summary>
+/// The world board: its GameFriendSlot rows draw SRUserData.mWorldLBData, which ShowWorldFriend
+/// builds anew before each show, so the rows are redrawn on show.
+/// </summary>
 public class WorldGameFriendWindows : PopupWindow
 {
 	public static WorldGameFriendWindows Self = null;
@@ -5,5 +9,11 @@ public class WorldGameFriendWindows : PopupWindow
 	void Awake()
 	{
 		Self = this;
+	}
+
+	public override void Show()
+	{
+		OutGameManager.Instance.UpdateWorldList();
+		base.Show();
 	}
 }

@@ -19,7 +19,7 @@ public static class Scenes
 		typeof(SRAttendanceWindow), typeof(SRGiftCodeResult), typeof(SRGiftCodeWindow), typeof(SRMailContentWindow), typeof(SRMailManager),
 		typeof(SRMainTaskWindow), typeof(SRPartnerGiftWindow), typeof(SRPlayerInfoWindow), typeof(SRSysNoticeManager),
 		typeof(SRUserHeadWindow), typeof(SendOkWindow), typeof(SubTutorialWindow), typeof(TheCountTipsWindow),
-		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialWindow),
+		typeof(TimeLimitGiftWindowsredhat), typeof(TimeLimitWindowsbinluo), typeof(TimeLimitWindowsonekey), typeof(TutorialPictureWindow), typeof(TutorialWindow),
 		typeof(UpgradeTipsWindow), typeof(WalktagWindow), typeof(WeekRankWindow), typeof(WorldGameFriendWindows),
 	};
 
@@ -80,6 +80,10 @@ public static class Scenes
 				EngineHost.Make("TopLayer/Anchor/SRAttendanceWindow/mMainWindow/" + i, typeof(SRAttendanceSlot));
 			EngineHost.Make("TopLayer/Anchor/TutorialHomeWindow", typeof(TutorialHomeManager));
 			EngineHost.Make("TopLayer/Anchor/lottery", typeof(LotteryManager));
+			// the task list's slots start before their window hides itself
+			EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List", typeof(UIDraggablePanel));
+			for (int i = 0; i < 9; i++)
+				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
 			for (int i = 0; i < 8; i++)
@@ -95,7 +99,7 @@ public static class Scenes
 			EngineHost.RegisterScene(level, () =>
 			{
 				EngineHost.Make("InGameManager", typeof(InGameManager));
-				EngineHost.Make("Character", typeof(Character));
+				EngineHost.Make("Character");
 				EngineHost.Make("LevelViewer", typeof(LevelViewer));
 				EngineHost.Make("SRPayManager", typeof(SRPayManager));
 				EngineHost.Make("RollManager", typeof(RollManager));
@@ -104,6 +108,9 @@ public static class Scenes
 					EngineHost.Make("UI Root/Camera/CenterAnchor/TutorialPictureWindow", typeof(TutorialPictureWindow));
 				foreach (Type t in sRunWindows)
 					EngineHost.Make("UI Root/Camera/CenterAnchor/" + t.Name, t);
+				EngineHost.Make("UI Root/Camera/CenterAnchor/ResultWindow", typeof(TweenScale));
+				for (int i = 0; i < 5; i++)
+					EngineHost.Make("UI Root/Camera/CenterAnchor/Back" + i, typeof(UITopBack));
 			});
 		EngineHost.RegisterScene("RetourToGate", () => EngineHost.Make("RetourToGate", typeof(RetourToGate)));
 	}

@@ -35,6 +35,13 @@ public class SRMainTaskSlot : MonoBehaviour
 	{
 		mTransform = transform;
 		mDragPanelContents = GetComponent<UIDragPanelContents>() as UIDragPanelContents;
+		mIndex = int.Parse(name);
+		mTaskDesLabel = mTransform.FindChild("mTaskDesLabel").GetComponent<UILabel>();
+		mCoutnLabel = mTransform.FindChild("mCoutnLabel").GetComponent<UILabel>();
+		mRewardLabel = mTransform.FindChild("mRewardLabel").GetComponent<UILabel>();
+		mProgressSprite = mTransform.FindChild("mProgressSprite").GetComponent<UISprite>();
+		mNofunObj = mTransform.FindChild("mNofunObj").gameObject;
+		mGetObj = mTransform.FindChild("mGetObj").gameObject;
 	}
 	void Start () 
 	{
@@ -164,7 +171,7 @@ public class SRMainTaskSlot : MonoBehaviour
 			SRMainTaskWindow.Self.Hide();
 			return;
 		}
-		NetModuleLocal.db.mNumDiamonds -= 20;
+		NetModuleLocal.db.NumDiamonds -= 20;
 		NetModuleLocal.db.Save();
 		StringReader stingreader = Helper.LoadTextAsset("Tables/maintask");
 		fileContent = stingreader.ReadToEnd ();

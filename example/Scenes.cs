@@ -88,6 +88,8 @@ public static class Scenes
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
 			for (int i = 0; i < 8; i++)
 				EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Ranking/List/" + i, typeof(FriendSlot));
+			for (int i = 1; i <= 5; i++)
+				EngineHost.Make("TopLayer/Anchor/SRUserHeadWindow/Heads/" + i, typeof(SRPlayerHeadSlot));
 			foreach ((string list, Type row) in sLobbyLists)
 			{
 				EngineHost.Make(list, typeof(UIDraggablePanel));

@@ -210,7 +210,8 @@ public class SocialTests
 		Tap(Board + "0", "ShowInfo");
 		Play.Find<UIInput>(info + "/Input").text = "小明";
 		Tap(info, "SetHead");
-		SRUserHeadWindow.Self.SelHead(3);
+		Tap("TopLayer/Anchor/SRUserHeadWindow/Heads/3", "SelMe");
+		Assert.True(GameObject.Find("TopLayer/Anchor/SRUserHeadWindow/Heads/3/Selected").activeSelf);
 		Tap("TopLayer/Anchor/SRUserHeadWindow", "Enter");
 		Tap(info, "Hide");
 		Assert.False(SysDlg.IsPushedAny);

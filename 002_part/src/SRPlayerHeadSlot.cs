@@ -6,6 +6,13 @@ public class SRPlayerHeadSlot : MonoBehaviour
 	public UISprite mIcon;
 	public GameObject mIconBg;
 	
+	void Awake()
+	{
+		m_index = int.Parse(name);
+		mIcon = transform.FindChild("Icon").GetComponent<UISprite>();
+		mIconBg = transform.FindChild("Selected").gameObject;
+	}
+
 	// Use this for initialization
 	void Start () {
 		mIcon.spriteName = "player_head_" + m_index;

@@ -235,6 +235,7 @@ public class Character : MonoBehaviour
 		}
 		mFeverControler.Process();
 		mJetBubbleControler.Process();
+		LevelViewer.Self.Speed = mJetBubbleControler.IsIng ? RunSpeed * 2f : RunSpeed;
 		mHitTime -= Time.deltaTime;
 		mProtectTime -= Time.deltaTime;
 
@@ -249,14 +250,13 @@ public class Character : MonoBehaviour
 		if (hurdle != null)
 			Meet(hurdle);
 		Vector3 size = TakeSize * (1f + Skill(12));
-		foreach (GameObject go in LevelViewer.Self.Managed)
+		foreach (GameObject go in LevelViewer.Self.Managed.ToArray())
 		{
 			Vector3 d = go.transform.position - center;
 			if (go.activeSelf && Mathf.Abs(d.x) < size.x && Mathf.Abs(d.y) < size.y && Take(go))
 				CCSys.Unspawn(go);
 		}
 
-		LevelViewer.Self.Speed = mJetBubbleControler.IsIng ? RunSpeed * 2f : RunSpeed;
 		InGameManager.Self.SetCandyPowerUI(Mathf.Max(Status.CandyTime, 0f), Status.BoostCandyTime);
 		InGameManager.Self.SetLowHealth(Status.CandyTime < 50f);
 		if (Status.CandyTime <= 0f || Transform.position.y < -100f)

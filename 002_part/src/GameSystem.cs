@@ -33,8 +33,8 @@ public class GameSystem
 	public static int experimentalCandymonID;
 	static int mExperimentalCharCount;
 
-	// Energy candies an event run needs; it sends one.
-	public static int eventLevelECCount = 1;
+	// Energy candies an event run costs; more than one takes UseEnergyCandy to the event level.
+	public static int eventLevelECCount = 2;
 
 	public static int Giftnum;
 	public static bool Giftmark;

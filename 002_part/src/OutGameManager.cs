@@ -2344,7 +2344,7 @@ public class OutGameManager : MonoBehaviour
 			
 			AHPlayerPrefs.SetInt("LastPlayScore", 0);
 			
-			NetReqWindow.Request(new EnterGameReq() { useEnergyCandyCount = 1 }, NetReqWindow.Self.OnEnterGame, true);
+			NetReqWindow.Request(new EnterGameReq() { useEnergyCandyCount = GameSystem.eventLevelECCount }, NetReqWindow.Self.OnEnterGame, true);
 		}
 	}
 	

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// An item thrown out of a hurdle: it flies up by mJumpPowor and sideways by mDirection, falls back
-/// to mLimitY and stays there. It is in the level from the throw, so it can be taken in the air.
+/// An item thrown out of a hurdle: it flies up by mJumpPowor and sideways by mDirection and falls
+/// back to mLimitY, where it stays. It moves with the level from the throw, so it can be taken in
+/// the air.
 /// </summary>
 public class DropItem : MonoBehaviour
 {
@@ -14,17 +15,16 @@ public class DropItem : MonoBehaviour
 
 	float mSpeedY;
 	bool mDropping;
-	bool mBounce;
 
 	/// <summary>
-	/// With bounce, the item jumps once more, half as high, where it lands.
+	/// inLevel: the level moves the item already; otherwise it is given to the level here.
 	/// </summary>
-	public void Drop(bool bounce)
+	public void Drop(bool inLevel)
 	{
 		mSpeedY = mJumpPowor * 100f;
-		mBounce = bounce;
 		mDropping = true;
-		LevelViewer.Self.MakeManaged(gameObject);
+		if (!inLevel)
+			LevelViewer.Self.MakeManaged(gameObject);
 	}
 
 	void Update()
@@ -38,9 +38,7 @@ public class DropItem : MonoBehaviour
 		if (pos.y <= mLimitY && mSpeedY < 0f)
 		{
 			pos.y = mLimitY;
-			mSpeedY = mJumpPowor * 50f;
-			mDropping = mBounce;
-			mBounce = false;
+			mDropping = false;
 		}
 		transform.position = pos;
 	}

@@ -134,12 +134,11 @@ public class NetModuleLocal : NetModule
 			db.NumCoins += REVIEW_COINS;
 			return new ReviewRes() { MyCoin = db.NumCoins };
 		case ProtocolID.EventList:
-			// The local server runs no events.
-			return new EventListRes() { listEvent = new List<DataEventInfo>(), listMyEvent = new List<MyEventInfo>() };
+			return new EventListRes() { listEvent = new List<DataEventInfo>(db.Events), listMyEvent = db.MyEvents.ConvertAll(e => new MyEventInfo() { idx = e.idx, iscomplete = e.iscomplete, state = e.state }) };
 		case ProtocolID.EventStart:
-			return Fail(Result.InvalidRequest, new EventStartRes());
+			return StartEvent(((EventStartReq)req).eventidx);
 		case ProtocolID.EventDone:
-			return Fail(Result.InvalidRequest, new EventDoneRes());
+			return FinishEvent(((EventDoneReq)req).eventidx);
 		case ProtocolID.Unreg:
 			PlayerPrefs.DeleteAll();
 			db.Load();
@@ -303,21 +302,25 @@ public class NetModuleLocal : NetModule
 		return new LevelUpCandymonRes() { Sid = sid, Level = candymon.Level, MyCoin = db.NumCoins, MyFortunePoint = db.FortunePoints };
 	}
 
+	/// <summary>
+	/// One booster for its coin cost; free when it comes in a bundle already paid for
+	/// (SRPayManager.addPayReward sets OutGameManager.isShopItem, the reply's handler clears it).
+	/// </summary>
 	Protocol.Protocol BuyBoosterItem(int sid)
 	{
-		SysTable.BOOSTER data = SysTable.Get<SysTable.BOOSTER>(sid);
+		int cost = OutGameManager.isShopItem ? 0 : SysTable.Get<SysTable.BOOSTER>(sid).Cost;
 		NetLocalDB.ItemInfo item = db.GetItem(sid);
 		if (item != null && item.Count >= BOOSTER_MAX_COUNT)
 		{
 			mResult = Result.MaxLevel;
 		}
-		else if (db.NumCoins < data.Cost)
+		else if (db.NumCoins < cost)
 		{
 			mResult = Result.CoinNotEnough;
 		}
 		else
 		{
-			db.NumCoins -= data.Cost;
+			db.NumCoins -= cost;
 			if (item == null)
 			{
 				item = new NetLocalDB.ItemInfo() { Sid = sid };
@@ -352,16 +355,25 @@ public class NetModuleLocal : NetModule
 	}
 
 	/// <summary>
-	/// Sent only after a payment has gone through, so the character is not charged here.
+	/// A character sold in the shop (no condition text) costs C_upcostLv[0], the coins from level 0
+	/// to 1; one with a condition comes only in a bundle, sent after its payment, and is free.
 	/// </summary>
 	Protocol.Protocol BuyCharacter(int sid)
 	{
+		SysTable.CHARACTER data = SysTable.Get<SysTable.CHARACTER>(sid);
+		string condition;
+		int cost = data.OpenCondition(out condition) ? SysTable.Get<SysTable.CHARACTERSKILL>(data.CharacterSkill).C_upcostLv[0] : 0;
 		if (db.GetCharacter(sid) != null)
 		{
 			mResult = Result.InvalidRequest;
 		}
+		else if (db.NumCoins < cost)
+		{
+			mResult = Result.CoinNotEnough;
+		}
 		else
 		{
+			db.NumCoins -= cost;
 			db.AddCharacter(sid);
 			// read by the "buy a new character" main task
 			db.MaintaskBuyPerson = 1;
@@ -549,6 +561,33 @@ public class NetModuleLocal : NetModule
 		db.Highscore = Math.Max(db.Highscore, req.Score);
 		db.WeeklyHighscore = Math.Max(db.WeeklyHighscore, req.Score);
 		return new PlayResultRes() { Level = db.Level, MyExp = db.Exp, MyCoin = db.NumCoins, MyDiamond = db.NumDiamonds, MyFortunePoint = db.FortunePoints };
+	}
+
+	// Only a running event starts; one already started stays as it is.
+	Protocol.Protocol StartEvent(int idx)
+	{
+		DateTime now = DateTime.Now;
+		DataEventInfo info = db.Events.Find(e => e.idx == idx);
+		if (info == null || info.startDate > now || info.endDate <= now)
+		{
+			return Fail(Result.InvalidRequest, new EventStartRes());
+		}
+		if (!db.MyEvents.Exists(e => e.idx == idx))
+		{
+			db.MyEvents.Add(new MyEventInfo() { idx = idx });
+		}
+		return new EventStartRes();
+	}
+
+	Protocol.Protocol FinishEvent(int idx)
+	{
+		MyEventInfo myEvent = db.MyEvents.Find(e => e.idx == idx);
+		if (myEvent == null)
+		{
+			return Fail(Result.InvalidRequest, new EventDoneRes());
+		}
+		myEvent.iscomplete = true;
+		return new EventDoneRes();
 	}
 
 	/// <summary>

@@ -65,6 +65,7 @@ public class SRAddSweetFriendWindow : PopupWindow
         for (int i = 0; i < 20; i++)
         {
             SRNearPeopleSlot temp = transform.FindChild("SelectFriendWindow/List/Grid/" + i).GetComponent<SRNearPeopleSlot>();
+            temp.m_index = i;
             mNearPeopleSlots.Add(temp);
         }
 

@@ -263,6 +263,7 @@ public class GameGate : MonoBehaviour
     private void Start()
     {
         CCSceneFade.FadeIn(0.25f);
+        ServiceAgreements.Self.Show();
 
         // Setting asyncFlow and nextAsyncFlow to different values makes the next Update start the
         // SdkLogin coroutine.
@@ -415,6 +416,7 @@ public class GameGate : MonoBehaviour
             CCResourceDB.ReloadData();
             CCSound.Instance.Init();
 
+            GameSettings.LoadIfRequired();
             GameSettings.ApplySettings();
 
             err = SysTable.Load();

@@ -38,12 +38,21 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnSelectCharacter(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.MyInfo.UsedCharacterSid = ((SelectCharacterReq)rar.Req).Sid;
 	}
 
 	public void OnSetNextCharacterReq(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.MyInfo.NextCharacterSid = ((SetNextCharacterRes)rar.Res).Sid;
 	}
 
 	public void OnInvitedFriendList(NFUN.ReqAndRes rar)
@@ -51,9 +60,20 @@ public class NetReqWindow : MonoBehaviour
 		throw new System.NotImplementedException("skeleton");
 	}
 
+	/// <summary>
+	/// The review reward is in; the store page opens for the review.
+	/// </summary>
 	public void OnReview(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.SetCoin(((ReviewRes)rar.Res).MyCoin);
+		Account.Instance.MyInfo.review = true;
+		OutGameManager.Instance.SetCoin();
+		Application.OpenURL("market://details?id=com.example.jellycoaster");
 	}
 
 	public void OnEventDone(NFUN.ReqAndRes rar)

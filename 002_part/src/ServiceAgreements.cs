@@ -20,6 +20,8 @@ public class ServiceAgreements : MonoBehaviour
         mOkBtn.isEnabled = false;
         mCheckbox[0].isChecked = false;
         mCheckbox[1].isChecked = false;
+        mCheckbox[0].eventReceiver = gameObject;
+        mCheckbox[1].eventReceiver = gameObject;
         // Hidden until Show is called.
         this.gameObject.SetActive(false);
     }

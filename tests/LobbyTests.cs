@@ -1,0 +1,203 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The lobby: loading it, its main screen, the selections, the settings, back and quit.
+public class LobbyTests
+{
+	const string TOP = "UI Root/Camera/CenterAnchor/Top/";
+	const string CHARACTERS = "ListRoot/CharacterList/Anchor/Offset/";
+
+	static string Label(string path)
+	{
+		return Play.Find<UILabel>(path).text;
+	}
+
+	static void Send(string path, string method)
+	{
+		GameObject.Find(path).SendMessage(method);
+		EngineHost.Frames(30);
+	}
+
+	[Fact]
+	public void OutGameLoadingFetchesThePlayerAndOpensTheLobbyShowingIt()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(Loading), Launch.NewDevice());
+	}
+
+	static void Loading(string device)
+	{
+		Play.ToLobby(device);
+		// as after a run: the saved player has changed on the server's side
+		NetLocalDB db = NetModuleLocal.db;
+		db.NumCoins = 12345;
+		db.NumDiamonds = 77;
+		db.Level = 3;
+		db.Exp = 350;
+		db.NumEnergyCandies = 2;
+		Application.LoadLevel("OutGameLoading");
+		Play.ToScene("OutGameLoading");
+		EngineHost.Frame();
+		Assert.NotEqual("", Label("UI Root/TipText"));
+		Play.ToScene("OutGame");
+		EngineHost.Frames(30);
+		Assert.Equal("12,345", Label(TOP + "CoinBar/Label"));
+		Assert.Equal("77", Label(TOP + "CashBar/Label"));
+		Assert.Equal("3", Label(TOP + "Level/Count"));
+		// level 3 takes 700 exp
+		Assert.Equal("50%", Label(TOP + "Level/LevelProgressBar/Label"));
+		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
+		Assert.False(Play.Find<UISprite>(TOP + "LifeBar/Life3").enabled);
+		Assert.Equal("9:59", Label(TOP + "LifeBar/Label"));
+	}
+
+	[Fact]
+	public void AnEmptyCandyTimerAsksTheServerWhichRefillsACandy()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(CandyTimer), Launch.NewDevice());
+	}
+
+	static void CandyTimer(string device)
+	{
+		Play.ToLobby(device, db => db.NumEnergyCandies = 1);
+		DateTime tenMinutesAgo = DateTime.Now.AddMinutes(-10);
+		NetModuleLocal.db.EnergyCandyDate = tenMinutesAgo;
+		Account.Instance.EnergyCandyInfo.energyCandyCount_date = tenMinutesAgo;
+		EngineHost.Frames(3);
+		Assert.Equal(2, Account.Instance.Life);
+		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
+		Assert.Equal("9:59", Label(TOP + "LifeBar/Label"));
+	}
+
+	[Fact]
+	public void AnotherOwnedCharacterSelectedIsSavedSentAndKeptAfterARestart()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(LobbyTests), nameof(SelectCharacter), device);
+		Launch.Run(typeof(LobbyTests), nameof(SelectedAfterRestart), device);
+	}
+
+	static void SelectCharacter(string device)
+	{
+		Play.ToLobby(device, db => db.AddCharacter(3));
+		Send("OutGameManager", "GoCharacterShop");
+		// owned characters come first: the candy girl (1), then the bunny runner (3)
+		Assert.Equal("兔子跑手", Label(CHARACTERS + "1/Name"));
+		Assert.True(GameObject.Find(CHARACTERS + "1/Info/SelectButton").activeSelf);
+		Send(CHARACTERS + "1", "SelectCharacter");
+		Assert.True(GameObject.Find(CHARACTERS + "1/Info/SelectedButton").activeSelf);
+		Assert.Equal(3, AHPlayerPrefs.GetInt("SelectCharacterID", -1));
+		Send("OutGameManager", "HideSelectMenu");
+		Assert.Equal(3, NetModuleLocal.db.UsedCharacterSid);
+		Assert.Equal(3, (int)Account.Instance.MyInfo.UsedCharacterSid);
+	}
+
+	static void SelectedAfterRestart(string device)
+	{
+		Play.ToLobby(device);
+		Assert.Equal(3, Account.Instance.SelectCharacter.Data.ID);
+		Assert.NotNull(GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MyChar/ModelRoot/character_bunny(Clone)"));
+	}
+
+	[Fact]
+	public void TheWalkTagPartnerIsNeverTheMainCharacter()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(LobbyTests), nameof(WalkTagAsMain), device);
+		Launch.Run(typeof(LobbyTests), nameof(WalkTagMoved), device);
+	}
+
+	static void WalkTagAsMain(string device)
+	{
+		Play.ToLobby(device, db => { db.AddCharacter(3); db.AddCharacter(4); });
+		// with two or more characters the lobby picks a partner: the first that is not the main one
+		Assert.Equal(3, Account.Instance.SelectWalkTagCharacter.Data.ID);
+		Assert.Equal(3, NetModuleLocal.db.NextCharacterSid);
+		Send("OutGameManager", "GoWalktagShop");
+		Send("ListRoot/WalkTagCharacterList/Anchor/Offset/1", "SelectCharacter");
+		Send("OutGameManager", "HideSelectMenu");
+		Assert.Equal(4, NetModuleLocal.db.NextCharacterSid);
+		// the partner made the main character
+		Send("OutGameManager", "GoCharacterShop");
+		Send(CHARACTERS + "2", "SelectCharacter");
+		Send("OutGameManager", "HideSelectMenu");
+		Assert.Equal(4, NetModuleLocal.db.UsedCharacterSid);
+	}
+
+	static void WalkTagMoved(string device)
+	{
+		Play.ToLobby(device);
+		Assert.Equal(4, Account.Instance.SelectCharacter.Data.ID);
+		Assert.Equal(1, Account.Instance.SelectWalkTagCharacter.Data.ID);
+		Assert.Equal(1, NetModuleLocal.db.NextCharacterSid);
+	}
+
+	[Fact]
+	public void APreviewedTrialCharacterNotOwnedOffersItsPackInsteadOfStarting()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(TrialPreview), Launch.NewDevice());
+	}
+
+	static void TrialPreview(string device)
+	{
+		Play.ToLobby(device);
+		Send("OutGameManager", "ShowPlayMenu");
+		Send("OutGameManager", "MainCharacter");
+		Assert.NotNull(GameObject.Find("UI Root/Camera/CenterAnchor/Root/PlayMenu/ModelRoot/character_redhood(Clone)"));
+		int candies = NetModuleLocal.db.NumEnergyCandies;
+		Send("OutGameManager", "StartGame");
+		Assert.True(GiftBoxredhatWindow.Self.gameObject.activeSelf);
+		Assert.Equal("OutGame", Application.loadedLevelName);
+		Assert.Equal(candies, NetModuleLocal.db.NumEnergyCandies);
+	}
+
+	[Fact]
+	public void MusicTurnedOffInTheOptionsStaysOffAfterARestart()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(LobbyTests), nameof(MusicOff), device);
+		Launch.Run(typeof(LobbyTests), nameof(MusicStillOff), device);
+	}
+
+	static void MusicOff(string device)
+	{
+		Play.ToLobby(device);
+		Assert.True(CCSound.IsPlaying("bgm_lobby"));
+		Send("OutGameManager", "ShowOptionWindow");
+		Assert.True(Play.Find<UICheckbox>("TopLayer/Anchor/OptionWindow/Bgm").isChecked);
+		Send("TopLayer/Anchor/OptionWindow/Bgm", "OnClick");
+		Assert.False(GameSettings.BgmOn);
+		Assert.False(CCSound.IsPlaying("bgm_lobby"));
+	}
+
+	static void MusicStillOff(string device)
+	{
+		Play.ToLobby(device);
+		Assert.False(CCSound.IsPlaying("bgm_lobby"));
+		Send("OutGameManager", "ShowOptionWindow");
+		Assert.False(Play.Find<UICheckbox>("TopLayer/Anchor/OptionWindow/Bgm").isChecked);
+	}
+
+	[Fact]
+	public void EscapeOpensTheQuitWindowAndQuitEndsTheProgram()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(EscapeAndQuit), Launch.NewDevice());
+	}
+
+	static void EscapeAndQuit(string device)
+	{
+		Play.ToLobby(device);
+		GameObject window = GameObject.Find("TopLayer/Anchor/QuitWindow");
+		Assert.False(window.activeSelf);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frames(2);
+		Assert.True(window.activeSelf);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frames(2);
+		Assert.False(window.activeSelf);
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frames(2);
+		GameObject.Find("OutGameManager").SendMessage("Quit");
+		Assert.True(Play.Until(() => EngineHost.QuitRequested, 30));
+	}
+}

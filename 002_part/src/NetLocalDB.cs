@@ -114,14 +114,18 @@ public class NetLocalDB
 	// lottery wheel
 	public int RollCountLeft;
 	public int RollCountRunned;
-	public AHInt RollUpLimit;
-	public int RollStageTargetId;
+	public AHInt RollUpLimit = 2;
+	public int RollStageTargetId = 1;
 	public string RollStageFinishedIds = string.Empty;
 	public string RollDailyTargetIds = string.Empty;
 	public string RollDailyFinishedIds = string.Empty;
 	public string RollDailyProcess = string.Empty;
 	public int RollFreshDay;
 	public int FirstRollTime;
+
+	// the events this server runs, and the player's progress in them
+	public List<DataEventInfo> Events = new List<DataEventInfo>();
+	public List<MyEventInfo> MyEvents = new List<MyEventInfo>();
 
 	public int NumDiamonds
 	{

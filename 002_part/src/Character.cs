@@ -47,6 +47,7 @@ public class Character : MonoBehaviour
 	public float GroundPosition;
 	public bool UseWalktag;
 	public bool mIsLastRun;
+	public float FirstScore;
 	public float FirstCoin;
 	public float FirstTime;
 	public FeverControler mFeverControler;
@@ -356,16 +357,27 @@ public class Character : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The walk-tag partner runs on from where the first fell: a fresh runner with full candy power
-	/// and hearts, fading in before it runs. The coins and time so far stay with the first.
+	/// The walk-tag partner runs on from where the first fell. The score, coins and time so far stay
+	/// with the first.
 	/// </summary>
 	public void SetWalktag(CharacterData data)
 	{
 		UseWalktag = true;
+		FirstScore = InGameManager.Self.Score;
 		FirstCoin = InGameManager.Self.Coin;
 		FirstTime = InGameManager.Self.PlayTime;
 		SetData(data);
+		Resurrection();
+	}
+
+	/// <summary>
+	/// The runner back from its end (a revive, or the walk-tag partner): fresh hearts and full candy
+	/// power, fading in before it runs.
+	/// </summary>
+	public void Resurrection()
+	{
 		Status.Shield = StartShield;
+		Status.CandyTime = mMaxCandyTime;
 		InGameManager.Self.SetCharacterStatus();
 		mDeadControler.End();
 		mCandymon.enabled = true;

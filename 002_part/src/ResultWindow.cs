@@ -145,7 +145,7 @@ public class ResultWindow : MonoBehaviour
 		SysTable.AVILITY data = SysTable.Get<SysTable.AVILITY>(Account.Instance.PointUpLv);
 
 		int firstScore = 0;
-		firstScore = InGameManager.Self.Score;
+		firstScore = Character.Self.UseWalktag ? (int)Character.Self.FirstScore : InGameManager.Self.Score;
 
 		int afterScore = 0;
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's Android activity and its billing SDK: a charge is answered unpaid unless a test set PayNext.
 using System;
 using System.Reflection;
+using System.Runtime.Loader;
 using UnityEngine;
 
 public class BillingActivity : AndroidJavaObject
@@ -29,7 +30,8 @@ public class BillingActivity : AndroidJavaObject
 
 	static GameObject PayManagerObject()
 	{
-		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+		// The game of this launch: the one loaded beside this stand-in.
+		foreach (Assembly a in AssemblyLoadContext.GetLoadContext(typeof(BillingActivity).Assembly).Assemblies)
 		{
 			Type t = a.GetType("SRPayManager");
 			if (t == null) continue;

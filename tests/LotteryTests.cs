@@ -139,6 +139,39 @@ public class LotteryTests
 	}
 
 	[Fact]
+	public void CountdownGiftIsClaimedAtZeroThenTheNextMarkCountsDown()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(LotteryTests), nameof(Countdown), device, true);
+		Launch.Run(typeof(LotteryTests), nameof(Countdown), device, false);
+	}
+
+	static void Countdown(string device, bool due)
+	{
+		// the next launch: an energy candy refill started 9 minutes ago does not shorten the countdown
+		Play.ToLobby(device, db =>
+		{
+			if (due)
+			{
+				PlayerPrefs.SetInt("Countdown", 0);
+				return;
+			}
+			db.NumEnergyCandies = 1;
+			db.EnergyCandyDate = DateTime.Now.AddMinutes(-9);
+		});
+		const string path = "UI Root/Camera/CenterAnchor/Root/ReadyMenu/TheCountdown";
+		Assert.Equal(due, GameObject.Find(path + "/Petdraw").activeSelf);
+		GameObject.Find(path).SendMessage("getMyGift");
+		EngineHost.Frames(2);
+		// Mark 0's gift is character 2, once; the next mark is 600 s away
+		Assert.NotNull(NetModuleLocal.db.GetCharacter(2));
+		Assert.Null(NetModuleLocal.db.GetCharacter(11));
+		Assert.Equal(1, PlayerPrefs.GetInt("Mark"));
+		TimeSpan left = TimeSpan.Parse(Play.Find<UILabel>(path + "/mLifeCountText").text);
+		Assert.InRange(left.TotalSeconds, 590, 600);
+	}
+
+	[Fact]
 	public void AFinishedTaskIsRewardedOnce()
 	{
 		string device = Launch.NewDevice();

@@ -14,6 +14,7 @@ public class TheCountTipsWindow : PopupWindow
     void Awake()
     {
         Self = this;
+        mContent = transform.FindChild("mContent").GetComponent<UILabel>();
     }
 
     /// <summary>

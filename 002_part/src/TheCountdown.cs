@@ -45,6 +45,8 @@ public class TheCountdown : MonoBehaviour
         mTime = (int)(timeSpan1.TotalSeconds);
         Countdown = PlayerPrefs.GetInt("Countdown", 300);
         PlayerPrefs.SetInt("Countdown", Countdown - mTime);
+        // the stored countdown now counts from this start
+        begin = PlayerPrefs.GetString("begin");
         Petdraw.SetActive(false);
         chouqu.gameObject.SetActive(false);
         Petdraw.gameObject.SetActive(false);
@@ -130,9 +132,7 @@ public class TheCountdown : MonoBehaviour
 
     void UpdateTime()
     {
-        // Elapsed time is measured from the energy-candy timestamp, not from the begin time used
-        // in Start.
-        lifeTime = (System.DateTime.Now - Account.Instance.EnergyCandyInfo.energyCandyCount_date);
+        lifeTime = (System.DateTime.Now - DateTime.Parse(begin));
         Mark = PlayerPrefs.GetInt("Mark", 0);
 		Countdown = PlayerPrefs.GetInt("Countdown", 300);
         name = PlayerPrefs.GetString("names", "banner_binggan");

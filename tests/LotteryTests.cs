@@ -59,13 +59,20 @@ public class LotteryTests
 		if (prize.type == RollManager.RMType.Partner)
 			Assert.Equal(partnerLevel + 1, d.GetCandymon(prize.itemId).Level);
 
-		// no spins left: the tap offers three for 50 diamonds
+		// no spins left: the lobby's badge goes, and the tap offers three for 50 diamonds
+		GameObject badge = GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Lottery/alert");
+		window.SendMessage("Hide");
+		Assert.False(badge.activeSelf);
+		Lobby.SendMessage("ShowLottery");
 		diamonds = d.NumDiamonds;
 		window.SendMessage("startRun");
 		GameObject.Find("SysDlg_YesNo").SendMessage("OnYes");
 		Assert.Equal(diamonds - 50, d.NumDiamonds);
 		Assert.Equal(d.NumDiamonds, Account.Instance.Cash);
 		Assert.Equal(3, d.RollCountLeft);
+		window.SendMessage("Hide");
+		Assert.True(badge.activeSelf);
+		Assert.Equal("3", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Lottery/alert/Label").text);
 		return WheelAgain(null);
 	}
 
@@ -187,9 +194,13 @@ public class LotteryTests
 		GameObject slot = GameObject.Find("TopLayer/Anchor/SRMainTaskWindow/List/3");
 		Assert.Equal("将账号等级升到2级", Play.Find<UILabel>("TopLayer/Anchor/SRMainTaskWindow/List/3/mTaskDesLabel").text);
 		Assert.True(slot.transform.Find("mGetObj").gameObject.activeSelf);
+		GameObject badge = GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MainTaskButton/alert");
+		Assert.Equal("1", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MainTaskButton/alert/Label").text);
+		Assert.True(badge.activeSelf);
 		slot.SendMessage("Ok");
 		EngineHost.Frames(5);
 		Assert.Equal(1000, NetModuleLocal.db.NumCoins);
+		Assert.False(badge.activeSelf);
 		// the level chain moves on to its next task, not yet done
 		Assert.Equal("将账号等级升到3级", Play.Find<UILabel>("TopLayer/Anchor/SRMainTaskWindow/List/3/mTaskDesLabel").text);
 		Assert.False(slot.transform.Find("mGetObj").gameObject.activeSelf);

@@ -59,13 +59,20 @@ public class LotteryTests
 		if (prize.type == RollManager.RMType.Partner)
 			Assert.Equal(partnerLevel + 1, d.GetCandymon(prize.itemId).Level);
 
-		// no spins left: the tap offers three for 50 diamonds
+		// no spins left: the lobby's badge goes, and the tap offers three for 50 diamonds
+		GameObject badge = GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Lottery/alert");
+		window.SendMessage("Hide");
+		Assert.False(badge.activeSelf);
+		Lobby.SendMessage("ShowLottery");
 		diamonds = d.NumDiamonds;
 		window.SendMessage("startRun");
 		GameObject.Find("SysDlg_YesNo").SendMessage("OnYes");
 		Assert.Equal(diamonds - 50, d.NumDiamonds);
 		Assert.Equal(d.NumDiamonds, Account.Instance.Cash);
 		Assert.Equal(3, d.RollCountLeft);
+		window.SendMessage("Hide");
+		Assert.True(badge.activeSelf);
+		Assert.Equal("3", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Lottery/alert/Label").text);
 		return WheelAgain(null);
 	}
 
@@ -139,6 +146,39 @@ public class LotteryTests
 	}
 
 	[Fact]
+	public void CountdownGiftIsClaimedAtZeroThenTheNextMarkCountsDown()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(LotteryTests), nameof(Countdown), device, true);
+		Launch.Run(typeof(LotteryTests), nameof(Countdown), device, false);
+	}
+
+	static void Countdown(string device, bool due)
+	{
+		// the next launch: an energy candy refill started 9 minutes ago does not shorten the countdown
+		Play.ToLobby(device, db =>
+		{
+			if (due)
+			{
+				PlayerPrefs.SetInt("Countdown", 0);
+				return;
+			}
+			db.NumEnergyCandies = 1;
+			db.EnergyCandyDate = DateTime.Now.AddMinutes(-9);
+		});
+		const string path = "UI Root/Camera/CenterAnchor/Root/ReadyMenu/TheCountdown";
+		Assert.Equal(due, GameObject.Find(path + "/Petdraw").activeSelf);
+		GameObject.Find(path).SendMessage("getMyGift");
+		EngineHost.Frames(2);
+		// Mark 0's gift is character 2, once; the next mark is 600 s away
+		Assert.NotNull(NetModuleLocal.db.GetCharacter(2));
+		Assert.Null(NetModuleLocal.db.GetCharacter(11));
+		Assert.Equal(1, PlayerPrefs.GetInt("Mark"));
+		TimeSpan left = TimeSpan.Parse(Play.Find<UILabel>(path + "/mLifeCountText").text);
+		Assert.InRange(left.TotalSeconds, 590, 600);
+	}
+
+	[Fact]
 	public void AFinishedTaskIsRewardedOnce()
 	{
 		string device = Launch.NewDevice();
@@ -154,9 +194,13 @@ public class LotteryTests
 		GameObject slot = GameObject.Find("TopLayer/Anchor/SRMainTaskWindow/List/3");
 		Assert.Equal("将账号等级升到2级", Play.Find<UILabel>("TopLayer/Anchor/SRMainTaskWindow/List/3/mTaskDesLabel").text);
 		Assert.True(slot.transform.Find("mGetObj").gameObject.activeSelf);
+		GameObject badge = GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MainTaskButton/alert");
+		Assert.Equal("1", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MainTaskButton/alert/Label").text);
+		Assert.True(badge.activeSelf);
 		slot.SendMessage("Ok");
 		EngineHost.Frames(5);
 		Assert.Equal(1000, NetModuleLocal.db.NumCoins);
+		Assert.False(badge.activeSelf);
 		// the level chain moves on to its next task, not yet done
 		Assert.Equal("将账号等级升到3级", Play.Find<UILabel>("TopLayer/Anchor/SRMainTaskWindow/List/3/mTaskDesLabel").text);
 		Assert.False(slot.transform.Find("mGetObj").gameObject.activeSelf);

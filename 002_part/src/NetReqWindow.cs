@@ -38,12 +38,21 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnSelectCharacter(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.MyInfo.UsedCharacterSid = ((SelectCharacterReq)rar.Req).Sid;
 	}
 
 	public void OnSetNextCharacterReq(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.MyInfo.NextCharacterSid = ((SetNextCharacterRes)rar.Res).Sid;
 	}
 
 	public void OnInvitedFriendList(NFUN.ReqAndRes rar)
@@ -57,9 +66,20 @@ public class NetReqWindow : MonoBehaviour
 		InviteFriendSlot.UpdateList(Account.Instance.InviteFriends);
 	}
 
+	/// <summary>
+	/// The review reward is in; the store page opens for the review.
+	/// </summary>
 	public void OnReview(NFUN.ReqAndRes rar)
 	{
-		throw new System.NotImplementedException("skeleton");
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		Account.Instance.SetCoin(((ReviewRes)rar.Res).MyCoin);
+		Account.Instance.MyInfo.review = true;
+		OutGameManager.Instance.SetCoin();
+		Application.OpenURL("market://details?id=com.example.jellycoaster");
 	}
 
 	// The event is complete; CheckEvent moves on to the next one.
@@ -207,6 +227,41 @@ public class NetReqWindow : MonoBehaviour
 		}
 		OutGameManager.Instance.SetCoin();
 		CharacterSlot.ResetSlots();
+	}
+
+	public void OnLevelUpCandymon(NFUN.ReqAndRes rar)
+	{
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		LevelUpCandymonRes res = rar.Res as LevelUpCandymonRes;
+		Account.Instance.SetPartnerLv(res.Sid, res.Level);
+		Account.Instance.SetCoin(res.MyCoin);
+		if (Account.Instance.SelectPartner.Data.ID == res.Sid)
+		{
+			Account.Instance.SelectPartner.SkillLevel = res.Level;
+		}
+		OutGameManager.Instance.SetCoin();
+		PartnerSlot.ResetSlots();
+	}
+
+	public void OnBuyProduct(NFUN.ReqAndRes rar)
+	{
+		Hide();
+		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
+		{
+			return;
+		}
+		BuyProductRes res = rar.Res as BuyProductRes;
+		Account.Instance.SetCoin(res.MyCoin);
+		Account.Instance.SetDiamond(res.MyDiamond);
+		Account.Instance.SetEnergyCandy(res.MyEnergyCandy);
+		OutGameManager.Instance.SetCoin();
+		OutGameManager.Instance.SetCash();
+		OutGameManager.Instance.SetLifeCount();
+		OutGameManager.Instance.ShowBuyOkWindow();
 	}
 
 	// After a shop reply the open buy window shows the new level, count and cost, its buttons back on.

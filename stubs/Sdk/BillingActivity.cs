@@ -30,7 +30,7 @@ public class BillingActivity : AndroidJavaObject
 
 	static GameObject PayManagerObject()
 	{
-		// the game loaded beside this stand-in (each launch has its own load context)
+		// The game of this launch: the one loaded beside this stand-in.
 		foreach (Assembly a in AssemblyLoadContext.GetLoadContext(typeof(BillingActivity).Assembly).Assemblies)
 		{
 			Type t = a.GetType("SRPayManager");

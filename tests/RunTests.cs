@@ -12,6 +12,12 @@ public class RunTests
 	}
 
 	[Fact]
+	public void StartGame_WithoutCandies_OffersTheCandyShopAndStartsNoRun()
+	{
+		Launch.Run(typeof(RunTests), nameof(NoCandies), Launch.NewDevice());
+	}
+
+	[Fact]
 	public void ShieldBooster_GivesTheHeartTheFirstHurdleTakes()
 	{
 		Launch.Run(typeof(RunTests), nameof(ShieldBooster), Launch.NewDevice());
@@ -75,6 +81,17 @@ public class RunTests
 		// The run ends in ShowResultWindow: today's free revive is offered.
 		Assert.True(Play.Until(() => MianFeiLastRunWindows.Instance.IsShow, 90));
 		Assert.Equal(DateTime.Now.Day.ToString(), NetModuleLocal.db.FuHuo[0]);
+	}
+
+	static void NoCandies(string device)
+	{
+		ToRun(device, 0);
+		EngineHost.Frames(60);
+		Assert.True(MessageWindow.Self.IsShow);
+		Assert.Equal(StringTable.Get(350), Play.Find<UILabel>("TopLayer/Anchor/MessageWindow/Text").text);
+		Assert.Equal("OutGame", Application.loadedLevelName);
+		Assert.Equal(0, NetModuleLocal.db.NumEnergyCandies);
+		Assert.False(NetReqWindow.Self.shown);
 	}
 
 	static void ShieldBooster(string device)

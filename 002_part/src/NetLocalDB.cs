@@ -295,11 +295,13 @@ public class NetLocalDB
 	}
 
 	/// <summary>
-	/// Adds a run's counts to today's totals (RollDailyProcess, cleared by RollManager each day);
-	/// score keeps the best single run, as its goal is a score in one run.
+	/// Adds a run's counts to today's totals (RollDailyProcess, cleared by RollManager each day,
+	/// whose goals for the day are drawn first); score keeps the best single run, as its goal is a
+	/// score in one run.
 	/// </summary>
 	public void processRollDailyTarget(PlayResult result)
 	{
+		RollManager.Instance.resetDailyTarget();
 		PlayResult total = getRollDailyProcess();
 		JsonData json = new JsonData();
 		foreach (FieldInfo field in typeof(PlayResult).GetFields())

@@ -657,7 +657,7 @@ public class RollManager : MonoBehaviour
         {
             finishIds = "0";
         }
-        String[] totalIds = todayIds.Split(',');
+        String[] totalIds = todayIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         String[] checkIds = finishIds.Split(',');
 
         // With upLimit, only the first RollUpLimit goals count, never more than 5 or more than

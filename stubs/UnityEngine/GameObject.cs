@@ -122,7 +122,7 @@ namespace UnityEngine
 		// The component class by its name (Unity 4); null when no class has that name.
 		public Component AddComponent(string className)
 		{
-			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (System.Reflection.Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(GameObject).Assembly).Assemblies)
 			{
 				foreach (Type t in a.GetTypes())
 				{

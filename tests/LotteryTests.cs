@@ -117,11 +117,11 @@ public class LotteryTests
 	public void AttendanceGrantsTheDaysRewardOnceADayAndTheNextDaysTheNextDay()
 	{
 		string device = Launch.NewDevice();
-		// the first sign-in: the welcome bonus (6666 coins, 5 energy candies) and day 1's 4000 coins
-		Assert.Equal("1 10666 8 20", Launch.Run(typeof(LotteryTests), nameof(Attendance), device, false, true));
-		Assert.Equal("1 10666 8 20", Launch.Run(typeof(LotteryTests), nameof(Attendance), device, false, false));
+		// the first sign-in: the welcome bonus (6666 coins, 5 energy candies, 3 coaster boosters) and day 1's 4000 coins
+		Assert.Equal("1 10666 8 20 3", Launch.Run(typeof(LotteryTests), nameof(Attendance), device, false, true));
+		Assert.Equal("1 10666 8 20 3", Launch.Run(typeof(LotteryTests), nameof(Attendance), device, false, false));
 		// the next day: day 2's 4 energy candies
-		Assert.Equal("2 10666 12 40", Launch.Run(typeof(LotteryTests), nameof(Attendance), device, true, true));
+		Assert.Equal("2 10666 12 40 3", Launch.Run(typeof(LotteryTests), nameof(Attendance), device, true, true));
 	}
 
 	static string Attendance(string device, bool nextDay, bool due)
@@ -142,7 +142,7 @@ public class LotteryTests
 			EngineHost.Frames(2);
 		}
 		NetLocalDB d = NetModuleLocal.db;
-		return PlayerPrefs.GetInt("getday") + " " + d.NumCoins + " " + d.NumEnergyCandies + " " + (int)d.mLotteryPointNifo.mLotteryPoint;
+		return PlayerPrefs.GetInt("getday") + " " + d.NumCoins + " " + d.NumEnergyCandies + " " + (int)d.mLotteryPointNifo.mLotteryPoint + " " + d.GetItem((int)SysTable.BOOSTER.TYPE.ZETCOASTER).Count;
 	}
 
 	[Fact]

@@ -102,9 +102,9 @@ public class SRAttendanceWindow : PopupWindow
 
             NetModuleLocal.db.NumCoins += buygold;
             NetModuleLocal.db.NumEnergyCandies += buydiamond;
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.ZETCOASTER, 3);
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, 3);
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, 2);
+            SRUserData.Instance.AddBoosterItem(SysTable.BOOSTER.TYPE.ZETCOASTER, 3);
+            SRUserData.Instance.AddBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, 3);
+            SRUserData.Instance.AddBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, 2);
         }
         // A round is 7 days; after day 7 the next sign-in is day 1 again.
         PlayerPrefs.SetInt("getday", day % 7 + 1);

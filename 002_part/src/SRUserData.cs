@@ -1211,26 +1211,24 @@ public class SRUserData : MonoBehaviour
                 str = "体力";
                 break;
             case "010":
-                // Booster rewards call SetBoosterItem with the reward count. Whether that sets the
-                // count or adds to it depends on Account.
-                Account.Instance.SetBoosterItem(BOOSTER.TYPE.CANDYPOWERPLUS, count);
+                AddBoosterItem(BOOSTER.TYPE.CANDYPOWERPLUS, count);
                 str = "增加体力道具";
                 break;
             case "011":
                 str = "增加盾牌道具";
-                Account.Instance.SetBoosterItem(BOOSTER.TYPE.LIFEPLUS, count);
+                AddBoosterItem(BOOSTER.TYPE.LIFEPLUS, count);
                 break;
             case "012":
                 str = "经验值2倍道具";
-                Account.Instance.SetBoosterItem(BOOSTER.TYPE.EXPx2, count);
+                AddBoosterItem(BOOSTER.TYPE.EXPx2, count);
                 break;
             case "013":
                 str = "接力奔跑";
-                Account.Instance.SetBoosterItem(BOOSTER.TYPE.WALKTAG, count);
+                AddBoosterItem(BOOSTER.TYPE.WALKTAG, count);
                 break;
             case "014":
                 str = "汽水推进器";
-                Account.Instance.SetBoosterItem(BOOSTER.TYPE.ZETCOASTER, count);
+                AddBoosterItem(BOOSTER.TYPE.ZETCOASTER, count);
                 break;
             case "022":
                 str = "海盗箱";

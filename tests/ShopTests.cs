@@ -51,6 +51,26 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void WithoutEnoughCoinsTheUpgradeOffersTheCoinShopAndChangesNothing()
+	{
+		Launch.Run(typeof(ShopTests), nameof(NotEnough), Launch.NewDevice());
+	}
+
+	static void NotEnough(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 499);
+		string before = Saved(null);
+		Lobby.SendMessage("CandyPointUpgradePopup");
+		Lobby.SendMessage("BuyShopItem");
+		EngineHost.Frames(5);
+		Assert.True(MessageWindow.Self.IsShow);
+		Assert.Equal(StringTable.Get(348), Play.Find<UILabel>("TopLayer/Anchor/MessageWindow/Text").text);
+		Assert.Equal(before, Saved(null));
+		Assert.Equal(1, Account.Instance.PointUpLv);
+		Assert.Equal(499, Account.Instance.Coin);
+	}
+
+	[Fact]
 	public void ABoosterBoughtShowsItsNewCount()
 	{
 		AssertKept(nameof(Booster));

@@ -69,6 +69,7 @@ public static class Scenes
 			for (int i = 0; i < 5; i++)
 				EngineHost.Make("TopLayer/Anchor/Back" + i, typeof(UITopBack));
 			EngineHost.Make("TopLayer/Anchor/NetReqWindow", typeof(NetReqWindow));
+			EngineHost.Make("TopLayer/Anchor/GameOutWindow/OutBtn", typeof(UIButton));
 			EngineHost.Make("TopLayer/Anchor/GameOutWindow", typeof(GameOutWindow));
 			for (int i = 0; i < 5; i++)
 			{

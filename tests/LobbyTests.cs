@@ -200,4 +200,43 @@ public class LobbyTests
 		GameObject.Find("OutGameManager").SendMessage("Quit");
 		Assert.True(Play.Until(() => EngineHost.QuitRequested, 30));
 	}
+
+	[Fact]
+	public void EscapeAtTheGateOpensItsQuitWindowWhoseQuitEndsTheProgram()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(GateQuit), Launch.NewDevice());
+	}
+
+	static void GateQuit(string device)
+	{
+		Play.Start(device);
+		Play.ToScene("Gate");
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frames(2);
+		Send("UI Root/Camera/CenterAnchor/QuitWindow", "Quit");
+		Assert.True(Play.Until(() => EngineHost.QuitRequested, 30));
+	}
+
+	[Fact]
+	public void WithdrawalFromTheOptionsWipesThePlayerAndReturnsToTheGateAndItsConsent()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(Withdraw), Launch.NewDevice());
+	}
+
+	static void Withdraw(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 12345);
+		Send("OutGameManager", "ShowOptionWindow");
+		Send("TopLayer/Anchor/OptionWindow", "ShowGameOut");
+		// the withdraw button opens after a minute
+		Assert.False(Play.Find<UIButton>("TopLayer/Anchor/GameOutWindow/OutBtn").isEnabled);
+		EngineHost.Wait(60.1f);
+		Assert.True(Play.Find<UIButton>("TopLayer/Anchor/GameOutWindow/OutBtn").isEnabled);
+		Send("TopLayer/Anchor/GameOutWindow", "Out");
+		Send("TopLayer/Anchor/OkWindow", "Ok");
+		Play.ToScene("Gate");
+		EngineHost.Frame();
+		Assert.True(GameObject.Find("UI Root/Camera/CenterAnchor/ServiceAgreements").activeSelf);
+		Assert.NotEqual(12345, NetModuleLocal.db.NumCoins);
+	}
 }

@@ -3,17 +3,19 @@ using UnityEngine;
 
 /// <summary>
 /// An entry of the candymon book: every partner of the table, in id order, owned ones shown as
-/// owned. SetDatas fills the book's table with one slot a partner.
+/// owned. SetDatas fills the book's table with one slot a partner; the table is shown only with
+/// the book.
 /// </summary>
 public class CandymonBookSlot : MonoBehaviour
 {
 	public static List<SysTable.PARTNER> mDatas = new List<SysTable.PARTNER>();
 	static List<CandymonBookSlot> mSlots = new List<CandymonBookSlot>();
+	static GameObject mTable;
 
 	UILabel mName;
 	UISprite mClass;
 	GameObject mLock;
-	tk2dSpineAnimation mAnimation;
+	GameObject mModel;
 	SysTable.PARTNER mData;
 
 	void Awake()
@@ -34,12 +36,15 @@ public class CandymonBookSlot : MonoBehaviour
 		mDatas.AddRange(SysTable.Datas<SysTable.PARTNER>().Values);
 		mDatas.Sort((a, b) => a.ID - b.ID);
 
-		Transform table = GameObject.Find("ListRoot/CandymonBookList/Anchor/Offset").transform;
+		if (mTable == null)
+		{
+			mTable = GameObject.Find("ListRoot/CandymonBookList/Anchor/Offset");
+		}
 		Object prefab = Resources.Load("UI/CandymonBookSlot");
 		for (int i = mSlots.Count; i < mDatas.Count; ++i)
 		{
 			GameObject go = Instantiate(prefab) as GameObject;
-			go.transform.parent = table;
+			go.transform.parent = mTable.transform;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;
 			mSlots.Add(go.GetComponent<CandymonBookSlot>());
@@ -52,23 +57,12 @@ public class CandymonBookSlot : MonoBehaviour
 
 	public static void Show()
 	{
-		Enable(true);
+		mTable.SetActive(true);
 	}
 
 	public static void Hide()
 	{
-		Enable(false);
-	}
-
-	static void Enable(bool enable)
-	{
-		for (int i = 0; i < mSlots.Count; ++i)
-		{
-			if (mSlots[i].mAnimation != null)
-			{
-				mSlots[i].mAnimation.enabled = enable;
-			}
-		}
+		mTable.SetActive(false);
 	}
 
 	void SetData(SysTable.PARTNER data)
@@ -81,16 +75,15 @@ public class CandymonBookSlot : MonoBehaviour
 		if (mData != data)
 		{
 			mData = data;
-			if (mAnimation != null)
+			if (mModel != null)
 			{
-				Destroy(mAnimation.gameObject);
+				Destroy(mModel);
 			}
-			GameObject model = Helper.CreateCandymonModel(mData.ModelName);
-			mAnimation = model.GetComponent<tk2dSpineAnimation>();
-			Vector3 scale = model.transform.localScale;
-			model.transform.parent = transform;
-			model.transform.localPosition = new Vector3(0f, 10f, -10f);
-			model.transform.localScale = scale;
+			mModel = Helper.CreateCandymonModel(mData.ModelName);
+			Vector3 scale = mModel.transform.localScale;
+			mModel.transform.parent = transform;
+			mModel.transform.localPosition = new Vector3(0f, 10f, -10f);
+			mModel.transform.localScale = scale;
 		}
 		mName.text = mData.Name;
 		mClass.spriteName = Helper.GetClassIconName(mData.PartnerClass);

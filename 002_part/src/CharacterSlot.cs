@@ -2,77 +2,15 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A slot of the character shop list. As the walk-tag list does, the list shares one static data
-/// list; the scene's five slots, named by their first index, show every fifth entry from it and move
-/// on in steps of five as the list camera drags.
+/// A slot of the character shop list: every open character, owned ones first; an owned one can be
+/// chosen as the main character.
 /// </summary>
-public class CharacterSlot : MonoBehaviour
+public class CharacterSlot : ListSlot<CharacterSlot>
 {
-	public const float WIDTH = 208f;
-
 	public static List<SysTable.CHARACTER> mDatas = new List<SysTable.CHARACTER>();
 	public static int IndexOffset;
-	static List<CharacterSlot> mSlots = new List<CharacterSlot>();
 
-	UILabel mName;
-	UILabel mLevel;
-	UISprite mClass;
-	GameObject mInfo;
-	GameObject mSelectButton;
-	GameObject mSelectedButton;
-	GameObject mModel;
-	tk2dSpineAnimation mAnimation;
-	Transform mDraggableCamera;
 	SysTable.CHARACTER mData;
-	int mIndex;
-
-	void Awake()
-	{
-		Transform tm = transform;
-		mIndex = int.Parse(name);
-		mName = tm.FindChild("Name").GetComponent<UILabel>();
-		mClass = tm.FindChild("Class").GetComponent<UISprite>();
-		mInfo = tm.FindChild("Info").gameObject;
-		mLevel = tm.FindChild("Info/Level").GetComponent<UILabel>();
-		mSelectButton = tm.FindChild("Info/SelectButton").gameObject;
-		mSelectedButton = tm.FindChild("Info/SelectedButton").gameObject;
-		mDraggableCamera = tm.parent.parent.parent.FindChild("View Camera");
-	}
-
-	void Start()
-	{
-		mSlots.Add(this);
-		enabled = false;
-		Reset();
-	}
-
-	void OnDestroy()
-	{
-		mSlots.Remove(this);
-	}
-
-	void Update()
-	{
-		mIndex = ScrollIndex(mIndex, mDatas.Count, mDraggableCamera.localPosition.x - transform.localPosition.x);
-		Reset();
-	}
-
-	/// <summary>
-	/// The index a slot shows when the camera is `offset` to its right: a slot left more than a
-	/// slot's width behind jumps five places ahead, one four widths ahead five back.
-	/// </summary>
-	public static int ScrollIndex(int index, int count, float offset)
-	{
-		if (offset > 211f && index + 5 < count)
-		{
-			return index + 5;
-		}
-		if (offset < -829.5f && index >= 5)
-		{
-			return index - 5;
-		}
-		return index;
-	}
 
 	public static void SetData(SysTable.CHARACTER data)
 	{
@@ -97,38 +35,6 @@ public class CharacterSlot : MonoBehaviour
 		return (Account.Instance.GetCharacterLv(data.ID) > 0 ? 0 : 10000) + data.ID;
 	}
 
-	public static void ResetSlots()
-	{
-		for (int i = 0; i < mSlots.Count; ++i)
-		{
-			mSlots[i].Reset();
-		}
-	}
-
-	public static void Show()
-	{
-		for (int i = 0; i < mSlots.Count; ++i)
-		{
-			mSlots[i].enabled = true;
-			if (mSlots[i].mAnimation != null)
-			{
-				mSlots[i].mAnimation.enabled = true;
-			}
-		}
-	}
-
-	public static void Hide()
-	{
-		for (int i = 0; i < mSlots.Count; ++i)
-		{
-			mSlots[i].enabled = false;
-			if (mSlots[i].mAnimation != null)
-			{
-				mSlots[i].mAnimation.enabled = false;
-			}
-		}
-	}
-
 	/// <summary>
 	/// The list camera's x that brings this character's slot to the front.
 	/// </summary>
@@ -137,43 +43,26 @@ public class CharacterSlot : MonoBehaviour
 		return Mathf.Max(mDatas.FindIndex(d => d.ID == sid), 0) * WIDTH;
 	}
 
-	void Reset()
+	protected override int Count
 	{
-		gameObject.SetActive(mIndex < mDatas.Count);
-		if (mIndex >= mDatas.Count)
+		get { return mDatas.Count; }
+	}
+
+	protected override void Refresh()
+	{
+		mData = mDatas[mIndex];
+		SetView(mData.ModelName, mData.Name, mData.CharacterClass, Account.Instance.GetCharacterLv(mData.ID), Account.Instance.SelectCharacter.Data.ID == mData.ID);
+	}
+
+	protected override GameObject CreateModel(string modelName)
+	{
+		GameObject model = Helper.CreateCharacterModel(modelName);
+		model.GetComponent<tk2dSpineAnimation>().animationName = "STAY";
+		if (mData.ID == 20)
 		{
-			return;
+			model.GetComponent<tk2dSpineSkeleton>().SetSkin("Basic");
 		}
-		transform.localPosition = new Vector3(mIndex * WIDTH, 0f, 0f);
-		SysTable.CHARACTER data = mDatas[mIndex];
-		if (mData != data)
-		{
-			mData = data;
-			if (mModel != null)
-			{
-				Destroy(mModel);
-			}
-			mModel = Helper.CreateCharacterModel(mData.ModelName);
-			mAnimation = mModel.GetComponent<tk2dSpineAnimation>();
-			mAnimation.animationName = "STAY";
-			mAnimation.enabled = enabled;
-			Vector3 scale = mModel.transform.localScale;
-			mModel.transform.parent = transform;
-			mModel.transform.localPosition = new Vector3(3.0f, -27.0f, -10.0f);
-			mModel.transform.localScale = scale;
-			if (mData.ID == 20)
-			{
-				mModel.GetComponent<tk2dSpineSkeleton>().SetSkin("Basic");
-			}
-		}
-		mName.text = mData.Name;
-		mClass.spriteName = Helper.GetClassIconName(mData.CharacterClass);
-		int level = Account.Instance.GetCharacterLv(mData.ID);
-		mInfo.SetActive(level > 0);
-		mLevel.text = level.ToString();
-		bool selected = Account.Instance.SelectCharacter.Data.ID == mData.ID;
-		mSelectButton.SetActive(!selected);
-		mSelectedButton.SetActive(selected);
+		return model;
 	}
 
 	void SelectCharacter()
@@ -183,6 +72,7 @@ public class CharacterSlot : MonoBehaviour
 		AHPlayerPrefs.Save();
 		Account.Instance.SendCharacterID = true;
 		ResetSlots();
+		// The walk-tag list leaves the main character out.
 		OutGameManager.Instance.SetWalkTagList();
 		WalkTagSlot.ResetSlots();
 	}

@@ -273,6 +273,11 @@ public class GameGate : MonoBehaviour
 
     private void Update()
     {
+        if (!SysDlg.IsPushedAny && Input.GetKeyDown(KeyCode.Escape))
+        {
+            GameGateQuitWindow.Self.Show();
+        }
+
         // Quick exit.
         if (asyncFlow == AsyncFlow.Done && !exiting)
         {

@@ -2,59 +2,17 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A slot of the candymon shop list: owned partners and those on sale. Its five scene slots show
-/// the shared list as the character shop's do.
+/// A slot of the candymon shop list: owned partners and those on sale; an owned one can be chosen
+/// as the partner.
 /// </summary>
-public class PartnerSlot : MonoBehaviour
+public class PartnerSlot : ListSlot<PartnerSlot>
 {
 	// The class letters from the lowest grade to the highest.
 	const string CLASSES = "dcbasr";
 
 	public static List<PartnerSlotData> mDatas = new List<PartnerSlotData>();
-	static List<PartnerSlot> mSlots = new List<PartnerSlot>();
 
-	UILabel mName;
-	UILabel mLevel;
-	UISprite mClass;
-	GameObject mInfo;
-	GameObject mSelectButton;
-	GameObject mSelectedButton;
-	GameObject mModel;
-	tk2dSpineAnimation mAnimation;
-	Transform mDraggableCamera;
 	SysTable.PARTNER mData;
-	int mIndex;
-
-	void Awake()
-	{
-		Transform tm = transform;
-		mIndex = int.Parse(name);
-		mName = tm.FindChild("Name").GetComponent<UILabel>();
-		mClass = tm.FindChild("Class").GetComponent<UISprite>();
-		mInfo = tm.FindChild("Info").gameObject;
-		mLevel = tm.FindChild("Info/Level").GetComponent<UILabel>();
-		mSelectButton = tm.FindChild("Info/SelectButton").gameObject;
-		mSelectedButton = tm.FindChild("Info/SelectedButton").gameObject;
-		mDraggableCamera = tm.parent.parent.parent.FindChild("View Camera");
-	}
-
-	void Start()
-	{
-		mSlots.Add(this);
-		enabled = false;
-		Reset();
-	}
-
-	void OnDestroy()
-	{
-		mSlots.Remove(this);
-	}
-
-	void Update()
-	{
-		mIndex = CharacterSlot.ScrollIndex(mIndex, mDatas.Count, mDraggableCamera.localPosition.x - transform.localPosition.x);
-		Reset();
-	}
 
 	public static void SetData(SysTable.PARTNER data, AHCandymonInfo info)
 	{
@@ -90,68 +48,20 @@ public class PartnerSlot : MonoBehaviour
 		return 0;
 	}
 
-	public static void ResetSlots()
+	protected override int Count
 	{
-		for (int i = 0; i < mSlots.Count; ++i)
-		{
-			mSlots[i].Reset();
-		}
+		get { return mDatas.Count; }
 	}
 
-	public static void Show()
+	protected override void Refresh()
 	{
-		Enable(true);
+		mData = mDatas[mIndex].DATA;
+		SetView(mData.ModelName, mData.Name, mData.PartnerClass, Account.Instance.GetPartnerLv(mData.ID), Account.Instance.SelectPartner.Data.ID == mData.ID);
 	}
 
-	public static void Hide()
+	protected override GameObject CreateModel(string modelName)
 	{
-		Enable(false);
-	}
-
-	static void Enable(bool enable)
-	{
-		for (int i = 0; i < mSlots.Count; ++i)
-		{
-			mSlots[i].enabled = enable;
-			if (mSlots[i].mAnimation != null)
-			{
-				mSlots[i].mAnimation.enabled = enable;
-			}
-		}
-	}
-
-	void Reset()
-	{
-		gameObject.SetActive(mIndex < mDatas.Count);
-		if (mIndex >= mDatas.Count)
-		{
-			return;
-		}
-		transform.localPosition = new Vector3(mIndex * CharacterSlot.WIDTH, 0f, 0f);
-		SysTable.PARTNER data = mDatas[mIndex].DATA;
-		if (mData != data)
-		{
-			mData = data;
-			if (mModel != null)
-			{
-				Destroy(mModel);
-			}
-			mModel = Helper.CreateCandymonModel(mData.ModelName);
-			mAnimation = mModel.GetComponent<tk2dSpineAnimation>();
-			mAnimation.enabled = enabled;
-			Vector3 scale = mModel.transform.localScale;
-			mModel.transform.parent = transform;
-			mModel.transform.localPosition = new Vector3(0f, -27.0f, -10.0f);
-			mModel.transform.localScale = scale;
-		}
-		mName.text = mData.Name;
-		mClass.spriteName = Helper.GetClassIconName(mData.PartnerClass);
-		int level = Account.Instance.GetPartnerLv(mData.ID);
-		mInfo.SetActive(level > 0);
-		mLevel.text = level.ToString();
-		bool selected = Account.Instance.SelectPartner.Data.ID == mData.ID;
-		mSelectButton.SetActive(!selected);
-		mSelectedButton.SetActive(selected);
+		return Helper.CreateCandymonModel(modelName);
 	}
 
 	void SelectCandymon()

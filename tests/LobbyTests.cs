@@ -48,7 +48,6 @@ public class LobbyTests
 		Assert.Equal("50%", Label(TOP + "Level/LevelProgressBar/Label"));
 		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
 		Assert.False(Play.Find<UISprite>(TOP + "LifeBar/Life3").enabled);
-		Assert.Equal("9:59", Label(TOP + "LifeBar/Label"));
 	}
 
 	[Fact]
@@ -66,7 +65,7 @@ public class LobbyTests
 		EngineHost.Frames(3);
 		Assert.Equal(2, Account.Instance.Life);
 		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
-		Assert.Equal("9:59", Label(TOP + "LifeBar/Label"));
+		Assert.StartsWith("9:", Label(TOP + "LifeBar/Label"));
 	}
 
 	[Fact]

@@ -35,6 +35,7 @@ public class LobbyTests
 		db.Level = 3;
 		db.Exp = 350;
 		db.NumEnergyCandies = 2;
+		db.ItemInven.Add(new NetLocalDB.ItemInfo() { Sid = (int)SysTable.BOOSTER.TYPE.EXPx2, Count = 4 });
 		Application.LoadLevel("OutGameLoading");
 		Play.ToScene("OutGameLoading");
 		EngineHost.Frame();
@@ -48,6 +49,8 @@ public class LobbyTests
 		Assert.Equal("50%", Label(TOP + "Level/LevelProgressBar/Label"));
 		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
 		Assert.False(Play.Find<UISprite>(TOP + "LifeBar/Life3").enabled);
+		Assert.Equal("4", Label("UI Root/Camera/CenterAnchor/Root/PlayMenu/BoostButton01/Count/Count"));
+		Assert.False(GameObject.Find("UI Root/Camera/CenterAnchor/Root/PlayMenu/BoostButton02/Count").activeSelf);
 	}
 
 	[Fact]
@@ -66,6 +69,24 @@ public class LobbyTests
 		Assert.Equal(2, Account.Instance.Life);
 		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
 		Assert.StartsWith("9:", Label(TOP + "LifeBar/Label"));
+	}
+
+	[Fact]
+	public void StartingWithoutCandiesOffersTheCandyShop()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(NoCandies), Launch.NewDevice());
+	}
+
+	static void NoCandies(string device)
+	{
+		Play.ToLobby(device, db => db.NumEnergyCandies = 0);
+		Send("OutGameManager", "ShowPlayMenu");
+		Send("OutGameManager", "StartGame");
+		Assert.Equal(StringTable.Get(350), Label("TopLayer/Anchor/MessageWindow/Text"));
+		Send("TopLayer/Anchor/MessageWindow", "Ok");
+		Assert.False(GameObject.Find("TopLayer/Anchor/MessageWindow").activeSelf);
+		Assert.Equal(OutGameManager.MENU.SELECT, OutGameManager.Instance.mMenu);
+		Assert.True(GameObject.Find("ListRoot/EnegyCandyList/View Camera").camera.enabled);
 	}
 
 	[Fact]

@@ -10,7 +10,16 @@ public class CharacterSlot : ListSlot<CharacterSlot>
 	public static List<SysTable.CHARACTER> mDatas = new List<SysTable.CHARACTER>();
 	public static int IndexOffset;
 
+	GameObject mBuyButton;
+	UILabel mBuyCost;
 	SysTable.CHARACTER mData;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		mBuyButton = transform.FindChild("BuyButton").gameObject;
+		mBuyCost = transform.FindChild("BuyButton/Text").GetComponent<UILabel>();
+	}
 
 	public static void SetData(SysTable.CHARACTER data)
 	{
@@ -51,7 +60,14 @@ public class CharacterSlot : ListSlot<CharacterSlot>
 	protected override void Refresh()
 	{
 		mData = mDatas[mIndex];
-		SetView(mData.ModelName, mData.Name, mData.CharacterClass, Account.Instance.GetCharacterLv(mData.ID), Account.Instance.SelectCharacter.Data.ID == mData.ID);
+		int level = Account.Instance.GetCharacterLv(mData.ID);
+		// C_upcostLv[i] is the cost from level i, 0 being the purchase; characters with a condition
+		// text are not sold here.
+		int[] costs = SysTable.Get<SysTable.CHARACTERSKILL>(mData.CharacterSkill).C_upcostLv;
+		SetView(mData.ModelName, mData.Name, mData.CharacterClass, level, Account.Instance.SelectCharacter.Data.ID == mData.ID, costs);
+		string condition;
+		mBuyButton.SetActive(level == 0 && mData.OpenCondition(out condition));
+		mBuyCost.text = string.Format("{0:N0}", costs[0]);
 	}
 
 	protected override GameObject CreateModel(string modelName)
@@ -63,6 +79,27 @@ public class CharacterSlot : ListSlot<CharacterSlot>
 			model.GetComponent<tk2dSpineSkeleton>().SetSkin("Basic");
 		}
 		return model;
+	}
+
+	void BuyCharacter()
+	{
+		Request(new BuyCharacterReq() { Sid = mData.ID }, NetReqWindow.Self.OnBuyCharacter);
+	}
+
+	void LevelUpCharacter()
+	{
+		Request(new LevelUpCharacterReq() { Sid = mData.ID }, NetReqWindow.Self.OnLevelUpCharacter);
+	}
+
+	// The coins are checked before the request, as the shop's other coin purchases are.
+	void Request(Protocol.Protocol req, NetConn.HandlerFunc handler)
+	{
+		if (SysTable.Get<SysTable.CHARACTERSKILL>(mData.CharacterSkill).C_upcostLv[Account.Instance.GetCharacterLv(mData.ID)] > Account.Instance.Coin)
+		{
+			MessageWindow.Self.Show("通知", StringTable.Get(348), OutGameManager.Instance.gameObject, "GoCoinShop", -50.0f, "button_font_buy");
+			return;
+		}
+		NetReqWindow.Request(req, handler);
 	}
 
 	void SelectCharacter()

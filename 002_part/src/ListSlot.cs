@@ -18,12 +18,14 @@ public abstract class ListSlot<T> : MonoBehaviour where T : ListSlot<T>
 	GameObject mInfo;
 	GameObject mSelectButton;
 	GameObject mSelectedButton;
+	GameObject mLevelUpButton;
+	UILabel mLevelUpCost;
 	tk2dSpineAnimation mAnimation;
 	Transform mDraggableCamera;
 	string mModelName;
 	protected int mIndex;
 
-	void Awake()
+	protected virtual void Awake()
 	{
 		Transform tm = transform;
 		mIndex = int.Parse(name);
@@ -33,6 +35,8 @@ public abstract class ListSlot<T> : MonoBehaviour where T : ListSlot<T>
 		mLevel = tm.FindChild("Info/Level").GetComponent<UILabel>();
 		mSelectButton = tm.FindChild("Info/SelectButton").gameObject;
 		mSelectedButton = tm.FindChild("Info/SelectedButton").gameObject;
+		mLevelUpButton = tm.FindChild("Info/LevelUpButton").gameObject;
+		mLevelUpCost = tm.FindChild("Info/LevelUpButton/Text").GetComponent<UILabel>();
 		mDraggableCamera = tm.parent.parent.parent.FindChild("View Camera");
 	}
 
@@ -113,9 +117,9 @@ public abstract class ListSlot<T> : MonoBehaviour where T : ListSlot<T>
 
 	/// <summary>
 	/// The model is made again only when the entry's model changes; level 0 (not owned) hides the
-	/// level and the select buttons.
+	/// level, the select buttons and the level-up, which costs costs[level] up to the last level.
 	/// </summary>
-	protected void SetView(string modelName, string title, string className, int level, bool selected)
+	protected void SetView(string modelName, string title, string className, int level, bool selected, int[] costs)
 	{
 		if (mModelName != modelName)
 		{
@@ -138,5 +142,7 @@ public abstract class ListSlot<T> : MonoBehaviour where T : ListSlot<T>
 		mLevel.text = level.ToString();
 		mSelectButton.SetActive(!selected);
 		mSelectedButton.SetActive(selected);
+		mLevelUpButton.SetActive(level > 0 && level < costs.Length);
+		mLevelUpCost.text = string.Format("{0:N0}", costs[Mathf.Min(level, costs.Length - 1)]);
 	}
 }

@@ -56,12 +56,23 @@ public class PartnerSlot : ListSlot<PartnerSlot>
 	protected override void Refresh()
 	{
 		mData = mDatas[mIndex].DATA;
-		SetView(mData.ModelName, mData.Name, mData.PartnerClass, Account.Instance.GetPartnerLv(mData.ID), Account.Instance.SelectPartner.Data.ID == mData.ID);
+		// P_upcostLv[i] is the cost from level i
+		SetView(mData.ModelName, mData.Name, mData.PartnerClass, Account.Instance.GetPartnerLv(mData.ID), Account.Instance.SelectPartner.Data.ID == mData.ID, SysTable.Get<SysTable.PARTNERSKILL>(mData.Skill).P_upcostLv);
 	}
 
 	protected override GameObject CreateModel(string modelName)
 	{
 		return Helper.CreateCandymonModel(modelName);
+	}
+
+	void LevelUpCandymon()
+	{
+		if (SysTable.Get<SysTable.PARTNERSKILL>(mData.Skill).P_upcostLv[Account.Instance.GetPartnerLv(mData.ID)] > Account.Instance.Coin)
+		{
+			MessageWindow.Self.Show("通知", StringTable.Get(348), OutGameManager.Instance.gameObject, "GoCoinShop", -50.0f, "button_font_buy");
+			return;
+		}
+		NetReqWindow.Request(new LevelUpCandymonReq() { Sid = mData.ID }, NetReqWindow.Self.OnLevelUpCandymon);
 	}
 
 	void SelectCandymon()

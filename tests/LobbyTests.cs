@@ -72,21 +72,21 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void StartingWithoutCandiesOffersTheCandyShop()
+	public void APetDrawShortOfCoinsOffersTheCoinShopThroughTheMessageWindow()
 	{
-		Launch.Run(typeof(LobbyTests), nameof(NoCandies), Launch.NewDevice());
+		Launch.Run(typeof(LobbyTests), nameof(CoinsShort), Launch.NewDevice());
 	}
 
-	static void NoCandies(string device)
+	static void CoinsShort(string device)
 	{
-		Play.ToLobby(device, db => db.NumEnergyCandies = 0);
-		Send("OutGameManager", "ShowPlayMenu");
-		Send("OutGameManager", "StartGame");
-		Assert.Equal(StringTable.Get(350), Label("TopLayer/Anchor/MessageWindow/Text"));
+		Play.ToLobby(device, db => db.NumCoins = 2999);
+		Send("OutGameManager", "GoPartnerShop");
+		Send("OutGameManager", "CandyMonBuy1");
+		Assert.Equal(StringTable.Get(348), Label("TopLayer/Anchor/MessageWindow/Text"));
 		Send("TopLayer/Anchor/MessageWindow", "Ok");
 		Assert.False(GameObject.Find("TopLayer/Anchor/MessageWindow").activeSelf);
-		Assert.Equal(OutGameManager.MENU.SELECT, OutGameManager.Instance.mMenu);
-		Assert.True(GameObject.Find("ListRoot/EnegyCandyList/View Camera").camera.enabled);
+		Assert.True(GameObject.Find("ListRoot/CoinList/View Camera").camera.enabled);
+		Assert.Equal(2999, NetModuleLocal.db.NumCoins);
 	}
 
 	[Fact]

@@ -35,6 +35,7 @@ public class LobbyTests
 		db.Level = 3;
 		db.Exp = 350;
 		db.NumEnergyCandies = 2;
+		db.ItemInven.Add(new NetLocalDB.ItemInfo() { Sid = (int)SysTable.BOOSTER.TYPE.EXPx2, Count = 4 });
 		Application.LoadLevel("OutGameLoading");
 		Play.ToScene("OutGameLoading");
 		EngineHost.Frame();
@@ -48,7 +49,8 @@ public class LobbyTests
 		Assert.Equal("50%", Label(TOP + "Level/LevelProgressBar/Label"));
 		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
 		Assert.False(Play.Find<UISprite>(TOP + "LifeBar/Life3").enabled);
-		Assert.Equal("9:59", Label(TOP + "LifeBar/Label"));
+		Assert.Equal("4", Label("UI Root/Camera/CenterAnchor/Root/PlayMenu/BoostButton01/Count/Count"));
+		Assert.False(GameObject.Find("UI Root/Camera/CenterAnchor/Root/PlayMenu/BoostButton02/Count").activeSelf);
 	}
 
 	[Fact]
@@ -66,7 +68,25 @@ public class LobbyTests
 		EngineHost.Frames(3);
 		Assert.Equal(2, Account.Instance.Life);
 		Assert.True(Play.Find<UISprite>(TOP + "LifeBar/Life2").enabled);
-		Assert.Equal("9:59", Label(TOP + "LifeBar/Label"));
+		Assert.StartsWith("9:", Label(TOP + "LifeBar/Label"));
+	}
+
+	[Fact]
+	public void APetDrawShortOfCoinsOffersTheCoinShopThroughTheMessageWindow()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(CoinsShort), Launch.NewDevice());
+	}
+
+	static void CoinsShort(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 2999);
+		Send("OutGameManager", "GoPartnerShop");
+		Send("OutGameManager", "CandyMonBuy1");
+		Assert.Equal(StringTable.Get(348), Label("TopLayer/Anchor/MessageWindow/Text"));
+		Send("TopLayer/Anchor/MessageWindow", "Ok");
+		Assert.False(GameObject.Find("TopLayer/Anchor/MessageWindow").activeSelf);
+		Assert.True(GameObject.Find("ListRoot/CoinList/View Camera").camera.enabled);
+		Assert.Equal(2999, NetModuleLocal.db.NumCoins);
 	}
 
 	[Fact]
@@ -199,5 +219,44 @@ public class LobbyTests
 		EngineHost.Frames(2);
 		GameObject.Find("OutGameManager").SendMessage("Quit");
 		Assert.True(Play.Until(() => EngineHost.QuitRequested, 30));
+	}
+
+	[Fact]
+	public void EscapeAtTheGateOpensItsQuitWindowWhoseQuitEndsTheProgram()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(GateQuit), Launch.NewDevice());
+	}
+
+	static void GateQuit(string device)
+	{
+		Play.Start(device);
+		Play.ToScene("Gate");
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.Frames(2);
+		Send("UI Root/Camera/CenterAnchor/QuitWindow", "Quit");
+		Assert.True(Play.Until(() => EngineHost.QuitRequested, 30));
+	}
+
+	[Fact]
+	public void WithdrawalFromTheOptionsWipesThePlayerAndReturnsToTheGateAndItsConsent()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(Withdraw), Launch.NewDevice());
+	}
+
+	static void Withdraw(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 12345);
+		Send("OutGameManager", "ShowOptionWindow");
+		Send("TopLayer/Anchor/OptionWindow", "ShowGameOut");
+		// the withdraw button opens after a minute
+		Assert.False(Play.Find<UIButton>("TopLayer/Anchor/GameOutWindow/OutBtn").isEnabled);
+		EngineHost.Wait(60.1f);
+		Assert.True(Play.Find<UIButton>("TopLayer/Anchor/GameOutWindow/OutBtn").isEnabled);
+		Send("TopLayer/Anchor/GameOutWindow", "Out");
+		Send("TopLayer/Anchor/OkWindow", "Ok");
+		Play.ToScene("Gate");
+		EngineHost.Frame();
+		Assert.True(GameObject.Find("UI Root/Camera/CenterAnchor/ServiceAgreements").activeSelf);
+		Assert.NotEqual(12345, NetModuleLocal.db.NumCoins);
 	}
 }

@@ -1143,6 +1143,13 @@ public class InGameManager : MonoBehaviour
 		{
 			// restore window for sensoni call
 			FirstAskWindow.Self.transform.parent = null;
+			// The first tutorial is reported done once, so its reward comes once and the Gate
+			// stops forcing it.
+			if(GameSystem.firstTutorial)
+			{
+				GameSystem.firstTutorial = false;
+				NetConn.Request(new TutorialReq());
+			}
 		}
 
 		// This guard stops the scene load from being requested twice in one call chain. It is

@@ -31,31 +31,59 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void LobbyTutorialStepsBuyTheUpgradesAndDrawAPetThenEndForGood()
+	public void LobbyTutorialStepsBuyTheUpgradesAndDrawAPetThenEnd()
 	{
 		string device = Launch.NewDevice();
-		// level 2: the candy-power part (steps 4-11), level 3: the pet part (12-21)
-		Assert.Equal("11 power 3 coins 17800", Launch.Run(typeof(TutorialTests), nameof(LevelTwoSteps), device));
-		Assert.Equal("22 coins 17000", Launch.Run(typeof(TutorialTests), nameof(LevelThreeSteps), device));
-		Assert.Equal("22 shown False", Launch.Run(typeof(TutorialTests), nameof(LobbyAtLevel), device, 3));
+		// the level-up to 2 brings the candy-power part (steps 4-11), the one to 3 the pet part (12-21)
+		Assert.Equal("11 power 3 spent 2200", Launch.Run(typeof(TutorialTests), nameof(LevelTwoSteps), device));
+		Assert.Equal("22 spent 3000", Launch.Run(typeof(TutorialTests), nameof(LevelThreeSteps), device));
 	}
 
 	[Fact]
 	public void SkipEndsTheLobbyTutorialForGood()
 	{
-		string device = Launch.NewDevice();
-		Assert.Equal("4 shown True", Launch.Run(typeof(TutorialTests), nameof(LobbyAtLevel), device, 2));
-		Assert.Equal("22 shown False", Launch.Run(typeof(TutorialTests), nameof(SkipTutorial), device));
-		Assert.Equal("22 shown False", Launch.Run(typeof(TutorialTests), nameof(LobbyAtLevel), device, 2));
+		Assert.Equal("4 True, 22 False, False", Launch.Run(typeof(TutorialTests), nameof(SkipTutorial), Launch.NewDevice()));
 	}
 
-	// The lobby entered after a level-up to `level`, which leaves GameSystem.leveltutorial at it.
-	static string LobbyAtLevel(string device, int level)
+	// The run's end as a player takes it: both revives declined, the result and the windows after it, back to the
+	// lobby. Returns the coins held when the result showed.
+	static int EndRun()
 	{
-		GameSystem.leveltutorial = level;
-		Play.ToLobby(device, db => db.NumCoins = 20000);
+		Assert.True(Play.Until(() => MianFeiLastRunWindows.Instance.IsShow));
+		MianFeiLastRunWindows.Instance.SendMessage("Cancel");
+		Assert.True(Play.Until(() => AskLastrunWindow.Instance.IsShow));
+		AskLastrunWindow.Instance.SendMessage("Cancel");
+		Assert.True(Play.Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
+		int coins = NetModuleLocal.db.NumCoins;
+		ResultWindow.Self.Ok();
+		if (MyBestWindow.Self.IsShow)
+			MyBestWindow.Self.SendMessage("Ok");
+		if (Rankingup.Self.gameObject.activeSelf)
+			Rankingup.Self.SendMessage("Hide");
+		if (LevelUpWindow.Self.IsShow)
+			LevelUpWindow.Self.SendMessage("Ok");
+		Play.ToScene("OutGame");
+		EngineHost.Frames(30);
+		return coins;
+	}
+
+	static void RunFromLobby()
+	{
+		OutGameManager.Instance.ShowPlayMenu();
+		EngineHost.Frames(60);
+		GameObject.Find("OutGameManager").SendMessage("StartGame");
+		Play.ToScene("InGame");
+		EndRun();
+	}
+
+	// A run from the lobby that passes the XP mark of level - 1, back in the lobby.
+	static string LevelUpTo(string device, int level)
+	{
+		Play.ToLobby(device, db => { db.NumCoins = 20000; db.NumEnergyCandies = 3; db.Highscore = 1000000; db.Level = level - 1; db.Exp = 200 * level - 101; });
+		RunFromLobby();
+		Assert.Equal(level, NetModuleLocal.db.Level);
 		TutorialHomeManager home = TutorialHomeManager.Instance;
-		return home.tutorialIndex + " shown " + home.gameObject.activeSelf;
+		return home.tutorialIndex + " " + home.gameObject.activeSelf;
 	}
 
 	static void Tap(string what)
@@ -66,18 +94,20 @@ public class TutorialTests
 
 	static string LevelTwoSteps(string device)
 	{
-		LobbyAtLevel(device, 2);
+		Assert.Equal("4 True", LevelUpTo(device, 2));
+		int coins = NetModuleLocal.db.NumCoins;
 		Tap("/homePopup01");
 		Assert.Equal(5, TutorialHomeManager.Instance.tutorialIndex);
 		for (int i = 0; i < 5; i++)
 			Tap("");
 		Application.Quit();
-		return AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " power " + NetModuleLocal.db.PowerUpLevel + " coins " + NetModuleLocal.db.NumCoins;
+		return AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " power " + NetModuleLocal.db.PowerUpLevel + " spent " + (coins - NetModuleLocal.db.NumCoins);
 	}
 
 	static string LevelThreeSteps(string device)
 	{
-		Assert.Equal("12 shown True", LobbyAtLevel(device, 3));
+		Assert.Equal("12 True", LevelUpTo(device, 3));
+		int coins = NetModuleLocal.db.NumCoins;
 		Tap("/homePopup01");
 		for (int i = 0; i < 3; i++)
 			Tap("");
@@ -88,15 +118,87 @@ public class TutorialTests
 		Tap("/homePopup01");
 		Assert.False(TutorialHomeManager.Instance.gameObject.activeSelf);
 		Application.Quit();
-		return AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " coins " + NetModuleLocal.db.NumCoins;
+		return AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " spent " + (coins - NetModuleLocal.db.NumCoins);
 	}
 
+	// Skipped, the tutorial stays ended when the lobby opens again with the level's part still due.
 	static string SkipTutorial(string device)
 	{
-		LobbyAtLevel(device, 2);
+		string shown = LevelUpTo(device, 2);
 		Tap("/homePopup01");
 		GameObject.Find("TopLayer/Anchor/TutorialHomeWindow").SendMessage("TutorialHomeManager_Skip");
+		shown += ", " + AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " " + TutorialHomeManager.Instance.gameObject.activeSelf;
+		RunFromLobby();
+		return shown + ", " + TutorialHomeManager.Instance.gameObject.activeSelf;
+	}
+	[Fact]
+	public void ANewPlayerPlaysTheTutorialLevelOnceThenComesToTheLobby()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(TutorialTests), nameof(FirstRun), device);
+		Assert.Equal("False None", Launch.Run(typeof(TutorialTests), nameof(Restart), device));
+	}
+
+	// A new player from the start: the Gate forces the tutorial level, its run ends as a run does, OK leads to the lobby.
+	static void FirstRun(string device)
+	{
+		Play.Start(device);
+		Assert.Equal("Done", Play.PassGate());
+		Play.ToScene("Tutorial");
+		int coins = EndRun();
+		// the tutorial's reward, once; the lobby tutorial begins
+		Assert.Equal(coins + 300, NetModuleLocal.db.NumCoins);
+		Assert.Equal(eTutorialType.None, NetModuleLocal.db.tutorial);
+		Assert.True(TutorialHomeManager.Instance.gameObject.activeSelf);
+		Assert.Equal(0, TutorialHomeManager.Instance.tutorialIndex);
+	}
+
+	// A restart goes from the Gate straight to the lobby.
+	static string Restart(string device)
+	{
+		Play.Start(device);
+		Assert.Equal("Done", Play.PassGate());
+		Play.ToScene("OutGame");
+		EngineHost.Frames(30);
+		return TutorialHomeManager.Instance.gameObject.activeSelf + " " + Account.Instance.MyInfo.tutorial;
+	}
+
+	[Fact]
+	public void AfterTheFirstSpinANewPlayerNamesThemselvesAndPicksAnAvatar()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(TutorialTests), nameof(CreateUser), device);
+		Assert.Equal("糖果小子 3", Launch.Run(typeof(TutorialTests), nameof(Profile), device));
+	}
+
+	static void CreateUser(string device)
+	{
+		FirstRun(device);
+		// the lobby tutorial points at the lottery, opens it, spins once and steps aside
+		Tap("");
+		Tap("");
+		Assert.False(TutorialHomeManager.Instance.gameObject.activeSelf);
+		EngineHost.Frames(300);
+		NewLotteryWindow.Self.SendMessage("Hide");
+		EngineHost.Frames(30);
+		GameObject window = CreateUserWindow.Self.gameObject;
+		Assert.True(CreateUserWindow.Self.IsShow);
+		window.SendMessage("Enter");
+		Assert.True(CreateUserWindow.Self.IsShow);
+		Play.Find<UIInput>("TopLayer/Anchor/CreateUserWindow/Input").text = "糖果小子";
+		window.SendMessage("SelHead", 3);
+		window.SendMessage("Enter");
+		Assert.False(CreateUserWindow.Self.IsShow);
+		// the first-entry guide is over: the lottery closes without asking again
+		OutGameManager.Instance.ShowLottery();
+		NewLotteryWindow.Self.SendMessage("Hide");
+		Assert.False(CreateUserWindow.Self.IsShow);
 		Application.Quit();
-		return AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " shown " + TutorialHomeManager.Instance.gameObject.activeSelf;
+	}
+
+	static string Profile(string device)
+	{
+		Restart(device);
+		return Account.Instance.MyInfo.Nickname + " " + NetModuleLocal.db.UserHeadId;
 	}
 }

@@ -288,6 +288,11 @@ public class NetReqWindow : MonoBehaviour
 		{
 			ResultWindow.Self.mLevelUp = true;
 			account.ShowLevelup = true;
+			// Levels 2 and 3 have their part of the lobby tutorial, started when the lobby opens.
+			if (res.Level == 2 || res.Level == 3)
+			{
+				GameSystem.leveltutorial = res.Level;
+			}
 		}
 		account.MyInfo.Level = res.Level;
 		account.MyInfo.Exp = res.MyExp;

@@ -31,6 +31,39 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void TheGuideWindowPagesThePicturesAndReplaysTheLevelWithoutASecondReward()
+	{
+		Assert.Equal("-1298 -4543 OutGame, 1 0 2", Launch.Run(typeof(TutorialTests), nameof(Guides), Launch.NewDevice()));
+	}
+
+	static string Guides(string device)
+	{
+		Play.ToLobby(device, db => { db.AddCharacter(2); db.UsedCharacterSid = 2; db.Highscore = 1000000; });
+		TutorialWindow.Self.Show();
+		TutorialWindow.Self.SendMessage("Picture");
+		// eight pages 649 wide: two on, then three back from the first wraps to the last
+		Transform pages = TutorialPictureWindow.Self.transform.Find("List");
+		string seen = "";
+		foreach (string turn in new[] { "Next", "Next", "", "Prev", "Prev", "Prev", "" })
+		{
+			if (turn == "")
+				seen += pages.localPosition.x + " ";
+			else
+				TutorialPictureWindow.Self.SendMessage(turn);
+			EngineHost.Frames(60);
+		}
+		TutorialPictureWindow.Self.SendMessage("HideButton");
+		seen += Application.loadedLevelName;
+		// the replay runs with character 1; the reward was the first tutorial's
+		TutorialWindow.Self.Show();
+		TutorialWindow.Self.SendMessage("PlayTutorial");
+		Play.ToScene("Tutorial");
+		seen += ", " + Account.Instance.SelectCharacter.Data.ID;
+		int coins = EndRun();
+		return seen + " " + (NetModuleLocal.db.NumCoins - coins) + " " + Account.Instance.SelectCharacter.Data.ID;
+	}
+
+	[Fact]
 	public void LobbyTutorialStepsBuyTheUpgradesAndDrawAPetThenEnd()
 	{
 		string device = Launch.NewDevice();

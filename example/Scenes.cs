@@ -84,10 +84,15 @@ public static class Scenes
 			EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List", typeof(UIDraggablePanel));
 			for (int i = 0; i < 9; i++)
 				EngineHost.Make("TopLayer/Anchor/SRMainTaskWindow/List/" + i, typeof(UIDragPanelContents), typeof(SRMainTaskSlot));
+			// the gift pets' slots, one a SRUserData.mGiftPartnerArr entry, start before their window hides itself
+			for (int i = 0; i < 2; i++)
+				EngineHost.Make("TopLayer/Anchor/SRPartnerGiftWindow/" + i, typeof(SRGiftPartnerSlot));
 			foreach (Type t in sLobbyWindows)
 				EngineHost.Make("TopLayer/Anchor/" + t.Name, t);
 			for (int i = 0; i < 8; i++)
 				EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/Ranking/List/" + i, typeof(FriendSlot));
+			for (int i = 1; i <= 5; i++)
+				EngineHost.Make("TopLayer/Anchor/SRUserHeadWindow/Heads/" + i, typeof(SRPlayerHeadSlot));
 			foreach ((string list, Type row) in sLobbyLists)
 			{
 				EngineHost.Make(list, typeof(UIDraggablePanel));

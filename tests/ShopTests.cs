@@ -51,6 +51,26 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void WithoutEnoughCoinsTheUpgradeOffersTheCoinShopAndChangesNothing()
+	{
+		Launch.Run(typeof(ShopTests), nameof(NotEnough), Launch.NewDevice());
+	}
+
+	static void NotEnough(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 499);
+		string before = Saved(null);
+		Lobby.SendMessage("CandyPointUpgradePopup");
+		Lobby.SendMessage("BuyShopItem");
+		EngineHost.Frames(5);
+		Assert.True(MessageWindow.Self.IsShow);
+		Assert.Equal(StringTable.Get(348), Play.Find<UILabel>("TopLayer/Anchor/MessageWindow/Text").text);
+		Assert.Equal(before, Saved(null));
+		Assert.Equal(1, Account.Instance.PointUpLv);
+		Assert.Equal(499, Account.Instance.Coin);
+	}
+
+	[Fact]
 	public void ABoosterBoughtShowsItsNewCount()
 	{
 		AssertKept(nameof(Booster));
@@ -116,6 +136,26 @@ public class ShopTests
 	static int PartnerLevels()
 	{
 		return Account.Instance.MyPartners().ConvertAll(p => (int)p.Level).Sum();
+	}
+
+	[Fact]
+	public void ACoinPackIsBoughtWithDiamonds()
+	{
+		AssertKept(nameof(CoinPack));
+	}
+
+	static string CoinPack(string device)
+	{
+		// the first pack: 10000 coins for 20 diamonds
+		Play.ToLobby(device, db => db.NumDiamonds = 25);
+		Lobby.SendMessage("GoCoinShop");
+		EngineHost.Frames(5);
+		GameObject.Find("ListRoot/CoinList/Anchor/Offset").GetComponentsInChildren<CoinSlot>()[0].SendMessage("Buy");
+		EngineHost.Frames(5);
+		Assert.Equal(10000, Account.Instance.Coin);
+		Assert.Equal(5, Account.Instance.Cash);
+		Assert.Equal("10,000", Play.Find<UILabel>("UI Root/Camera/CenterAnchor/Top/CoinBar/Label").text);
+		return Saved(null);
 	}
 
 	[Fact]

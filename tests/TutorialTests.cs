@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -222,6 +223,9 @@ public class TutorialTests
 		window.SendMessage("SelHead", 3);
 		window.SendMessage("Enter");
 		Assert.False(CreateUserWindow.Self.IsShow);
+		EngineHost.Frames(10);
+		JsonData profile = GameServer.Store.Find(SRUserData.Instance.UserDataId).Data;
+		Assert.Equal("糖果小子 3", profile["gameName"] + " " + profile["headIcon"]);
 		// the first-entry guide is over: the lottery closes without asking again
 		OutGameManager.Instance.ShowLottery();
 		NewLotteryWindow.Self.SendMessage("Hide");

@@ -38,6 +38,7 @@ public class CreateUserWindow : PopupWindow
 		NetModuleLocal.db.Nickname = name;
 		NetModuleLocal.db.UserHeadId = m_SelHeadId;
 		NetModuleLocal.db.Save();
+		LFServerManager.Instance.Send("user/update", SRUserData.Instance.UserDataId, null, "gameName", name, "headIcon", m_SelHeadId.ToString());
 		Account.Instance.MyInfo.Nickname = name;
 		SRUserData.Instance.UserHeadId = m_SelHeadId;
 		GameSystem.Guide = false;

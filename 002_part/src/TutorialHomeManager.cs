@@ -136,7 +136,8 @@ public class TutorialHomeManager : PopupWindow
 	
 	void Awake()
 	{
-		// The popups, the backdrop, the arrow, the skip sprite and the markers the arrow is put on are this window's children.
+		// The popups, the backdrop, the arrow, the skip sprite and the markers the arrow is put on
+		// are this window's children.
 		homePopup01 = transform.FindChild("homePopup01").GetComponent<TutorialHomePopup>();
 		homePopup02 = transform.FindChild("homePopup02").GetComponent<TutorialHomePopup2>();
 		backGround = transform.FindChild("backGround").GetComponent<UISprite>();

@@ -165,6 +165,7 @@ public class TutorialTests
 		RunFromLobby();
 		return shown + ", " + TutorialHomeManager.Instance.gameObject.activeSelf;
 	}
+
 	[Fact]
 	public void ANewPlayerPlaysTheTutorialLevelOnceThenComesToTheLobby()
 	{

@@ -651,11 +651,6 @@ public class RollManager : MonoBehaviour
         List<RMDailyData> tmpList = new List<RMDailyData>();
         //
         string todayIds = NetModuleLocal.db.RollDailyTargetIds;
-        // No goals until the lottery board first makes today's.
-        if (todayIds == string.Empty)
-        {
-            return tmpList;
-        }
         string finishIds = NetModuleLocal.db.RollDailyFinishedIds;
         // "0" stands for no finished goal so every entry still parses as an int.
         if (finishIds == string.Empty)

@@ -19,18 +19,6 @@ public struct AHInt : IFormattable
 		return a.v;
 	}
 
-	public static AHInt operator ++(AHInt a)
-	{
-		a.v++;
-		return a;
-	}
-
-	public static AHInt operator --(AHInt a)
-	{
-		a.v--;
-		return a;
-	}
-
 	public override string ToString()
 	{
 		return v.ToString();

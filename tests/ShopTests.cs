@@ -222,5 +222,14 @@ public class ShopTests
 		Assert.Equal(1, Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.WALKTAG));
 		Assert.Equal(1, Account.Instance.GetPartnerLv(21));
 		Assert.False(OutGameManager.isShopItem);
+
+		// the new player's bag sends two boosters at once
+		GiftBoxNewplayerWindow.Self.Show();
+		BillingActivity.PayNext = true;
+		GiftBoxNewplayerWindow.Self.SendMessage("Buy");
+		EngineHost.Frames(5);
+		Assert.Equal(100 + 18888 + 3000, Account.Instance.Coin);
+		Assert.Equal(1, Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.EXPx2));
+		Assert.Equal(1, Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.ZETCOASTER));
 	}
 }

@@ -58,6 +58,8 @@ public class NetModuleLocal : NetModule
 			db.SetDirty();
 			EnqueueResponse(rar);
 		}
+		// A payment's requests are sent with the flag set and answered together in this batch.
+		OutGameManager.isShopItem = false;
 		db.SaveIfModified();
 	}
 
@@ -246,7 +248,6 @@ public class NetModuleLocal : NetModule
 	Protocol.Protocol BuyAbility(BuyAbilityReq req)
 	{
 		bool paid = OutGameManager.isShopItem;
-		OutGameManager.isShopItem = false;
 		int type = req.AbilityType;
 		int[] levels = { db.PointUpLevel, db.ExpUpLevel, db.PowerUpLevel, db.CcTimeLevel };
 		if (type < 0 || type >= levels.Length)
@@ -304,7 +305,7 @@ public class NetModuleLocal : NetModule
 
 	/// <summary>
 	/// One booster for its coin cost; free when it comes in a bundle already paid for
-	/// (SRPayManager.addPayReward sets OutGameManager.isShopItem, the reply's handler clears it).
+	/// (SRPayManager.addPayReward sets OutGameManager.isShopItem).
 	/// </summary>
 	Protocol.Protocol BuyBoosterItem(int sid)
 	{

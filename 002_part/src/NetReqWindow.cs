@@ -128,8 +128,6 @@ public class NetReqWindow : MonoBehaviour
 
 	public void OnBuyBoosterItem(NFUN.ReqAndRes rar)
 	{
-		// a bundle's boosters are answered free while this is set (NetModuleLocal.BuyBoosterItem)
-		OutGameManager.isShopItem = false;
 		Hide();
 		if (!NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
 		{

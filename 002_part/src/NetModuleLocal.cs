@@ -73,11 +73,6 @@ public class NetModuleLocal : NetModule
 	{
 		switch (req.ProtocolID)
 		{
-		case ProtocolID.HandShake_Code:
-			return new HandShakeRes() { VersionOK = ((HandShakeReq)req).VersionMajor == NetConn.PROTOCOL_VER_MAJOR };
-		case ProtocolID.Auth_Code:
-			// One local player: the sign-in keeps the ids the client has.
-			return new AuthRes() { Suid = NetConn.mySuid, coupon_no = NetConn.couponNo };
 		case ProtocolID.MyInfo:
 			db.RefillEnergyCandies();
 			CheckWeek();

@@ -315,10 +315,6 @@ public class NetReqWindow : MonoBehaviour
 	public void OnSetMsgBlock(NFUN.ReqAndRes rar)
 	{
 		Hide();
-		if (NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result))
-		{
-			return;
-		}
-		Account.Instance.MyInfo.friendblocktype = ((SetMsgBlockReq)rar.Req).friendblocktype;
+		NetUtil.HandleFailed(rar.Req.ProtocolID, rar.Result);
 	}
 }

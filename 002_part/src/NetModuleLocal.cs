@@ -58,6 +58,8 @@ public class NetModuleLocal : NetModule
 			db.SetDirty();
 			EnqueueResponse(rar);
 		}
+		// A payment's requests are sent with the flag set and answered together in this batch.
+		OutGameManager.isShopItem = false;
 		db.SaveIfModified();
 	}
 
@@ -71,11 +73,6 @@ public class NetModuleLocal : NetModule
 	{
 		switch (req.ProtocolID)
 		{
-		case ProtocolID.HandShake_Code:
-			return new HandShakeRes() { VersionOK = ((HandShakeReq)req).VersionMajor == NetConn.PROTOCOL_VER_MAJOR };
-		case ProtocolID.Auth_Code:
-			// One local player: the sign-in keeps the ids the client has.
-			return new AuthRes() { Suid = NetConn.mySuid, coupon_no = NetConn.couponNo };
 		case ProtocolID.MyInfo:
 			db.RefillEnergyCandies();
 			CheckWeek();
@@ -246,7 +243,6 @@ public class NetModuleLocal : NetModule
 	Protocol.Protocol BuyAbility(BuyAbilityReq req)
 	{
 		bool paid = OutGameManager.isShopItem;
-		OutGameManager.isShopItem = false;
 		int type = req.AbilityType;
 		int[] levels = { db.PointUpLevel, db.ExpUpLevel, db.PowerUpLevel, db.CcTimeLevel };
 		if (type < 0 || type >= levels.Length)
@@ -304,7 +300,7 @@ public class NetModuleLocal : NetModule
 
 	/// <summary>
 	/// One booster for its coin cost; free when it comes in a bundle already paid for
-	/// (SRPayManager.addPayReward sets OutGameManager.isShopItem, the reply's handler clears it).
+	/// (SRPayManager.addPayReward sets OutGameManager.isShopItem).
 	/// </summary>
 	Protocol.Protocol BuyBoosterItem(int sid)
 	{

@@ -64,7 +64,7 @@ public class NetLocalDB
 	public int WeeklyHighscore;
 	public DateTime WeeklyHighscoreDate = DateTime.Now;
 	public int NumCoins;
-	public int mNumDiamonds;
+	public int NumDiamonds;
 	public int NumEnergyCandies = ENERGY_CANDY_MAX;
 	public DateTime EnergyCandyDate = DateTime.Now;
 	public int FortunePoints;
@@ -126,12 +126,6 @@ public class NetLocalDB
 	// the events this server runs, and the player's progress in them
 	public List<DataEventInfo> Events = new List<DataEventInfo>();
 	public List<MyEventInfo> MyEvents = new List<MyEventInfo>();
-
-	public int NumDiamonds
-	{
-		get { return mNumDiamonds; }
-		set { mNumDiamonds = value; }
-	}
 
 	static string[] Filled(int count, string value)
 	{

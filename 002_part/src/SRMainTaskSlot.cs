@@ -171,7 +171,7 @@ public class SRMainTaskSlot : MonoBehaviour
 			SRMainTaskWindow.Self.Hide();
 			return;
 		}
-		NetModuleLocal.db.mNumDiamonds -= 20;
+		NetModuleLocal.db.NumDiamonds -= 20;
 		NetModuleLocal.db.Save();
 		StringReader stingreader = Helper.LoadTextAsset("Tables/maintask");
 		fileContent = stingreader.ReadToEnd ();

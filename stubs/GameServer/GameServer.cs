@@ -125,10 +125,7 @@ public static class GameServer
 			GameServerStore.Gift[] gifts = Store.UseCode(me, Field(f, "code"));
 			return gifts == null ? Reply(1007, "礼物码无效或已使用", null) : Ok(Gifts(gifts));
 		case "notice/list":
-			JsonData notices = List();
-			foreach (JsonData n in Store.Notices)
-				notices.Add(n);
-			return Ok(notices);
+			return Ok(List());
 		}
 		return null;
 	}

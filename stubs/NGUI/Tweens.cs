@@ -20,11 +20,6 @@ public class UITweener : UIRealTime
 	bool mBegun;
 	float mWait;
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-	}
-
 	protected void Update()
 	{
 		float delta = ignoreTimeScale ? RealDelta() : Time.deltaTime;

@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int depth;
 
 	public float alpha
 	{

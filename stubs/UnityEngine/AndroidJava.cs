@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected string mClassName;
 
@@ -18,20 +18,10 @@ namespace UnityEngine
 			Debug.Log("Android: " + mClassName + "." + methodName + "(" + string.Join(", ", args) + ")");
 		}
 
-		public T Call<T>(string methodName, params object[] args)
-		{
-			Call(methodName, args);
-			return default(T);
-		}
-
 		public virtual T GetStatic<T>(string fieldName)
 		{
 			Debug.Log("Android: " + mClassName + "." + fieldName);
 			return default(T);
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

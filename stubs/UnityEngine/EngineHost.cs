@@ -14,7 +14,6 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string Method;
 			public double Time;
-			public float Rate;
 		}
 
 		static readonly List<GameObject> sObjects = new List<GameObject>();
@@ -29,7 +28,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 		internal static readonly List<AsyncOperation> sLoads = new List<AsyncOperation>();
 		internal static readonly List<WWW> sRequests = new List<WWW>();
-		internal static HashSet<KeyCode> sKeys = new HashSet<KeyCode>(), sKeysLast = new HashSet<KeyCode>(), sKeysNext = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> sKeys = new HashSet<KeyCode>(), sKeysNext = new HashSet<KeyCode>();
 		static List<GameObject> sDeferred;
 		static string sPendingLevel;
 		static bool sInEndOfFrame;
@@ -64,7 +63,6 @@ namespace UnityEngine
 			sLoads.Clear();
 			sRequests.Clear();
 			sKeys.Clear();
-			sKeysLast.Clear();
 			sKeysNext.Clear();
 			sPendingLevel = null;
 			sDeferred = null;
@@ -144,7 +142,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance();
-			sKeysLast = sKeys;
 			sKeys = sKeysNext;
 			sKeysNext = new HashSet<KeyCode>();
 			foreach (WWW w in sRequests.ToArray())
@@ -155,7 +152,7 @@ namespace UnityEngine
 				{
 					mb.mStarted = true;
 					if (Call(mb, "Start") is IEnumerator routine)
-						StartCoroutine(mb, routine, "Start");
+						StartCoroutine(mb, routine);
 				}
 			}
 			CallAll("FixedUpdate");
@@ -285,7 +282,7 @@ namespace UnityEngine
 						Call(mb, "OnDisable");
 					}
 					if (!active)
-						StopCoroutines(mb, co => true);
+						StopCoroutines(mb);
 				}
 			}
 		}
@@ -331,7 +328,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb)
 				{
 					sBehaviours.Remove(mb);
-					StopCoroutines(mb, co => true);
+					StopCoroutines(mb);
 					sInvokes.RemoveAll(i => i.Owner == mb);
 				}
 			}
@@ -455,16 +452,7 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		public static void Pause(bool paused)
-		{
-			foreach (MonoBehaviour mb in sBehaviours.ToArray())
-			{
-				if (mb.mLive)
-					Call(mb, "OnApplicationPause", paused);
-			}
-		}
-
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
@@ -473,7 +461,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { mOwner = owner, mRoutine = routine, mMethod = method };
+			var c = new Coroutine { mOwner = owner, mRoutine = routine };
 			sCoroutines.Add(c);
 			Step(c);
 			return c;
@@ -512,7 +500,7 @@ namespace UnityEngine
 			if (y is WaitForSeconds w4s)
 				c.mResumeTime = Time.sTime + w4s.mSeconds;
 			else if (y is IEnumerator e)
-				y = StartCoroutine(c.mOwner, e, null);
+				y = StartCoroutine(c.mOwner, e);
 			if (y is Coroutine co && !co.mDone)
 				(co.mWaiters ?? (co.mWaiters = new List<Coroutine>())).Add(c);
 			c.mWait = y;
@@ -528,6 +516,8 @@ namespace UnityEngine
 				return co.mDone;
 			if (c.mWait is AsyncOperation op)
 				return op.isDone;
+			if (c.mWait is WWW www)
+				return www.mDone;
 			return true;
 		}
 
@@ -540,11 +530,11 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in sCoroutines.ToArray())
 			{
-				if (c.mOwner == (object)owner && match(c))
+				if (c.mOwner == (object)owner)
 				{
 					c.mDone = true;
 					sCoroutines.Remove(c);
@@ -552,19 +542,19 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
 		{
-			sInvokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.sTime + delay, Rate = rate });
+			sInvokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.sTime + delay });
 		}
 
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
-			sInvokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
+			sInvokes.RemoveAll(i => i.Owner == (object)owner && i.Method == method);
 		}
 
 		internal static bool IsInvoking(MonoBehaviour owner, string method)
 		{
-			return sInvokes.Exists(i => i.Owner == (object)owner && (method == null || i.Method == method));
+			return sInvokes.Exists(i => i.Owner == (object)owner && i.Method == method);
 		}
 
 		static void RunInvokes()
@@ -573,10 +563,7 @@ namespace UnityEngine
 			{
 				if (!sInvokes.Contains(i) || Time.sTime + 1e-5 < i.Time)
 					continue;
-				if (i.Rate < 0f)
-					sInvokes.Remove(i);
-				else
-					i.Time += Math.Max(i.Rate, Time.Step);
+				sInvokes.Remove(i);
 				CallMethod(i.Owner, i.Method, null, true);
 			}
 		}

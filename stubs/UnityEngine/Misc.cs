@@ -14,10 +14,7 @@ namespace UnityEngine
 	{
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
 		public float orthographicSize = 5f;
-		public bool orthographic;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public int cullingMask = -1;
-		public float depth;
 
 		public static Camera main
 		{
@@ -58,7 +55,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return 800; } }
 		public static int height { get { return 480; } }
-		public static int sleepTimeout;
 	}
 
 	public static class QualitySettings
@@ -70,7 +66,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Stand-in Device"; } }
-		public static string deviceUniqueIdentifier { get { return "00000000-0000-0000-0000-000000000001"; } }
 		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19"; } }
 	}
 
@@ -78,17 +73,7 @@ namespace UnityEngine
 	{
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return EngineHost.sKeys.Contains(key) && !EngineHost.sKeysLast.Contains(key);
-		}
-
-		public static bool GetKey(KeyCode key)
-		{
 			return EngineHost.sKeys.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return !EngineHost.sKeys.Contains(key) && EngineHost.sKeysLast.Contains(key);
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return EngineHost.StartCoroutine(this, routine, null);
+			return EngineHost.StartCoroutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName)
@@ -45,52 +45,22 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			var routine = EngineHost.CallMethod(this, methodName, value, true) as IEnumerator;
-			return routine == null ? null : EngineHost.StartCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			EngineHost.StopCoroutines(this, c => c.mMethod == methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			EngineHost.StopCoroutines(this, c => c.mRoutine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			EngineHost.StopCoroutines(this, c => c == routine);
+			return routine == null ? null : EngineHost.StartCoroutine(this, routine);
 		}
 
 		public void StopAllCoroutines()
 		{
-			EngineHost.StopCoroutines(this, c => true);
+			EngineHost.StopCoroutines(this);
 		}
 
 		public void Invoke(string methodName, float time)
 		{
-			EngineHost.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			EngineHost.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			EngineHost.CancelInvokes(this, null);
+			EngineHost.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke(string methodName)
 		{
 			EngineHost.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return EngineHost.IsInvoking(this, null);
 		}
 
 		public bool IsInvoking(string methodName)
@@ -117,30 +87,10 @@ namespace UnityEngine
 	{
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-
-		public object Current
-		{
-			get { return null; }
-		}
-
-		public bool MoveNext()
-		{
-			return keepWaiting;
-		}
-
-		public void Reset()
-		{
-		}
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour mOwner;
 		internal IEnumerator mRoutine;
-		internal string mMethod;
 		internal object mWait;
 		internal double mResumeTime;
 		internal int mReadyFrame;

@@ -35,11 +35,6 @@ namespace UnityEngine
 			set { mName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return mId;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -79,16 +74,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Clone(original, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Clone(original, position, rotation);
-		}
-
-		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
-		{
 			if (!Alive(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
@@ -107,10 +92,6 @@ namespace UnityEngine
 				if (pair.Key is Component c && !(c is Transform))
 					CopyFields(c, (Component)pair.Value, map);
 			}
-			if (position.HasValue)
-				clone.transform.position = position.Value;
-			if (rotation.HasValue)
-				clone.transform.rotation = rotation.Value;
 			EngineHost.Refresh(clone);
 			return map[original];
 		}

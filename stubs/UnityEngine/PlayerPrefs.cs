@@ -51,11 +51,6 @@ namespace UnityEngine
 			return sValues.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
-		{
-			sValues.Remove(key);
-		}
-
 		public static void DeleteAll()
 		{
 			sValues.Clear();

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public static string persistentDataPath { get; internal set; }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string loadedLevelName { get { return sLevelName; } }
-		public static int loadedLevel { get { return sLevel; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Chinese; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
@@ -60,7 +59,6 @@ namespace UnityEngine
 		float mProgress;
 		bool mDone;
 		public bool allowSceneActivation = true;
-		public int priority;
 
 		internal AsyncOperation(string level)
 		{

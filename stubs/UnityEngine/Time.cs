@@ -19,11 +19,6 @@ namespace UnityEngine
 
 		public static float fixedDeltaTime = 0.02f;
 
-		public static float time
-		{
-			get { return (float)sTime; }
-		}
-
 		public static float timeSinceLevelLoad
 		{
 			get { return (float)(sTime - sLevelStart); }
@@ -64,29 +59,14 @@ namespace UnityEngine
 			Console.WriteLine(message);
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			Console.WriteLine("Warning: " + message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Console.WriteLine("Error: " + message);
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
 		}
 
 		public static void LogException(Exception exception)
@@ -95,14 +75,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f)
-		{
-		}
-
-		public static void Break()
 		{
 		}
 	}

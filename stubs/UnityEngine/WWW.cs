@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: web requests, answered in-process by the stand-in servers (there is no network).
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -13,35 +12,14 @@ namespace UnityEngine
 		{
 			mFields[fieldName] = value;
 		}
-
-		public void AddField(string fieldName, int i)
-		{
-			mFields[fieldName] = i.ToString();
-		}
-
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-		{
-			mFields[fieldName] = Convert.ToBase64String(contents);
-		}
-
-		public byte[] data
-		{
-			get
-			{
-				var sb = new StringBuilder();
-				foreach (var p in mFields)
-					sb.Append(sb.Length > 0 ? "&" : "").Append(Uri.EscapeDataString(p.Key)).Append('=').Append(Uri.EscapeDataString(p.Value));
-				return Encoding.UTF8.GetBytes(sb.ToString());
-			}
-		}
 	}
 
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW
 	{
 		readonly string mUrl;
 		readonly Dictionary<string, string> mFields;
 		readonly int mFrame;
-		bool mDone;
+		internal bool mDone;
 		string mText = "", mError;
 
 		public WWW(string url) : this(url, (Dictionary<string, string>)null)
@@ -49,10 +27,6 @@ namespace UnityEngine
 		}
 
 		public WWW(string url, WWWForm form) : this(url, form?.mFields)
-		{
-		}
-
-		public WWW(string url, byte[] postData) : this(url, new Dictionary<string, string> { { "", postData == null ? "" : Encoding.UTF8.GetString(postData) } })
 		{
 		}
 
@@ -91,26 +65,12 @@ namespace UnityEngine
 			mDone = true;
 		}
 
-		public override bool keepWaiting
-		{
-			get { return !mDone; }
-		}
-
-		public string url { get { return mUrl; } }
-		public bool isDone { get { return mDone; } }
-		public float progress { get { return mDone ? 1f : 0f; } }
 		public string error { get { return mError; } }
-		public string text { get { return mDone ? mText : ""; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
+		public string text { get { return mText; } }
 
 		public Texture2D texture
 		{
 			get { return new Texture2D(2, 2); }
-		}
-
-		public void Dispose()
-		{
-			EngineHost.sRequests.Remove(this);
 		}
 	}
 }

@@ -100,11 +100,6 @@ namespace Holoville.HOTween
 			return t;
 		}
 
-		static Vector3 Mix(Vector3 a, Vector3 b, float e)
-		{
-			return new Vector3(a.x + (b.x - a.x) * e, a.y + (b.y - a.y) * e, a.z + (b.z - a.z) * e);
-		}
-
 		static object Value(object start, object end, bool relative, float e)
 		{
 			Plugins.PlugVector3Path path = end as Plugins.PlugVector3Path;
@@ -119,10 +114,10 @@ namespace Holoville.HOTween
 			{
 				// Rotations are tweened by Euler angles, so 720 turns twice.
 				Vector3 from = ((Quaternion)start).eulerAngles;
-				return Quaternion.Euler(Mix(from, relative ? from + to : to, e));
+				return Quaternion.Euler(Vector3.Lerp(from, relative ? from + to : to, e));
 			}
 			Vector3 a = (Vector3)start;
-			return e >= 1f && !relative ? to : Mix(a, relative ? a + to : to, e);
+			return e >= 1f && !relative ? to : Vector3.Lerp(a, relative ? a + to : to, e);
 		}
 	}
 

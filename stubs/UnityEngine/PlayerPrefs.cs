@@ -56,7 +56,7 @@ namespace UnityEngine
 			sValues.Clear();
 		}
 
-		// One line a key: type, key and value, tab-separated, with \ \t \n \r escaped.
+		// One line a key: type, key and value, tab-separated, key and value percent-encoded.
 		public static void Save()
 		{
 			if (Application.persistentDataPath == null)
@@ -66,7 +66,7 @@ namespace UnityEngine
 			{
 				string type = p.Value is int ? "i" : p.Value is float ? "f" : "s";
 				string text = p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture);
-				sb.Append(type).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(text)).Append('\n');
+				sb.Append(type).Append('\t').Append(Uri.EscapeDataString(p.Key)).Append('\t').Append(Uri.EscapeDataString(text)).Append('\n');
 			}
 			File.WriteAllText(FilePath, sb.ToString());
 		}
@@ -81,7 +81,7 @@ namespace UnityEngine
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3)
 					continue;
-				string key = Unescape(parts[1]), text = Unescape(parts[2]);
+				string key = Uri.UnescapeDataString(parts[1]), text = Uri.UnescapeDataString(parts[2]);
 				if (parts[0] == "i")
 					sValues[key] = int.Parse(text, CultureInfo.InvariantCulture);
 				else if (parts[0] == "f")
@@ -89,27 +89,6 @@ namespace UnityEngine
 				else
 					sValues[key] = text;
 			}
-		}
-
-		static string Escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-		}
-
-		static string Unescape(string s)
-		{
-			var sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				char c = s[i];
-				if (c == '\\' && i + 1 < s.Length)
-				{
-					char n = s[++i];
-					c = n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n;
-				}
-				sb.Append(c);
-			}
-			return sb.ToString();
 		}
 	}
 }

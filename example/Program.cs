@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 // The start: plays the Unity player's part. Loads the first scene, then runs typed commands from standard input.
@@ -15,10 +14,7 @@ public static class Program
 			if (args[i] == "--data")
 				data = args[i + 1];
 		}
-		Scenes.Register();
-		GameServer.Start(GameUrls.server);
-		EngineHost.Reset(data);
-		EngineHost.LoadFirstScene("Boot");
+		Start(data);
 		string line;
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 		{
@@ -30,6 +26,15 @@ public static class Program
 				break;
 		}
 		return 0;
+	}
+
+	// The start: the scene table, the game's server, the engine on this device's data, the first scene.
+	public static void Start(string data)
+	{
+		Scenes.Register();
+		GameServer.Start(GameUrls.server);
+		EngineHost.Reset(data);
+		EngineHost.LoadFirstScene("Boot");
 	}
 
 	static bool Run(string line)
@@ -60,13 +65,11 @@ public static class Program
 				break;
 			case "input":
 				string[] p = SplitPath(rest);
-				Type inputType = TypeNamed("UIInput");
-				GameObject target = GameObject.Find(p[0]);
-				Component input = inputType != null ? target.GetComponent(inputType) : target.GetComponent("UIInput");
+				UIInput input = GameObject.Find(p[0]).GetComponent<UIInput>();
 				if (input == null)
 					Console.WriteLine("no UIInput at " + p[0]);
 				else
-					SetText(input, "text", p[1]);
+					input.text = p[1];
 				break;
 			case "show":
 				Show(rest);
@@ -90,12 +93,10 @@ public static class Program
 			string path = PathOf(go.transform);
 			if (!go.activeInHierarchy || (under.Length > 0 && path != under && !path.StartsWith(under + "/")))
 				continue;
-			foreach (Component c in go.GetComponents<Component>())
-			{
-				string member = c.GetType().Name == "UILabel" ? "text" : c.GetType().Name == "UISprite" ? "spriteName" : null;
-				if (member != null)
-					Console.WriteLine(path + ": " + GetText(c, member));
-			}
+			foreach (UILabel label in go.GetComponents<UILabel>())
+				Console.WriteLine(path + ": " + label.text);
+			foreach (UISprite sprite in go.GetComponents<UISprite>())
+				Console.WriteLine(path + ": " + sprite.spriteName);
 		}
 	}
 
@@ -127,36 +128,8 @@ public static class Program
 		return new[] { string.Join(" ", words, 0, end), string.Join(" ", words, end, words.Length - end) };
 	}
 
-	static Type TypeNamed(string name)
-	{
-		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-		{
-			Type t = a.GetType(name);
-			if (t != null)
-				return t;
-		}
-		return null;
-	}
-
 	static string PathOf(Transform t)
 	{
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
-	}
-
-	static object GetText(object o, string member)
-	{
-		Type t = o.GetType();
-		PropertyInfo pi = t.GetProperty(member);
-		return pi != null ? pi.GetValue(o) : t.GetField(member)?.GetValue(o);
-	}
-
-	static void SetText(object o, string member, string value)
-	{
-		Type t = o.GetType();
-		PropertyInfo pi = t.GetProperty(member);
-		if (pi != null)
-			pi.SetValue(o, value);
-		else
-			t.GetField(member)?.SetValue(o, value);
 	}
 }

@@ -18,7 +18,7 @@ public class GateTests
 
 	static void Boot(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Play.ToScene("Init");
 	}
 
@@ -30,7 +30,7 @@ public class GateTests
 
 	static void Splash(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Play.ToScene("Init");
 		EngineHost.Wait(1.5f);
 		Assert.Equal("Init", Application.loadedLevelName);
@@ -47,7 +47,7 @@ public class GateTests
 
 	static void NewPlayer(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Assert.Equal("Done", Play.PassGate());
 		Assert.Equal(20, SysTable.Count<SysTable.CHARACTER>());
 		Assert.NotNull(StringTable.Get(95));
@@ -75,7 +75,7 @@ public class GateTests
 	static void BadTable(string dir)
 	{
 		EngineHost.ResourcesPath = dir;
-		Play.Start(Path.Combine(dir, "data"));
+		Program.Start(Path.Combine(dir, "data"));
 		Assert.StartsWith("LEVEL row", SysTable.Load());
 		Assert.Equal("Halted", Play.PassGate());
 		Assert.Equal("SysTable.Load fail", Play.Find<UILabel>("SysDlg_OK/Text").text);
@@ -94,7 +94,7 @@ public class GateTests
 	// Logs in, then adds coins to the saved state; returns the player's id, name and coins less those added before.
 	static string Login(string device, int added)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Assert.Equal("Done", Play.PassGate());
 		string who = SRUserData.Instance.UserDataId + " " + Account.Instance.MyInfo.Nickname + " " + (Account.Instance.Coin - added);
 		NetModuleLocal.db.NumCoins += 500;
@@ -111,7 +111,7 @@ public class GateTests
 
 	static void Failures(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Play.PassGate();
 		Assert.False(NetUtil.HandleFailed(ProtocolID.MyInfo, (short)Protocol.Result.Unavailable));
 		Assert.True(NetUtil.HandleFailed(ProtocolID.MyInfo, -35));

@@ -229,7 +229,7 @@ public class LobbyTests
 
 	static void GateQuit(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Play.ToScene("Gate");
 		EngineHost.PressKey(KeyCode.Escape);
 		EngineHost.Frames(2);

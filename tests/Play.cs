@@ -3,18 +3,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Inside a launch: the start as the host makes it, and the Gate's steps run behind its expiry check.
+// Inside a launch: the Gate's steps run behind its expiry check, and the way to the lobby.
 public static class Play
 {
-	// The host's start: the scene table, the game's server, the engine on this device's data, the first scene.
-	public static void Start(string device)
-	{
-		Scenes.Register();
-		GameServer.Start(GameUrls.server);
-		EngineHost.Reset(device);
-		EngineHost.LoadFirstScene("Boot");
-	}
-
 	public static bool Until(Func<bool> done, int maxFrames = 3000)
 	{
 		for (int i = 0; i < maxFrames && !done(); i++)
@@ -73,7 +64,7 @@ public static class Play
 	// A returning player from the start to the lobby.
 	public static void ToLobby(string device, Action<NetLocalDB> edit = null)
 	{
-		Start(device);
+		Program.Start(device);
 		ToScene("Gate");
 		Returning(edit);
 		Assert.Equal("Done", PassGate());

@@ -177,7 +177,7 @@ public class TutorialTests
 	// A new player from the start: the Gate forces the tutorial level, its run ends as a run does, OK leads to the lobby.
 	static void FirstRun(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Assert.Equal("Done", Play.PassGate());
 		Play.ToScene("Tutorial");
 		int coins = EndRun();
@@ -191,7 +191,7 @@ public class TutorialTests
 	// A restart goes from the Gate straight to the lobby.
 	static string Restart(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Assert.Equal("Done", Play.PassGate());
 		Play.ToScene("OutGame");
 		EngineHost.Frames(30);

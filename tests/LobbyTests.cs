@@ -90,44 +90,14 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void AnotherOwnedCharacterSelectedIsSavedSentAndKeptAfterARestart()
+	public void ASelectedCharacterIsSavedSentAndKeptAfterARestartAndTheWalkTagPartnerIsNeverIt()
 	{
 		string device = Launch.NewDevice();
-		Launch.Run(typeof(LobbyTests), nameof(SelectCharacter), device);
+		Launch.Run(typeof(LobbyTests), nameof(SelectCharacters), device);
 		Launch.Run(typeof(LobbyTests), nameof(SelectedAfterRestart), device);
 	}
 
-	static void SelectCharacter(string device)
-	{
-		Play.ToLobby(device, db => db.AddCharacter(3));
-		Send("OutGameManager", "GoCharacterShop");
-		// owned characters come first: the candy girl (1), then the bunny runner (3)
-		Assert.Equal("兔子跑手", Label(CHARACTERS + "1/Name"));
-		Assert.True(GameObject.Find(CHARACTERS + "1/Info/SelectButton").activeSelf);
-		Send(CHARACTERS + "1", "SelectCharacter");
-		Assert.True(GameObject.Find(CHARACTERS + "1/Info/SelectedButton").activeSelf);
-		Assert.Equal(3, AHPlayerPrefs.GetInt("SelectCharacterID", -1));
-		Send("OutGameManager", "HideSelectMenu");
-		Assert.Equal(3, NetModuleLocal.db.UsedCharacterSid);
-		Assert.Equal(3, (int)Account.Instance.MyInfo.UsedCharacterSid);
-	}
-
-	static void SelectedAfterRestart(string device)
-	{
-		Play.ToLobby(device);
-		Assert.Equal(3, Account.Instance.SelectCharacter.Data.ID);
-		Assert.NotNull(GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MyChar/ModelRoot/character_bunny(Clone)"));
-	}
-
-	[Fact]
-	public void TheWalkTagPartnerIsNeverTheMainCharacter()
-	{
-		string device = Launch.NewDevice();
-		Launch.Run(typeof(LobbyTests), nameof(WalkTagAsMain), device);
-		Launch.Run(typeof(LobbyTests), nameof(WalkTagMoved), device);
-	}
-
-	static void WalkTagAsMain(string device)
+	static void SelectCharacters(string device)
 	{
 		Play.ToLobby(device, db => { db.AddCharacter(3); db.AddCharacter(4); });
 		// with two or more characters the lobby picks a partner: the first that is not the main one
@@ -137,17 +107,23 @@ public class LobbyTests
 		Send("ListRoot/WalkTagCharacterList/Anchor/Offset/1", "SelectCharacter");
 		Send("OutGameManager", "HideSelectMenu");
 		Assert.Equal(4, NetModuleLocal.db.NextCharacterSid);
-		// the partner made the main character
+		// the partner made the main character; owned characters come first: the candy girl (1), the bunny runner (3), then 4
 		Send("OutGameManager", "GoCharacterShop");
+		Assert.Equal("兔子跑手", Label(CHARACTERS + "1/Name"));
+		Assert.True(GameObject.Find(CHARACTERS + "2/Info/SelectButton").activeSelf);
 		Send(CHARACTERS + "2", "SelectCharacter");
+		Assert.True(GameObject.Find(CHARACTERS + "2/Info/SelectedButton").activeSelf);
+		Assert.Equal(4, AHPlayerPrefs.GetInt("SelectCharacterID", -1));
 		Send("OutGameManager", "HideSelectMenu");
 		Assert.Equal(4, NetModuleLocal.db.UsedCharacterSid);
+		Assert.Equal(4, (int)Account.Instance.MyInfo.UsedCharacterSid);
 	}
 
-	static void WalkTagMoved(string device)
+	static void SelectedAfterRestart(string device)
 	{
 		Play.ToLobby(device);
 		Assert.Equal(4, Account.Instance.SelectCharacter.Data.ID);
+		Assert.NotNull(GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MyChar/ModelRoot/character_cookie(Clone)"));
 		Assert.Equal(1, Account.Instance.SelectWalkTagCharacter.Data.ID);
 		Assert.Equal(1, NetModuleLocal.db.NextCharacterSid);
 	}

@@ -13,6 +13,17 @@ public class LobbyTests
 		return Play.Find<UILabel>(path).text;
 	}
 
+	// Whether the model is under the root (GameObject.Find would make it if missing).
+	static bool Shows(string root, string model)
+	{
+		foreach (Transform c in GameObject.Find(root).transform)
+		{
+			if (c.name == model)
+				return true;
+		}
+		return false;
+	}
+
 	static void Send(string path, string method)
 	{
 		GameObject.Find(path).SendMessage(method);
@@ -123,7 +134,7 @@ public class LobbyTests
 	{
 		Play.ToLobby(device);
 		Assert.Equal(4, Account.Instance.SelectCharacter.Data.ID);
-		Assert.NotNull(GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MyChar/ModelRoot/character_cookie(Clone)"));
+		Assert.True(Shows("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MyChar/ModelRoot", "character_cookie(Clone)"));
 		Assert.Equal(1, Account.Instance.SelectWalkTagCharacter.Data.ID);
 		Assert.Equal(1, NetModuleLocal.db.NextCharacterSid);
 	}
@@ -139,7 +150,7 @@ public class LobbyTests
 		Play.ToLobby(device);
 		Send("OutGameManager", "ShowPlayMenu");
 		Send("OutGameManager", "MainCharacter");
-		Assert.NotNull(GameObject.Find("UI Root/Camera/CenterAnchor/Root/PlayMenu/ModelRoot/character_redhood(Clone)"));
+		Assert.True(Shows("UI Root/Camera/CenterAnchor/Root/PlayMenu/ModelRoot", "character_redhood(Clone)"));
 		int candies = NetModuleLocal.db.NumEnergyCandies;
 		Send("OutGameManager", "StartGame");
 		Assert.True(GiftBoxredhatWindow.Self.gameObject.activeSelf);

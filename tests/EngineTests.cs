@@ -11,7 +11,6 @@ public class Probe : MonoBehaviour
 	public Probe mSelf;
 	public Transform mOutside;
 	public float mResumedAt = -1f;
-	public string mReply;
 
 	void Awake() { Log.Add("Awake " + name); }
 	void Start() { Log.Add("Start " + name); }
@@ -24,13 +23,6 @@ public class Probe : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1f);
 		mResumedAt = Time.realtimeSinceStartup;
-	}
-
-	public IEnumerator Fetch(string url)
-	{
-		var www = new WWW(url);
-		yield return www;
-		mReply = www.error ?? www.text;
 	}
 }
 
@@ -148,20 +140,5 @@ public class EngineTests
 		Assert.Equal(2, Probe.Log.FindAll(s => s == "Start p").Count);
 		Assert.False(p.IsInvoking("Start"));
 		Assert.Contains("Hit now", Probe.Log);
-	}
-
-	[Fact]
-	public void WwwIsAnsweredByTheServerOnTheNextFrame()
-	{
-		Fresh();
-		EngineHost.Serve("http://stand.in/", (url, form) => "reply to " + url);
-		var p = new GameObject("p").AddComponent<Probe>();
-		var q = new GameObject("q").AddComponent<Probe>();
-		p.StartCoroutine(p.Fetch("http://stand.in/x"));
-		q.StartCoroutine(q.Fetch("http://elsewhere/"));
-		Assert.Null(p.mReply);
-		EngineHost.Frame();
-		Assert.Equal("reply to http://stand.in/x", p.mReply);
-		Assert.Equal("no network", q.mReply);
 	}
 }

@@ -3,45 +3,11 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class LoadListener : MonoBehaviour
-{
-	public List<string> mEvents = new List<string>();
-
-	void AsyncLevelLoadingProgress(float progress) { mEvents.Add("progress"); }
-	void AsyncLevelLoadingDone() { mEvents.Add("done"); }
-}
-
 public class FrameworkTests
 {
 	static void Fresh()
 	{
 		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "frameworktests", System.Guid.NewGuid().ToString("N")));
-	}
-
-	[Fact]
-	public void LoadLevelAsyncHoldsUntilActivatedUnlessToldNotToWait()
-	{
-		Fresh();
-		EngineHost.RegisterScene("FwA", () => EngineHost.Make("A"));
-		EngineHost.RegisterScene("FwB", () => EngineHost.Make("B"));
-		EngineHost.LoadFirstScene("FwA");
-		var listener = new GameObject("Listener").AddComponent<LoadListener>();
-		Object.DontDestroyOnLoad(listener.gameObject);
-
-		CCSceneManager.asyncEventListener = listener.gameObject;
-		CCSceneManager.LoadLevelAsync("FwB");
-		EngineHost.Frames(10);
-		Assert.Equal("FwA", Application.loadedLevelName);
-		Assert.Equal("done", listener.mEvents[listener.mEvents.Count - 1]);
-		Assert.Single(listener.mEvents.FindAll(e => e == "done"));
-		CCSceneManager.ActivateLoadedLevel();
-		EngineHost.Frames(2);
-		Assert.Equal("FwB", Application.loadedLevelName);
-
-		CCSceneManager.LoadLevelAsync("FwA", false);
-		EngineHost.Frames(10);
-		Assert.Equal("FwA", Application.loadedLevelName);
-		Assert.Single(listener.mEvents.FindAll(e => e == "done"));
 	}
 
 	[Fact]

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -30,7 +29,7 @@ public class EngineTests
 {
 	static string Fresh()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "enginetests", System.Guid.NewGuid().ToString("N"));
+		string dir = Launch.NewDevice();
 		EngineHost.Reset(dir);
 		Probe.Log.Clear();
 		return dir;

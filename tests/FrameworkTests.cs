@@ -1,19 +1,13 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class FrameworkTests
 {
-	static void Fresh()
-	{
-		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "frameworktests", System.Guid.NewGuid().ToString("N")));
-	}
-
 	[Fact]
 	public void SysDlgQueuesAndAnswersBySendMessageOrTimeout()
 	{
-		Fresh();
+		EngineHost.Reset(Launch.NewDevice());
 		var answers = new List<string>();
 		SysDlg_OK.Push("first", "T1", "OK", () => answers.Add("ok"));
 		SysDlg_YesNo.Push("second", "T2", "Yes", () => answers.Add("yes"), "No", () => answers.Add("no"), 2f, SysDlg.TimeoutAction.No);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Protocol;
 using UnityEngine;
 using Xunit;
@@ -11,7 +9,7 @@ public class NetServerTests
 {
 	static NetLocalDB Start()
 	{
-		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "nettests", Guid.NewGuid().ToString("N")));
+		EngineHost.Reset(Launch.NewDevice());
 		Assert.Equal("", SysTable.Load());
 		NetConn.Instance.InitModule(true);
 		NetModuleLocal.db = new NetLocalDB();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -9,7 +8,7 @@ public class NetTests
 	[Fact]
 	public void LocalDbRoundTripsThroughMaskedPrefs()
 	{
-		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "nettests", Guid.NewGuid().ToString("N")));
+		EngineHost.Reset(Launch.NewDevice());
 		NetLocalDB db = new NetLocalDB();
 		db.NumCoins = 1234;
 		db.tutorial = eTutorialType.None;

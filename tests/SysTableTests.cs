@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,7 +8,7 @@ public class SysTableTests
 	[Fact]
 	public void TablesLoadAndTheIdsTheCodeUsesResolve()
 	{
-		EngineHost.Reset(Path.Combine(Path.GetTempPath(), "systable", Guid.NewGuid().ToString("N")));
+		EngineHost.Reset(Launch.NewDevice());
 		Assert.Equal("", SysTable.Load());
 		int chars = SysTable.Count<SysTable.CHARACTER>();
 		Assert.True(chars >= 20);

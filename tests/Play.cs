@@ -72,6 +72,29 @@ public static class Play
 		EngineHost.Frames(30);
 	}
 
+	// From the lobby into a run, as the play menu's start button does.
+	public static void StartRun()
+	{
+		GameObject.Find("OutGameManager").SendMessage("ShowPlayMenu");
+		EngineHost.Frames(60);
+		GameObject.Find("OutGameManager").SendMessage("StartGame");
+	}
+
+	public static void Offered(PopupWindow window)
+	{
+		Assert.True(Until(() => window.IsShow), window.GetType().Name + " not offered");
+	}
+
+	// The run's end with the free and the paid revive declined, up to the result.
+	public static void DeclineRevives()
+	{
+		Offered(MianFeiLastRunWindows.Instance);
+		MianFeiLastRunWindows.Instance.SendMessage("Cancel");
+		Offered(AskLastrunWindow.Instance);
+		AskLastrunWindow.Instance.SendMessage("Cancel");
+		Assert.True(Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
+	}
+
 	public static T Find<T>(string path) where T : Component
 	{
 		return GameObject.Find(path).GetComponent<T>();

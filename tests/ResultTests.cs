@@ -10,15 +10,8 @@ public class ResultTests
 	static void ToRun(string device, Action<NetLocalDB> edit)
 	{
 		Play.ToLobby(device, db => { db.NumEnergyCandies = 3; edit(db); });
-		GameObject.Find("OutGameManager").SendMessage("ShowPlayMenu");
-		EngineHost.Frames(60);
-		GameObject.Find("OutGameManager").SendMessage("StartGame");
+		Play.StartRun();
 		Play.ToScene("InGame");
-	}
-
-	static void Offered(PopupWindow window)
-	{
-		Assert.True(Play.Until(() => window.IsShow), window.GetType().Name + " not offered");
 	}
 
 	// Brought back: the runner fades in for 2.2 s, then runs.
@@ -29,14 +22,10 @@ public class ResultTests
 		Assert.False(ResultWindow.Self.gameObject.activeSelf);
 	}
 
-	// The run's end with the free and the paid revive declined, up to the result with its score counted up.
+	// The revives declined, up to the result with its score counted up.
 	static void ToResult()
 	{
-		Offered(MianFeiLastRunWindows.Instance);
-		MianFeiLastRunWindows.Instance.SendMessage("Cancel");
-		Offered(AskLastrunWindow.Instance);
-		AskLastrunWindow.Instance.SendMessage("Cancel");
-		Assert.True(Play.Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
+		Play.DeclineRevives();
 		EngineHost.Frames(90);
 	}
 
@@ -55,13 +44,13 @@ public class ResultTests
 	static void Revives(string device)
 	{
 		ToRun(device, db => { });
-		Offered(MianFeiLastRunWindows.Instance);
+		Play.Offered(MianFeiLastRunWindows.Instance);
 		MianFeiLastRunWindows.Instance.SendMessage("Ok");
 		RunsOn();
 		Assert.Equal(new[] { DateTime.Now.Day.ToString(), "1" }, NetModuleLocal.db.FuHuo);
 
 		// The free revive is once a run; the paid one stays open while the charge is not paid.
-		Offered(AskLastrunWindow.Instance);
+		Play.Offered(AskLastrunWindow.Instance);
 		AskLastrunWindow.Instance.SendMessage("Ok");
 		EngineHost.Frames(5);
 		Assert.Equal(Character.CONTROL.DEAD, Character.Self.Control);
@@ -70,7 +59,7 @@ public class ResultTests
 		AskLastrunWindow.Instance.SendMessage("Ok");
 		RunsOn();
 
-		Offered(AskLastRunWindows.Instance);
+		Play.Offered(AskLastRunWindows.Instance);
 		AskLastRunWindows.Instance.SendMessage("Cancel");
 		Assert.True(Play.Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
 	}
@@ -79,7 +68,7 @@ public class ResultTests
 	static void NoFreeReviveLeft(string device)
 	{
 		ToRun(device, db => db.FuHuo = new[] { DateTime.Now.Day.ToString(), "2" });
-		Offered(AskLastrunWindow.Instance);
+		Play.Offered(AskLastrunWindow.Instance);
 		Assert.False(MianFeiLastRunWindows.Instance.IsShow);
 	}
 
@@ -152,7 +141,7 @@ public class ResultTests
 			db.NextCharacterSid = 1;
 			db.ItemInven.Add(new NetLocalDB.ItemInfo() { Sid = 3, Count = 1 });
 		});
-		Offered(AskWalkTagWindow.Instance);
+		Play.Offered(AskWalkTagWindow.Instance);
 		AskWalkTagWindow.Instance.SendMessage("Ok");
 		RunsOn();
 		Assert.Equal(1, Character.Self.Data.Data.ID);

@@ -32,10 +32,7 @@ public class RunTests
 			if (edit != null)
 				edit(db);
 		});
-		GameObject lobby = GameObject.Find("OutGameManager");
-		lobby.SendMessage("ShowPlayMenu");
-		EngineHost.Frames(30);
-		lobby.SendMessage("StartGame");
+		Play.StartRun();
 	}
 
 	static void StartAndRun(string device)

@@ -83,11 +83,7 @@ public class TutorialTests
 	// lobby. Returns the coins held when the result showed.
 	static int EndRun()
 	{
-		Assert.True(Play.Until(() => MianFeiLastRunWindows.Instance.IsShow));
-		MianFeiLastRunWindows.Instance.SendMessage("Cancel");
-		Assert.True(Play.Until(() => AskLastrunWindow.Instance.IsShow));
-		AskLastrunWindow.Instance.SendMessage("Cancel");
-		Assert.True(Play.Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
+		Play.DeclineRevives();
 		int coins = NetModuleLocal.db.NumCoins;
 		ResultWindow.Self.Ok();
 		if (MyBestWindow.Self.IsShow)
@@ -103,9 +99,7 @@ public class TutorialTests
 
 	static void RunFromLobby()
 	{
-		OutGameManager.Instance.ShowPlayMenu();
-		EngineHost.Frames(60);
-		GameObject.Find("OutGameManager").SendMessage("StartGame");
+		Play.StartRun();
 		Play.ToScene("InGame");
 		EndRun();
 	}

@@ -399,7 +399,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles
 		{
 			get { return mLocalRotation.eulerAngles; }
-			set { mLocalRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 position
@@ -426,7 +425,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale

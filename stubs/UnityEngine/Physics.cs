@@ -43,8 +43,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public static class Physics
@@ -80,20 +78,19 @@ namespace UnityEngine
 						continue;
 					Bounds b = c.bounds;
 					b.extents += half;
-					if (Hit(b, origin, dir, out float t, out Vector3 normal) && t <= distance && t < best)
+					if (Hit(b, origin, dir, out float t) && t <= distance && t < best)
 					{
 						best = t;
-						hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = normal };
+						hitInfo = new RaycastHit { collider = c, point = origin + dir * t };
 					}
 				}
 			}
 			return hitInfo.collider != null;
 		}
 
-		static bool Hit(Bounds b, Vector3 o, Vector3 d, out float t, out Vector3 normal)
+		static bool Hit(Bounds b, Vector3 o, Vector3 d, out float t)
 		{
 			float near = 0f, far = float.PositiveInfinity;
-			normal = -d;
 			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, lo = { b.min.x, b.min.y, b.min.z }, hi = { b.max.x, b.max.y, b.max.z };
 			for (int i = 0; i < 3; i++)
 			{
@@ -109,13 +106,7 @@ namespace UnityEngine
 				float t1 = (lo[i] - os[i]) / ds[i], t2 = (hi[i] - os[i]) / ds[i];
 				if (t1 > t2)
 					(t1, t2) = (t2, t1);
-				if (t1 > near)
-				{
-					near = t1;
-					var n = new float[3];
-					n[i] = ds[i] > 0 ? -1f : 1f;
-					normal = new Vector3(n[0], n[1], n[2]);
-				}
+				near = Math.Max(near, t1);
 				far = Math.Min(far, t2);
 				if (near > far)
 				{

@@ -31,7 +31,6 @@ public class UISlider : MonoBehaviour
 	public Transform foreground
 	{
 		get { if (mForeground == null) mForeground = transform.Find("Foreground"); return mForeground; }
-		set { mForeground = value; }
 	}
 }
 

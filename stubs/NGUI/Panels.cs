@@ -81,7 +81,6 @@ public class UIDragPanelContents : MonoBehaviour
 	public UIDraggablePanel draggablePanel
 	{
 		get { if (mPanel == null) mPanel = NGUITools.FindInParents<UIDraggablePanel>(gameObject); return mPanel; }
-		set { mPanel = value; }
 	}
 }
 
@@ -92,13 +91,7 @@ public class UIDraggableCamera : MonoBehaviour
 
 public class UIDragCamera : MonoBehaviour
 {
-	UIDraggableCamera mCamera;
-
-	public UIDraggableCamera draggableCamera
-	{
-		get { if (mCamera == null) mCamera = NGUITools.FindInParents<UIDraggableCamera>(gameObject); return mCamera; }
-		set { mCamera = value; }
-	}
+	public UIDraggableCamera draggableCamera;
 }
 
 public class UICenterOnChild : MonoBehaviour

@@ -8,16 +8,13 @@ public class tk2dSpineAnimation : MonoBehaviour
 	public bool loop;
 	public float animationSpeed = 1f;
 	public bool bindAnimatedPose;
-	string mName;
 	List<string> mPlayed = new List<string>();
 
 	// There is no skeleton data: the animations it has are taken to be those played on it.
 	public string animationName
 	{
-		get { return mName; }
 		set
 		{
-			mName = value;
 			// A new list each time, as a clone shares the list it was made from.
 			if (!string.IsNullOrEmpty(value) && !mPlayed.Contains(value)) mPlayed = new List<string>(mPlayed) { value };
 		}

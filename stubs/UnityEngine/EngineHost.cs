@@ -24,7 +24,7 @@ namespace UnityEngine
 		static readonly HashSet<Object> sDying = new HashSet<Object>();
 		static readonly Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
 		static readonly List<string> sSceneOrder = new List<string>();
-		static readonly List<KeyValuePair<string, Func<string, Dictionary<string, string>, string>>> sServers = new List<KeyValuePair<string, Func<string, Dictionary<string, string>, string>>>();
+		static readonly Dictionary<string, Func<string, Dictionary<string, string>, string>> sServers = new Dictionary<string, Func<string, Dictionary<string, string>, string>>();
 		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 		internal static readonly List<AsyncOperation> sLoads = new List<AsyncOperation>();
 		internal static readonly List<WWW> sRequests = new List<WWW>();
@@ -86,23 +86,17 @@ namespace UnityEngine
 
 		public static void Serve(string urlPrefix, Func<string, Dictionary<string, string>, string> handler)
 		{
-			sServers.RemoveAll(p => p.Key == urlPrefix);
-			sServers.Add(new KeyValuePair<string, Func<string, Dictionary<string, string>, string>>(urlPrefix, handler));
+			sServers[urlPrefix] = handler;
 		}
 
 		internal static Func<string, Dictionary<string, string>, string> Server(string url)
 		{
-			Func<string, Dictionary<string, string>, string> best = null;
-			int len = -1;
 			foreach (var p in sServers)
 			{
-				if (url != null && url.StartsWith(p.Key, StringComparison.Ordinal) && p.Key.Length > len)
-				{
-					best = p.Value;
-					len = p.Key.Length;
-				}
+				if (url != null && url.StartsWith(p.Key, StringComparison.Ordinal))
+					return p.Value;
 			}
-			return best;
+			return null;
 		}
 
 		public static void LoadFirstScene(string name)
@@ -395,10 +389,10 @@ namespace UnityEngine
 			return m == null ? null : Invoke(mb, m, value);
 		}
 
-		internal static object CallMethod(MonoBehaviour mb, string method, object value, bool required)
+		internal static object CallMethod(MonoBehaviour mb, string method, object value)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), method);
-			if (m == null && required)
+			if (m == null)
 				Debug.LogError("Method " + method + " not found on " + mb.GetType().Name);
 			return m == null ? null : Invoke(mb, m, value);
 		}
@@ -564,7 +558,7 @@ namespace UnityEngine
 				if (!sInvokes.Contains(i) || Time.sTime + 1e-5 < i.Time)
 					continue;
 				sInvokes.Remove(i);
-				CallMethod(i.Owner, i.Method, null, true);
+				CallMethod(i.Owner, i.Method, null);
 			}
 		}
 	}

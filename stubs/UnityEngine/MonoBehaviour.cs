@@ -44,7 +44,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			var routine = EngineHost.CallMethod(this, methodName, value, true) as IEnumerator;
+			var routine = EngineHost.CallMethod(this, methodName, value) as IEnumerator;
 			return routine == null ? null : EngineHost.StartCoroutine(this, routine);
 		}
 

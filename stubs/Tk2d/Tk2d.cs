@@ -15,8 +15,7 @@ public class tk2dSpineAnimation : MonoBehaviour
 	{
 		set
 		{
-			// A new list each time, as a clone shares the list it was made from.
-			if (!string.IsNullOrEmpty(value) && !mPlayed.Contains(value)) mPlayed = new List<string>(mPlayed) { value };
+			if (!string.IsNullOrEmpty(value) && !mPlayed.Contains(value)) mPlayed.Add(value);
 		}
 	}
 

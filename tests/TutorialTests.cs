@@ -83,11 +83,7 @@ public class TutorialTests
 	// lobby. Returns the coins held when the result showed.
 	static int EndRun()
 	{
-		Assert.True(Play.Until(() => MianFeiLastRunWindows.Instance.IsShow));
-		MianFeiLastRunWindows.Instance.SendMessage("Cancel");
-		Assert.True(Play.Until(() => AskLastrunWindow.Instance.IsShow));
-		AskLastrunWindow.Instance.SendMessage("Cancel");
-		Assert.True(Play.Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
+		Play.DeclineRevives();
 		int coins = NetModuleLocal.db.NumCoins;
 		ResultWindow.Self.Ok();
 		if (MyBestWindow.Self.IsShow)
@@ -103,9 +99,7 @@ public class TutorialTests
 
 	static void RunFromLobby()
 	{
-		OutGameManager.Instance.ShowPlayMenu();
-		EngineHost.Frames(60);
-		GameObject.Find("OutGameManager").SendMessage("StartGame");
+		Play.StartRun();
 		Play.ToScene("InGame");
 		EndRun();
 	}
@@ -177,7 +171,7 @@ public class TutorialTests
 	// A new player from the start: the Gate forces the tutorial level, its run ends as a run does, OK leads to the lobby.
 	static void FirstRun(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Assert.Equal("Done", Play.PassGate());
 		Play.ToScene("Tutorial");
 		int coins = EndRun();
@@ -191,7 +185,7 @@ public class TutorialTests
 	// A restart goes from the Gate straight to the lobby.
 	static string Restart(string device)
 	{
-		Play.Start(device);
+		Program.Start(device);
 		Assert.Equal("Done", Play.PassGate());
 		Play.ToScene("OutGame");
 		EngineHost.Frames(30);

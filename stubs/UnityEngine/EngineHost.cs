@@ -14,7 +14,6 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string Method;
 			public double Time;
-			public float Rate;
 		}
 
 		static readonly List<GameObject> sObjects = new List<GameObject>();
@@ -25,11 +24,11 @@ namespace UnityEngine
 		static readonly HashSet<Object> sDying = new HashSet<Object>();
 		static readonly Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
 		static readonly List<string> sSceneOrder = new List<string>();
-		static readonly List<KeyValuePair<string, Func<string, Dictionary<string, string>, string>>> sServers = new List<KeyValuePair<string, Func<string, Dictionary<string, string>, string>>>();
+		static readonly Dictionary<string, Func<string, Dictionary<string, string>, string>> sServers = new Dictionary<string, Func<string, Dictionary<string, string>, string>>();
 		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 		internal static readonly List<AsyncOperation> sLoads = new List<AsyncOperation>();
 		internal static readonly List<WWW> sRequests = new List<WWW>();
-		internal static HashSet<KeyCode> sKeys = new HashSet<KeyCode>(), sKeysLast = new HashSet<KeyCode>(), sKeysNext = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> sKeys = new HashSet<KeyCode>(), sKeysNext = new HashSet<KeyCode>();
 		static List<GameObject> sDeferred;
 		static string sPendingLevel;
 		static bool sInEndOfFrame;
@@ -64,7 +63,6 @@ namespace UnityEngine
 			sLoads.Clear();
 			sRequests.Clear();
 			sKeys.Clear();
-			sKeysLast.Clear();
 			sKeysNext.Clear();
 			sPendingLevel = null;
 			sDeferred = null;
@@ -88,23 +86,17 @@ namespace UnityEngine
 
 		public static void Serve(string urlPrefix, Func<string, Dictionary<string, string>, string> handler)
 		{
-			sServers.RemoveAll(p => p.Key == urlPrefix);
-			sServers.Add(new KeyValuePair<string, Func<string, Dictionary<string, string>, string>>(urlPrefix, handler));
+			sServers[urlPrefix] = handler;
 		}
 
 		internal static Func<string, Dictionary<string, string>, string> Server(string url)
 		{
-			Func<string, Dictionary<string, string>, string> best = null;
-			int len = -1;
 			foreach (var p in sServers)
 			{
-				if (url != null && url.StartsWith(p.Key, StringComparison.Ordinal) && p.Key.Length > len)
-				{
-					best = p.Value;
-					len = p.Key.Length;
-				}
+				if (url != null && url.StartsWith(p.Key, StringComparison.Ordinal))
+					return p.Value;
 			}
-			return best;
+			return null;
 		}
 
 		public static void LoadFirstScene(string name)
@@ -144,7 +136,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance();
-			sKeysLast = sKeys;
 			sKeys = sKeysNext;
 			sKeysNext = new HashSet<KeyCode>();
 			foreach (WWW w in sRequests.ToArray())
@@ -155,7 +146,7 @@ namespace UnityEngine
 				{
 					mb.mStarted = true;
 					if (Call(mb, "Start") is IEnumerator routine)
-						StartCoroutine(mb, routine, "Start");
+						StartCoroutine(mb, routine);
 				}
 			}
 			CallAll("FixedUpdate");
@@ -285,7 +276,7 @@ namespace UnityEngine
 						Call(mb, "OnDisable");
 					}
 					if (!active)
-						StopCoroutines(mb, co => true);
+						StopCoroutines(mb);
 				}
 			}
 		}
@@ -331,7 +322,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb)
 				{
 					sBehaviours.Remove(mb);
-					StopCoroutines(mb, co => true);
+					StopCoroutines(mb);
 					sInvokes.RemoveAll(i => i.Owner == mb);
 				}
 			}
@@ -398,10 +389,10 @@ namespace UnityEngine
 			return m == null ? null : Invoke(mb, m, value);
 		}
 
-		internal static object CallMethod(MonoBehaviour mb, string method, object value, bool required)
+		internal static object CallMethod(MonoBehaviour mb, string method, object value)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), method);
-			if (m == null && required)
+			if (m == null)
 				Debug.LogError("Method " + method + " not found on " + mb.GetType().Name);
 			return m == null ? null : Invoke(mb, m, value);
 		}
@@ -455,16 +446,7 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		public static void Pause(bool paused)
-		{
-			foreach (MonoBehaviour mb in sBehaviours.ToArray())
-			{
-				if (mb.mLive)
-					Call(mb, "OnApplicationPause", paused);
-			}
-		}
-
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
@@ -473,7 +455,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { mOwner = owner, mRoutine = routine, mMethod = method };
+			var c = new Coroutine { mOwner = owner, mRoutine = routine };
 			sCoroutines.Add(c);
 			Step(c);
 			return c;
@@ -512,7 +494,7 @@ namespace UnityEngine
 			if (y is WaitForSeconds w4s)
 				c.mResumeTime = Time.sTime + w4s.mSeconds;
 			else if (y is IEnumerator e)
-				y = StartCoroutine(c.mOwner, e, null);
+				y = StartCoroutine(c.mOwner, e);
 			if (y is Coroutine co && !co.mDone)
 				(co.mWaiters ?? (co.mWaiters = new List<Coroutine>())).Add(c);
 			c.mWait = y;
@@ -528,6 +510,8 @@ namespace UnityEngine
 				return co.mDone;
 			if (c.mWait is AsyncOperation op)
 				return op.isDone;
+			if (c.mWait is WWW www)
+				return www.mDone;
 			return true;
 		}
 
@@ -540,11 +524,11 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in sCoroutines.ToArray())
 			{
-				if (c.mOwner == (object)owner && match(c))
+				if (c.mOwner == (object)owner)
 				{
 					c.mDone = true;
 					sCoroutines.Remove(c);
@@ -552,19 +536,19 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
 		{
-			sInvokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.sTime + delay, Rate = rate });
+			sInvokes.Add(new Invocation { Owner = owner, Method = method, Time = Time.sTime + delay });
 		}
 
 		internal static void CancelInvokes(MonoBehaviour owner, string method)
 		{
-			sInvokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
+			sInvokes.RemoveAll(i => i.Owner == (object)owner && i.Method == method);
 		}
 
 		internal static bool IsInvoking(MonoBehaviour owner, string method)
 		{
-			return sInvokes.Exists(i => i.Owner == (object)owner && (method == null || i.Method == method));
+			return sInvokes.Exists(i => i.Owner == (object)owner && i.Method == method);
 		}
 
 		static void RunInvokes()
@@ -573,11 +557,8 @@ namespace UnityEngine
 			{
 				if (!sInvokes.Contains(i) || Time.sTime + 1e-5 < i.Time)
 					continue;
-				if (i.Rate < 0f)
-					sInvokes.Remove(i);
-				else
-					i.Time += Math.Max(i.Rate, Time.Step);
-				CallMethod(i.Owner, i.Method, null, true);
+				sInvokes.Remove(i);
+				CallMethod(i.Owner, i.Method, null);
 			}
 		}
 	}

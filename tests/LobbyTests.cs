@@ -31,6 +31,24 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void TheServersNoticesFetchedAtTheGateShowAfterTheAttendance()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(Notices), Launch.NewDevice());
+	}
+
+	static void Notices(string device)
+	{
+		GameServer.Store.AddNotice("今晚维护", "");
+		GameServer.Store.AddNotice("新宠物上线", "");
+		Play.ToLobby(device);
+		Send("TopLayer/Anchor/SRAttendanceWindow", "Hide");
+		Assert.True(SRSysNoticeManager.Self.IsShow);
+		Assert.Equal("今晚维护", Label("TopLayer/Anchor/SRSysNoticeManager/Content"));
+		Send("TopLayer/Anchor/SRSysNoticeManager", "Next");
+		Assert.Equal("新宠物上线", Label("TopLayer/Anchor/SRSysNoticeManager/Content"));
+	}
+
+	[Fact]
 	public void OutGameLoadingFetchesThePlayerAndOpensTheLobbyShowingIt()
 	{
 		Launch.Run(typeof(LobbyTests), nameof(Loading), Launch.NewDevice());

@@ -517,6 +517,7 @@ public class GameGate : MonoBehaviour
             GameSystem.forceToTutorialLevel = false;
         }
 
+        GetWorldLBData();
         SetStatusMessage("更新数据中", "获取糖果数量");
         waitCheckEnergyCandy = true;
         NetConn.Request(new CheckEnergyCandyReq(), OnCheckEnergyCandy);

@@ -96,7 +96,7 @@ public class NetLocalDB
 	public string[] FuHuo = Filled(2, "0");
 	public int IngameCount;
 	public int Ranking;
-	public string FriendLBData = string.Empty;
+	public string FriendLBData = "0";
 	public string WorldLBData = string.Empty;
 
 	// main tasks

@@ -73,6 +73,13 @@ public static class GameServer
 	{
 		if (path == "login")
 			return Login(Field(f, "sdkUid"));
+		if (path == "notice/list")
+		{
+			JsonData notices = List();
+			foreach (JsonData n in Store.Notices)
+				notices.Add(n);
+			return Ok(notices);
+		}
 		GameServerStore.Player me = Store.Find(Field(f, "id"));
 		if (me == null)
 			return Reply(1001, "用户不存在", null);
@@ -124,8 +131,6 @@ public static class GameServer
 		case "code/use":
 			GameServerStore.Gift[] gifts = Store.UseCode(me, Field(f, "code"));
 			return gifts == null ? Reply(1007, "礼物码无效或已使用", null) : Ok(Gifts(gifts));
-		case "notice/list":
-			return Ok(List());
 		}
 		return null;
 	}

@@ -1,4 +1,4 @@
-// Stands in for the game's HTTP server: its store of players, friends, friend requests, mails and gift codes, kept in memory for the process.
+// Stands in for the game's HTTP server: its store of players, friends, friend requests, mails, gift codes and notices, kept in memory for the process.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -50,6 +50,7 @@ public class GameServerStore
 	public readonly List<Player> Players = new List<Player>();
 	public readonly List<Mail> Mails = new List<Mail>();
 	public readonly List<Request> Requests = new List<Request>();
+	public readonly List<JsonData> Notices = new List<JsonData>();
 	readonly Dictionary<string, Gift[]> mCodes = new Dictionary<string, Gift[]>();
 	readonly Dictionary<string, List<string>> mCodeUsers = new Dictionary<string, List<string>>();
 	int mNextId = 100000;
@@ -113,6 +114,14 @@ public class GameServerStore
 			return null;
 		mCodeUsers[code].Add(p.Id);
 		return mCodes[code];
+	}
+
+	public void AddNotice(string content, string picUrl)
+	{
+		JsonData n = new JsonData();
+		n["content"] = content;
+		n["picUrl"] = picUrl;
+		Notices.Add(n);
 	}
 
 	public bool AddRequest(Player from, Player to)

@@ -88,6 +88,7 @@ public class ResultTests
 		Assert.Equal(100 + coins, NetModuleLocal.db.NumCoins);
 		Assert.Equal(xp, NetModuleLocal.db.Exp);
 		Assert.Equal(1000000, NetModuleLocal.db.Highscore);
+		Assert.Equal(score, AHPlayerPrefs.GetInt("LastPlayScore", 0));
 		Assert.Equal(points + 10, (int)NetModuleLocal.db.mLotteryPointNifo.mLotteryPoint);
 		Assert.Equal(coins, (int)NetModuleLocal.db.getRollDailyProcess().getCoin);
 

@@ -397,6 +397,8 @@ public class ResultWindow : MonoBehaviour
 				NetModuleLocal.db.Maintaskcoin += (int)mTotalCoin;
 				NetModuleLocal.db.Save();
 			}
+			// The lobby's PLAY_SCORE events read this run's score.
+			AHPlayerPrefs.SetInt("LastPlayScore", Mathf.Max((int)mTotalScore, 0));
 			NetReqWindow.Request(protocol, NetReqWindow.Self.OnPlayResult, true);
 			NetModuleLocal.db.AddLotteryPoint(NetLocalDB.eGetLotteryType.FinGame, 10);
 		}

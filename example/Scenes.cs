@@ -38,6 +38,7 @@ public static class Scenes
 		("TopLayer/Anchor/SRMailManager/FriendMailWindow/List", typeof(MailFriendSlot)),
 		("TopLayer/Anchor/SRMailManager/SysMailWindow/List", typeof(MailSystemSlot)),
 		("TopLayer/Anchor/WorldGameFriendWindows/List", typeof(GameFriendSlot)),
+		("TopLayer/Anchor/GemSendWindow/List/UIGrid", typeof(GemSendSlot)),
 	};
 
 	public static void Register()

@@ -128,6 +128,11 @@ public class SocialTests
 		Tap("OutGameManager", "SendFPoint");
 		Tap("TopLayer/Anchor/FortunePointSendWindow", "Send");
 		Assert.Contains(GameServer.Store.Mails, m => m.From == me.Id && m.To == amy.Id);
+		// diamonds for amy: her row in the gem list asks, then the gem shop opens for her
+		Tap("OutGameManager", "ShowSendGemFriend");
+		Tap("TopLayer/Anchor/GemSendWindow/List/UIGrid/0", "Ok");
+		Tap("TopLayer/Anchor/GemSendAskWindow", "Send");
+		Assert.Equal(long.Parse(amy.Id), GemSendWindow.Self.SeletSuid);
 		Tap(Board + "0", "ShowInfo");
 		Tap("TopLayer/Anchor/SRPlayerInfoWindow", "Deletefriends");
 		Assert.Empty(amy.Friends);

@@ -34,6 +34,7 @@ public class GemSendSlot : MonoBehaviour
             mDatas = new List<LBSlot>();
         }
         mTransform = transform;
+        mIndex = int.Parse(name);
         mIcon = mTransform.FindChild("Icon").GetComponent<UIProfileImage>();
         mIconFrame = mTransform.FindChild("BG2").GetComponent<UISprite>();
         mTitle = mTransform.FindChild("Label1").GetComponent<UILabel>();

@@ -31,9 +31,8 @@ public class GemSendWindow : PopupWindow
 
         if (Account.Instance.Friends != null)
         {
-            // The loop runs over Friends.Count but indexes mFirendLBData, so the friend list must
-            // have at least as many entries. Entries with an empty uid are left out.
-            for (int i = 0; i < Account.Instance.Friends.Count; ++i)
+            // The friends are the friend board's entries; those with an empty uid are left out.
+            for (int i = 0; i < SRUserData.Instance.mFirendLBData.Count; ++i)
             {
                 if (SRUserData.Instance.mFirendLBData[i].uid != string.Empty)
                 {

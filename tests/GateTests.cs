@@ -26,6 +26,17 @@ public class GateTests
 	public void SplashFadesHoldsThenLoadsTheGateWhereTheExpiredBuildStops()
 	{
 		Launch.Run(typeof(GateTests), nameof(Splash), Launch.NewDevice());
+		Launch.Run(typeof(GateTests), nameof(TappedSplash), Launch.NewDevice());
+	}
+
+	static void TappedSplash(string device)
+	{
+		Program.Start(device);
+		Play.ToScene("Init");
+		EngineHost.Wait(0.6f);
+		GameObject.Find("Splash").SendMessage("OnPress", true);
+		EngineHost.Frames(3);
+		Assert.Equal("Gate", Application.loadedLevelName);
 	}
 
 	static void Splash(string device)
@@ -56,6 +67,33 @@ public class GateTests
 		Assert.Equal(eTutorialType.FALSE, Account.Instance.MyInfo.tutorial);
 		Assert.True(GameSystem.forceToTutorialLevel);
 		Play.ToScene("GameLoading");
+	}
+
+	[Fact]
+	public void TheGateWaitsForConsentWhichANewPlayersLogInKeeps()
+	{
+		string device = Launch.NewDevice();
+		Launch.Run(typeof(GateTests), nameof(FirstConsent), device);
+		Assert.False((bool)Launch.Run(typeof(GateTests), nameof(ConsentAsked), device));
+	}
+
+	static void FirstConsent(string device)
+	{
+		Program.Start(device);
+		Assert.Equal("SdkLogin", Play.PassGate(false));
+		Assert.True(ServiceAgreements.Self.gameObject.activeSelf);
+		Play.Consent();
+		Assert.Equal("Done", Play.PassGate());
+		Assert.Equal(1, GameSystem.isNewUser);
+		PlayerPrefs.Save();
+	}
+
+	static bool ConsentAsked(string device)
+	{
+		Program.Start(device);
+		Play.ToScene("Gate");
+		EngineHost.Frame();
+		return ServiceAgreements.Self.gameObject.activeSelf;
 	}
 
 	[Fact]

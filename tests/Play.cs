@@ -30,12 +30,23 @@ public static class Play
 		PlayerPrefs.Save();
 	}
 
+	// The consent dialog answered as a user does: both boxes ticked, then OK.
+	public static void Consent()
+	{
+		ServiceAgreements.Self.transform.Find("Checkbox1").SendMessage("OnClick");
+		ServiceAgreements.Self.transform.Find("Checkbox2").SendMessage("OnClick");
+		ServiceAgreements.Self.SendMessage("Ok");
+	}
+
 	// The Gate's steps as its Update runs them in a build that has not expired: each step's coroutine in turn, then
-	// the activation of the level the last step loaded. Returns the step the flow stopped at.
-	public static string PassGate()
+	// the activation of the level the last step loaded; the consent dialog, if shown, answered unless `consent` is false.
+	// Returns the step the flow stopped at.
+	public static string PassGate(bool consent = true)
 	{
 		ToScene("Gate");
 		EngineHost.Frame();
+		if (consent && ServiceAgreements.Self.gameObject.activeSelf)
+			Consent();
 		GameGate gate = GameObject.Find("GameGate").GetComponent<GameGate>();
 		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
 		FieldInfo next = typeof(GameGate).GetField("nextAsyncFlow", own), current = typeof(GameGate).GetField("asyncFlow", own);

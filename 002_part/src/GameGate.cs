@@ -389,11 +389,11 @@ public class GameGate : MonoBehaviour
     }
     private IEnumerator AsyncSdkLogin()
     {
-        // The status panel is hidden while the SDK login UI is in use, and shown again once login
-        // is down.
+        // The status panel is hidden while the consent dialog and the SDK login UI are in use, and
+        // shown again once both are done.
         statusRoot.SetActive(false);
 
-        while (!ATMSdk.Instance.mIsLoginDown)
+        while (!ATMSdk.Instance.mIsLoginDown || ServiceAgreements.Self.gameObject.activeSelf)
         {
             yield return null;
         }
@@ -634,9 +634,10 @@ public class GameGate : MonoBehaviour
 
             MyInfo myInfo = NetModuleLocal.MakeMyInfo();
             GameSystem.fastIteration = false;
-            // All local prefs are wiped for the new server user. lastloginid is written after the
-            // wipe, so it survives.
+            // All local prefs are wiped for the new server user. The consent, given before this
+            // step, and lastloginid are written after the wipe, so they survive.
             PlayerPrefs.DeleteAll();
+            AHPlayerPrefs.SetInt("ShowServiceAgreements", 0);
             SRUserData.Instance.SaveInfoToDB(vipStatus, headNo, lotterynum, myInfo);
             GetUserData(uId);
         }

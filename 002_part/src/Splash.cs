@@ -221,6 +221,15 @@ public class Splash : MonoBehaviour
         }
     }
 
+    void OnPress(bool pressed)
+    {
+        // A tap skips the slide only where it is interruptable.
+        if (pressed && currentSlide < slides.Count && slides[currentSlide].interruptable)
+        {
+            interruptedByUser = true;
+        }
+    }
+
     void Update()
     {
         if (GameSystem.fastIteration)

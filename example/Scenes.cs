@@ -63,6 +63,7 @@ public static class Scenes
 		{
 			EngineHost.Make("OutGameManager", typeof(OutGameManager));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Top/LevelMaxTextRoot", typeof(TweenScale));
+			EngineHost.Make("UI Root/Camera/CenterAnchor/Top/FPointTextRoot", typeof(TweenScale));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/TheCountdown", typeof(TheCountdown));
 			EngineHost.Make("UI Root/Camera/CenterAnchor/Root/ReadyMenu/shopflag", typeof(shopflag));
 			EngineHost.Make("SRPayManager", typeof(SRPayManager));

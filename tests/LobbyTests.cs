@@ -83,6 +83,50 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void EachVisitOffersTheDiscountOnceAndTheFourthAsksForAReviewWorth5000Coins()
+	{
+		string device = Launch.NewDevice();
+		string seen = "";
+		for (int i = 0; i < 4; i++)
+			seen += Launch.Run(typeof(LobbyTests), nameof(Visit), device) + ", ";
+		Assert.Equal("True False, False False, False False, False True 5000, ", seen);
+	}
+
+	// A level-5 player's visit: whether the discount window and the review prompt show; the prompt is accepted.
+	static string Visit(string device)
+	{
+		Play.ToLobby(device, db => db.Level = 5);
+		string seen = DiscountStoreWindow.Self.IsShow + " " + MessageWindow.Self.IsShow;
+		if (MessageWindow.Self.IsShow)
+		{
+			int coins = NetModuleLocal.db.NumCoins;
+			Send("TopLayer/Anchor/MessageWindow", "Ok");
+			seen += " " + (NetModuleLocal.db.NumCoins - coins);
+		}
+		PlayerPrefs.Save();
+		return seen;
+	}
+
+	[Fact]
+	public void FortunePointsGainedShowTheirTextAndAfterALaunchTheShopBadgeShowsAnAffordableUpgrade()
+	{
+		Launch.Run(typeof(LobbyTests), nameof(FortuneTextAndBadge), Launch.NewDevice());
+	}
+
+	static void FortuneTextAndBadge(string device)
+	{
+		Play.ToLobby(device, db => db.NumCoins = 20000);
+		Assert.True(GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/SelectButton/shopatler").activeSelf);
+		// as the week's reward adds them (WeekRankWindow)
+		OutGameManager.Instance.AddFPoint += 25;
+		EngineHost.Frames(2);
+		Assert.True(GameObject.Find(TOP + "FPointTextRoot").activeSelf);
+		Assert.Equal(string.Format(StringTable.Get(347), 25), Label(TOP + "FPointTextRoot/Text"));
+		EngineHost.Wait(3.5f);
+		Assert.False(GameObject.Find(TOP + "FPointTextRoot").activeSelf);
+	}
+
+	[Fact]
 	public void AnEmptyCandyTimerAsksTheServerWhichRefillsACandy()
 	{
 		Launch.Run(typeof(LobbyTests), nameof(CandyTimer), Launch.NewDevice());
@@ -143,9 +187,12 @@ public class LobbyTests
 		Send(CHARACTERS + "2", "SelectCharacter");
 		Assert.True(GameObject.Find(CHARACTERS + "2/Info/SelectedButton").activeSelf);
 		Assert.Equal(4, AHPlayerPrefs.GetInt("SelectCharacterID", -1));
+		// the partner moves off it at once, to the first character
+		Assert.Equal(1, Account.Instance.SelectWalkTagCharacter.Data.ID);
 		Send("OutGameManager", "HideSelectMenu");
 		Assert.Equal(4, NetModuleLocal.db.UsedCharacterSid);
 		Assert.Equal(4, (int)Account.Instance.MyInfo.UsedCharacterSid);
+		Assert.Equal(1, NetModuleLocal.db.NextCharacterSid);
 	}
 
 	static void SelectedAfterRestart(string device)

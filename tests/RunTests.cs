@@ -82,13 +82,23 @@ public class RunTests
 
 	static void NoCandies(string device)
 	{
-		ToRun(device, 0);
+		ToRun(device, 0, db => db.NumDiamonds = 15);
 		EngineHost.Frames(60);
 		Assert.True(MessageWindow.Self.IsShow);
 		Assert.Equal(StringTable.Get(350), Play.Find<UILabel>("TopLayer/Anchor/MessageWindow/Text").text);
 		Assert.Equal("OutGame", Application.loadedLevelName);
 		Assert.Equal(0, NetModuleLocal.db.NumEnergyCandies);
 		Assert.False(NetReqWindow.Self.shown);
+		// the message leads to the candy tab: the SHOP table's three candy packs, the first 5 for 10 diamonds
+		MessageWindow.Self.SendMessage("Ok");
+		EngineHost.Frames(5);
+		Assert.True(GameObject.Find("ListRoot/EnegyCandyList/View Camera").camera.enabled);
+		EnegyCandySlot[] packs = GameObject.Find("ListRoot/EnegyCandyList/Anchor/Offset").GetComponentsInChildren<EnegyCandySlot>();
+		Assert.Equal(3, packs.Length);
+		packs[0].SendMessage("Buy");
+		EngineHost.Frames(5);
+		Assert.Equal(5, NetModuleLocal.db.NumEnergyCandies);
+		Assert.Equal(5, Account.Instance.Cash);
 	}
 
 	static void ShieldBooster(string device)

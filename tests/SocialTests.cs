@@ -175,7 +175,8 @@ public class SocialTests
 	static void GiftCodeBody(string device)
 	{
 		Lobby(device, me => GameServer.Store.AddCode("SWEET", new GameServerStore.Gift("001", 300), new GameServerStore.Gift("003", 2)));
-		SRGiftCodeWindow.Self.Show();
+		OutGameManager.Instance.SendMessage("ShowOptionWindow");
+		OptionWindow.Self.SendMessage("ShowGiftCode");
 		EngineHost.Frames(10);
 		const string window = "TopLayer/Anchor/SRGiftCodeWindow";
 		Tap(window, "Get");

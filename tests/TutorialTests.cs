@@ -9,17 +9,25 @@ public class TutorialTests
 	public void EachHintShowsOnceAndOneAskedWhileAnotherIsOpenComesLater()
 	{
 		string device = Launch.NewDevice();
-		// the play menu asks for the item hint, then the walk-tag hint while the first is open
-		Assert.Equal("2", Launch.Run(typeof(TutorialTests), nameof(PlayMenuHint), device));
-		Assert.Equal("3", Launch.Run(typeof(TutorialTests), nameof(PlayMenuHint), device));
-		Assert.Equal("", Launch.Run(typeof(TutorialTests), nameof(PlayMenuHint), device));
+		// the visit asks for the main hint, then the character hint while the first is open; the play menu for the
+		// item hint, then the walk-tag hint
+		Assert.Equal("0 2", Launch.Run(typeof(TutorialTests), nameof(PlayMenuHint), device));
+		Assert.Equal("1 3", Launch.Run(typeof(TutorialTests), nameof(PlayMenuHint), device));
+		Assert.Equal(" ", Launch.Run(typeof(TutorialTests), nameof(PlayMenuHint), device));
 	}
 
 	static string PlayMenuHint(string device)
 	{
 		Play.ToLobby(device);
+		string shown = Hint() + " ";
 		OutGameManager.Instance.ShowPlayMenu();
 		EngineHost.Frames(30);
+		return shown + Hint();
+	}
+
+	// The hint shown, then closed.
+	static string Hint()
+	{
 		string shown = "";
 		for (int i = 0; i < 5; i++)
 		{
@@ -40,7 +48,8 @@ public class TutorialTests
 	static string Guides(string device)
 	{
 		Play.ToLobby(device, db => { db.AddCharacter(2); db.UsedCharacterSid = 2; db.Highscore = 1000000; });
-		TutorialWindow.Self.Show();
+		OutGameManager.Instance.SendMessage("ShowOptionWindow");
+		OptionWindow.Self.SendMessage("ShowTutorial");
 		TutorialWindow.Self.SendMessage("Picture");
 		// eight pages 649 wide: two on, then three back from the first wraps to the last
 		Transform pages = TutorialPictureWindow.Self.transform.Find("List");
@@ -56,7 +65,8 @@ public class TutorialTests
 		TutorialPictureWindow.Self.SendMessage("HideButton");
 		seen += Application.loadedLevelName;
 		// the replay runs with character 1; the reward was the first tutorial's
-		TutorialWindow.Self.Show();
+		OutGameManager.Instance.SendMessage("ShowOptionWindow");
+		OptionWindow.Self.SendMessage("ShowTutorial");
 		TutorialWindow.Self.SendMessage("PlayTutorial");
 		Play.ToScene("Tutorial");
 		seen += ", " + Account.Instance.SelectCharacter.Data.ID;
@@ -76,7 +86,7 @@ public class TutorialTests
 	[Fact]
 	public void SkipEndsTheLobbyTutorialForGood()
 	{
-		Assert.Equal("4 True, 22 False, False", Launch.Run(typeof(TutorialTests), nameof(SkipTutorial), Launch.NewDevice()));
+		Assert.Equal("4 True 1, 22 False 2, False", Launch.Run(typeof(TutorialTests), nameof(SkipTutorial), Launch.NewDevice()));
 	}
 
 	// The run's end as a player takes it: both revives declined, the result and the windows after it, back to the
@@ -154,8 +164,11 @@ public class TutorialTests
 	{
 		string shown = LevelUpTo(device, 2);
 		Tap("/homePopup01");
+		// the visit's checks wait for the tutorial's end (the review count counts them)
+		shown += " " + AHPlayerPrefs.GetInt("ReviewPlayCount", 0);
 		GameObject.Find("TopLayer/Anchor/TutorialHomeWindow").SendMessage("TutorialHomeManager_Skip");
-		shown += ", " + AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " " + TutorialHomeManager.Instance.gameObject.activeSelf;
+		EngineHost.Frames(30);
+		shown += ", " + AHPlayerPrefs.GetInt("Tutorial_Index", 0) + " " + TutorialHomeManager.Instance.gameObject.activeSelf + " " + AHPlayerPrefs.GetInt("ReviewPlayCount", 0);
 		RunFromLobby();
 		return shown + ", " + TutorialHomeManager.Instance.gameObject.activeSelf;
 	}

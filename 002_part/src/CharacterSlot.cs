@@ -106,6 +106,8 @@ public class CharacterSlot : ListSlot<CharacterSlot>
 	{
 		Account.Instance.SelectCharacter.SetCharacter(mData.ID);
 		AHPlayerPrefs.SetInt("SelectCharacterID", mData.ID);
+		// The walk-tag partner moves off the new main character as at the lobby's start.
+		OutGameManager.Instance.CheckWalkTagCharacter();
 		AHPlayerPrefs.Save();
 		Account.Instance.SendCharacterID = true;
 		ResetSlots();

@@ -38,8 +38,9 @@ public class GameSystem
 
 	public static int Giftnum;
 	public static bool Giftmark;
-	public static bool shopclose;
-	public static bool shopclose1;
+	// A launch starts the shop badge as a new day does (OutGameManager.Update).
+	public static bool shopclose = true;
+	public static bool shopclose1 = true;
 	public static int charcterhide;
 	public static int partnerhide;
 	public static bool CharcterFlag;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Settings: music, sound effects, push notifications and high-quality graphics, each a checkbox
-/// whose change GameSettings saves and applies at once; and the ways to support and to withdrawal.
+/// whose change GameSettings saves and applies at once; the ways to support and to withdrawal; the guide and gift codes.
 /// </summary>
 public class OptionWindow : PopupWindow
 {
@@ -67,5 +67,15 @@ public class OptionWindow : PopupWindow
 	void ShowGameOut()
 	{
 		GameOutWindow.Self.Show();
+	}
+
+	void ShowTutorial()
+	{
+		TutorialWindow.Self.Show();
+	}
+
+	void ShowGiftCode()
+	{
+		SRGiftCodeWindow.Self.Show();
 	}
 }

@@ -309,6 +309,18 @@ public class OutGameManager : MonoBehaviour
 			}
 		}
 		
+		CheckWalkTagCharacter();
+
+		// Prefs are saved before SendSelected, because SendSelected and SetMyCharacter read the
+		// IDs back from prefs.
+		AHPlayerPrefs.Save();
+		
+		SendSelected();
+	}
+
+	// Also run when a slot makes the tag partner the main character.
+	public void CheckWalkTagCharacter()
+	{
 		// This is a second pass after the prefs checks. If the tag partner still equals the main
 		// character, it is moved to the first inventory character, or to the second one when the
 		// first is the main character.
@@ -355,12 +367,6 @@ public class OutGameManager : MonoBehaviour
 				AHPlayerPrefs.SetInt("SelectWalkTagCharacterID", Account.Instance.SelectWalkTagCharacter.Data.ID);
 			}
 		}
-
-		// Prefs are saved before SendSelected, because SendSelected and SetMyCharacter read the
-		// IDs back from prefs.
-		AHPlayerPrefs.Save();
-		
-		SendSelected();
 	}
 
 	/// <summary>
@@ -537,6 +543,10 @@ public class OutGameManager : MonoBehaviour
 		{
 			Invoke("NoticeEnd2", 0.1f);
 		}
+		else
+		{
+			TutorialHomeLateProcess();
+		}
 		
 		// After an experimental play, the trial character is removed and the selections go back to
 		// the last character and partner used, before CheckSelected reconciles prefs.
@@ -624,6 +634,9 @@ public class OutGameManager : MonoBehaviour
 		mLevelBarText = Helper.FindObject<UILabel>("UI Root/Camera/CenterAnchor/Top/Level/LevelProgressBar/Label");
 		mLevelBonusTweeners = GameObject.Find("UI Root/Camera/CenterAnchor/Top/LevelMaxTextRoot").GetComponents<UITweener>();
 		mLevelBonusTweeners[0].gameObject.SetActive(false);
+		mFPointTweeners = GameObject.Find("UI Root/Camera/CenterAnchor/Top/FPointTextRoot").GetComponents<UITweener>();
+		mFPointText = Helper.FindObject<UILabel>("UI Root/Camera/CenterAnchor/Top/FPointTextRoot/Text");
+		mFPointTweeners[0].gameObject.SetActive(false);
 		
 		mMyChar = GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/MyChar");
 		mFriendChar = GameObject.Find("UI Root/Camera/CenterAnchor/Root/ReadyMenu/FriendChar");
@@ -1466,6 +1479,10 @@ public class OutGameManager : MonoBehaviour
 	public void NoticeEnd2()
 	{
 		TutorialHomeManager.Instance.TutorialHomeManager_Start();
+		if (!TutorialHomeManager.Instance.tutorialFlag)
+		{
+			TutorialHomeLateProcess();
+		}
 	}
 	
 	void ShowGiftBox1yuanWindow()
@@ -1631,7 +1648,7 @@ public class OutGameManager : MonoBehaviour
 	
 	public void TutorialHomeLateProcess()
 	{
-
+		StartCoroutine(ShowReviewWindow());
 	}
 
 	void GoReview()
@@ -2234,6 +2251,10 @@ public class OutGameManager : MonoBehaviour
 		}
 		UpdateBg();
 		SetCoin();
+		if (!mShowFPointText && AddFPoint > 0)
+		{
+			StartCoroutine(ShowFPointText());
+		}
 		
 		// The menu changes here, one frame after ShowReadyMenu, ShowPlayMenu or ShowSelectMenu
 		// request it. Roots are moved off screen by 10000 rather than deactivated, so their
@@ -3132,6 +3153,37 @@ public class OutGameManager : MonoBehaviour
 		UIDraggableCamera cam = mSelectListRoots[(int)SELECTMENU.ENEGYCANDY].GetComponent<UIDraggableCamera>();
 		UIGrid content = mSelectLists[(int)SELECTMENU.ENEGYCANDY];
 		
+		UnityEngine.Object g =  Resources.Load("UI/EnegyCandySlot");
+		
+		if (mEnegyCandySlots != null)
+		{
+			for (int i = 0; i < mEnegyCandySlots.Count; ++i)
+			{
+				DestroyImmediate(mEnegyCandySlots[i].gameObject);
+			}
+			mEnegyCandySlots.Clear();
+		}
+		else
+		{
+			mEnegyCandySlots = new List<EnegyCandySlot>();
+		}
+		
+		foreach (KeyValuePair<int, SysTable.SHOP> pair in SysTable.Datas<SysTable.SHOP>())
+		{
+			if (pair.Value.ShopType == SysTable.SHOP.SHOP_TYPE.ENEGYCANDY)
+			{
+				GameObject go = Instantiate(g) as GameObject;
+				go.transform.parent = content.transform;
+				go.transform.localScale = Vector3.one;
+				go.transform.localPosition = Vector3.zero;
+				
+				EnegyCandySlot slot = go.GetComponent<EnegyCandySlot>();
+				slot.SetData(pair.Key);
+				mEnegyCandySlots.Add(slot);
+				
+				slot.GetComponent<UIDragCamera>().draggableCamera = cam;
+			}
+		}
 		content.repositionNow = true;
 	}
 	

@@ -73,6 +73,27 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void XpCountsThePlayNotTheWaitInTheReviveWindow()
+	{
+		int plain = (int)Launch.Run(typeof(ResultTests), nameof(RevivedXp), Launch.NewDevice(), 0f);
+		Assert.InRange((int)Launch.Run(typeof(ResultTests), nameof(RevivedXp), Launch.NewDevice(), 30f), plain - 10, plain + 10);
+	}
+
+	static int RevivedXp(string device, float wait)
+	{
+		ToRun(device, db => { });
+		Play.Offered(MianFeiLastRunWindows.Instance);
+		EngineHost.Wait(wait);
+		MianFeiLastRunWindows.Instance.SendMessage("Ok");
+		RunsOn();
+		Play.Offered(AskLastrunWindow.Instance);
+		AskLastrunWindow.Instance.SendMessage("Cancel");
+		Assert.True(Play.Until(() => ResultWindow.Self.gameObject.activeSelf, 30));
+		EngineHost.Frames(90);
+		return Label("label/XP");
+	}
+
+	[Fact]
 	public void ResultIsSavedOnceAndTheLobbyShowsTheNewTotals()
 	{
 		Launch.Run(typeof(ResultTests), nameof(ResultToLobby), Launch.NewDevice());

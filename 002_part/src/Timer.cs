@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Game clock on real time that runs only between Begin and Stop, so a pause stops every Timer.
-/// Each instance measures from its Reset, and DeltaTime spans its last two Updates.
+/// Each instance measures from its Reset, and DeltaTime is the time of the frame of its last Update.
 /// </summary>
 public class Timer
 {
@@ -54,7 +54,7 @@ public class Timer
 	public void Update()
 	{
 		float now = Now;
-		mDeltaTime = now - mLastTime;
+		mDeltaTime = Time.deltaTime;
 		mLastTime = now;
 	}
 }

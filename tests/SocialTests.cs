@@ -147,22 +147,28 @@ public class SocialTests
 
 	static void RankingBody(string device)
 	{
+		GameServerStore.Player bob = null;
 		Lobby(device, me =>
 		{
-			me.Data["maxScore"] = 3000;
+			me.Data["maxScore"] = 10000;
 			me.Data["weeklyMaxScore"] = 3000;
-			Friend(me, "amy", 5000);
-			Friend(me, "bob", 1000);
+			Friend(me, "amy", 9000);
+			bob = Friend(me, "bob", 1000);
 		});
 		Tap("OutGameManager", "ShowMail");
-		Assert.Equal("5,000", Text(Board + "0/Info/Score"));
+		Assert.Equal("9,000", Text(Board + "0/Info/Score"));
 		Assert.Equal("add_bg_lb_self", Play.Find<UISprite>(Board + "1/BG").spriteName);
+		Assert.Equal("3 名", Text(Board + "2/Info/Ranking"));
+		// below every friend: last, with the rank after theirs
+		bob.Data["weeklyMaxScore"] = 5000;
+		Tap("OutGameManager", "ShowMail");
+		Assert.Equal("add_bg_lb_self", Play.Find<UISprite>(Board + "2/BG").spriteName);
 		Assert.Equal("3 名", Text(Board + "2/Info/Ranking"));
 
 		Tap("OutGameManager", "ShowWorldFriend");
 		const string world = "TopLayer/Anchor/WorldGameFriendWindows/List/1/Info/";
 		Assert.Equal(NetModuleLocal.db.Nickname, Text(world + "selfName"));
-		Assert.Equal("3000", Text(world + "Score"));
+		Assert.Equal("10000", Text(world + "Score"));
 		Assert.Equal((NetModuleLocal.db.Ranking - 1) + " 名", Text(world + "Ranking"));
 	}
 

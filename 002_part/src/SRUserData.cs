@@ -506,7 +506,7 @@ public class SRUserData : MonoBehaviour
             else
             {
 				// 判断当前玩家和本人的排名
-                if (!isAdd && Account.Instance.HighScore >= slot.highscore)
+                if (!isAdd && Account.Instance.WeeklyHighscore >= slot.highscore)
                 {
                     isAdd = true;
                 	LBSlot selfLBSlot = GetSelfLBSlot(rank,true);
@@ -522,7 +522,7 @@ public class SRUserData : MonoBehaviour
         if (!isAdd)
         {
             isAdd = true;
-            LBSlot selfLBSlot = GetSelfLBSlot(rank, true);
+            LBSlot selfLBSlot = GetSelfLBSlot(rank + 1, true);
             mFirendLBData.Add(selfLBSlot);
         }
         // The raw text is cached only after it parses, so the fallback above replays the last

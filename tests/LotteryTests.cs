@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -82,6 +84,42 @@ public class LotteryTests
 			Play.ToLobby(device);
 		NetLocalDB d = NetModuleLocal.db;
 		return d.RollCountLeft + " " + d.NumCoins + " " + d.NumDiamonds + " " + d.CandymonInven.Count + " " + d.CandymonInven.FindAll(c => c.Level > 1).Count;
+	}
+
+	[Fact]
+	public void TheWheelsDiscountPrizeChargesTheDiscountRowForItsBag()
+	{
+		Launch.Run(typeof(LotteryTests), nameof(DiscountPrize), Launch.NewDevice());
+	}
+
+	// The wheel stopped on prize 15, the lyre-woman bag at a discount (set, as the board's order is random), twice:
+	// unpaid, then paid. A charge gives its pay row an order id (otherid).
+	static void DiscountPrize(string device)
+	{
+		Play.ToLobby(device);
+		BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+		object prize = ((IDictionary)typeof(RollManager).GetField("mData", own).GetValue(RollManager.Instance))[15];
+		Lobby.SendMessage("ShowLottery");
+		int coins = Account.Instance.Coin;
+		foreach (bool paid in new[] { false, true })
+		{
+			typeof(RollManager).GetField("randedData", own).SetValue(RollManager.Instance, prize);
+			GameObject.Find("TopLayer/Anchor/NewLotteryWindow").SendMessage("rolldone");
+			GameObject.Find("SysDlg_YesNo").SendMessage("OnNo");
+			BillingActivity.PayNext = paid;
+			GiftBox_lyrewoman.Self.SendMessage("Buy");
+			EngineHost.Frames(15);
+			Assert.Equal(paid ? "1" : "0", NetModuleLocal.db.GiftBagsState[21]);
+			Assert.Equal(coins + (paid ? 18888 : 0), Account.Instance.Coin);
+			if (!paid)
+				GameObject.Find("SysDlg_OK").SendMessage("OnOk");
+		}
+		Assert.NotEqual("0", SRPayManager.mDatas[(int)SRPayManager.PayType.Discount].otherid);
+		Assert.Equal("0", SRPayManager.mDatas[(int)SRPayManager.PayType.GiftBox_LyreWoman].otherid);
+		// a bag the lobby opens charges its own row
+		GiftBox1yuanWindow.Self.Show();
+		GiftBox1yuanWindow.Self.SendMessage("Buy");
+		Assert.NotEqual("0", SRPayManager.mDatas[(int)SRPayManager.PayType.GiftBox_SuperGodLight].otherid);
 	}
 
 	[Fact]

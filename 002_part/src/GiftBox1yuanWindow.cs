@@ -16,6 +16,16 @@ public class GiftBox1yuanWindow : PopupWindow
 			return;
 		}
 		Hide();
+		if (RollManager.Instance.IsRandomPrize)
+		{
+			RollManager.Instance.startDiscountPay(18);
+			return;
+		}
 		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_SuperGodLight);
+	}
+
+	void OnDisable()
+	{
+		RollManager.Instance.IsRandomPrize = false;
 	}
 }

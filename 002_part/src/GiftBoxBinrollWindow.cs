@@ -16,6 +16,16 @@ public class GiftBoxBinrollWindow : PopupWindow
 			return;
 		}
 		Hide();
+		if (RollManager.Instance.IsRandomPrize)
+		{
+			RollManager.Instance.startDiscountPay(17);
+			return;
+		}
 		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_binroll);
+	}
+
+	void OnDisable()
+	{
+		RollManager.Instance.IsRandomPrize = false;
 	}
 }

@@ -16,6 +16,16 @@ public class GiftBox_lyrewoman : PopupWindow
 			return;
 		}
 		Hide();
+		if (RollManager.Instance.IsRandomPrize)
+		{
+			RollManager.Instance.startDiscountPay(15);
+			return;
+		}
 		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_LyreWoman);
+	}
+
+	void OnDisable()
+	{
+		RollManager.Instance.IsRandomPrize = false;
 	}
 }

@@ -16,6 +16,16 @@ public class GiftBoxredhatWindow : PopupWindow
 			return;
 		}
 		Hide();
+		if (RollManager.Instance.IsRandomPrize)
+		{
+			RollManager.Instance.startDiscountPay(16);
+			return;
+		}
 		SRPayManager.Instance.StartPay(SRPayManager.PayType.Gift_redhat);
+	}
+
+	void OnDisable()
+	{
+		RollManager.Instance.IsRandomPrize = false;
 	}
 }

@@ -234,6 +234,10 @@ public class TutorialTests
 		EngineHost.Frames(10);
 		JsonData profile = GameServer.Store.Find(SRUserData.Instance.UserDataId).Data;
 		Assert.Equal("糖果小子 3", profile["gameName"] + " " + profile["headIcon"]);
+		// the friend board's own row shows them at once
+		const string row = "UI Root/Camera/CenterAnchor/Root/ReadyMenu/Ranking/List/0/Info/";
+		Assert.Equal("糖果小子", Play.Find<UILabel>(row + "Name").text);
+		Assert.Equal("player_head_3", Play.Find<UISprite>(row + "Sprite").spriteName);
 		// the first-entry guide is over: the lottery closes without asking again
 		OutGameManager.Instance.ShowLottery();
 		NewLotteryWindow.Self.SendMessage("Hide");

@@ -41,6 +41,8 @@ public class CreateUserWindow : PopupWindow
 		LFServerManager.Instance.Send("user/update", SRUserData.Instance.UserDataId, null, "gameName", name, "headIcon", m_SelHeadId.ToString());
 		Account.Instance.MyInfo.Nickname = name;
 		SRUserData.Instance.UserHeadId = m_SelHeadId;
+		SRUserData.Instance.GetFriendLBDataFinc(null);
+		OutGameManager.Instance.UpdateFriendList();
 		GameSystem.Guide = false;
 	}
 }

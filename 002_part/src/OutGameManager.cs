@@ -3108,83 +3108,56 @@ public class OutGameManager : MonoBehaviour
 
 	void SetCoinList()
 	{
-		UIDraggableCamera cam = mSelectListRoots[(int)SELECTMENU.COIN].GetComponent<UIDraggableCamera>();
-		UIGrid content = mSelectLists[(int)SELECTMENU.COIN];
+		mCoinSlots = SetShopList(mCoinSlots, SELECTMENU.COIN, SysTable.SHOP.SHOP_TYPE.COIN);
+	}
+
+	void SetEnegyCandyList()
+	{
+		mEnegyCandySlots = SetShopList(mEnegyCandySlots, SELECTMENU.ENEGYCANDY, SysTable.SHOP.SHOP_TYPE.ENEGYCANDY);
+	}
+
+	// The SHOP rows of one type in their tab, a slot (prefab UI/<slot class>) a row.
+	List<T> SetShopList<T>(List<T> slots, SELECTMENU menu, SysTable.SHOP.SHOP_TYPE type) where T : CoinSlot
+	{
+		UIDraggableCamera cam = mSelectListRoots[(int)menu].GetComponent<UIDraggableCamera>();
+		UIGrid content = mSelectLists[(int)menu];
 		
-		UnityEngine.Object g =  Resources.Load("UI/CoinSlot");
+		UnityEngine.Object g =  Resources.Load("UI/" + typeof(T).Name);
 		
-		if (mCoinSlots != null)
+		if (slots != null)
 		{
-			for (int i = 0; i < mCoinSlots.Count; ++i)
+			for (int i = 0; i < slots.Count; ++i)
 			{
 				// Old slots are destroyed immediately so the grid reposition below does not lay
 				// them out again.
-				DestroyImmediate(mCoinSlots[i].gameObject);
+				DestroyImmediate(slots[i].gameObject);
 			}
-			mCoinSlots.Clear();
+			slots.Clear();
 		}
 		else
 		{
-			mCoinSlots = new List<CoinSlot>();
+			slots = new List<T>();
 		}
 		
 		Dictionary<int, SysTable.SHOP> datas = SysTable.Datas<SysTable.SHOP>();
 		foreach (KeyValuePair<int, SysTable.SHOP> pair in datas)
 		{
-			if (pair.Value.ShopType == SysTable.SHOP.SHOP_TYPE.COIN)
+			if (pair.Value.ShopType == type)
 			{
 				GameObject go = Instantiate(g) as GameObject;
 				go.transform.parent = content.transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;
 				
-				CoinSlot slot = go.GetComponent<CoinSlot>();
+				T slot = go.GetComponent<T>();
 				slot.SetData(pair.Key);
-				mCoinSlots.Add(slot);
+				slots.Add(slot);
 				
 				slot.GetComponent<UIDragCamera>().draggableCamera = cam;
 			}
 		}
 		content.repositionNow = true;
-	}
-
-	void SetEnegyCandyList()
-	{
-		UIDraggableCamera cam = mSelectListRoots[(int)SELECTMENU.ENEGYCANDY].GetComponent<UIDraggableCamera>();
-		UIGrid content = mSelectLists[(int)SELECTMENU.ENEGYCANDY];
-		
-		UnityEngine.Object g =  Resources.Load("UI/EnegyCandySlot");
-		
-		if (mEnegyCandySlots != null)
-		{
-			for (int i = 0; i < mEnegyCandySlots.Count; ++i)
-			{
-				DestroyImmediate(mEnegyCandySlots[i].gameObject);
-			}
-			mEnegyCandySlots.Clear();
-		}
-		else
-		{
-			mEnegyCandySlots = new List<EnegyCandySlot>();
-		}
-		
-		foreach (KeyValuePair<int, SysTable.SHOP> pair in SysTable.Datas<SysTable.SHOP>())
-		{
-			if (pair.Value.ShopType == SysTable.SHOP.SHOP_TYPE.ENEGYCANDY)
-			{
-				GameObject go = Instantiate(g) as GameObject;
-				go.transform.parent = content.transform;
-				go.transform.localScale = Vector3.one;
-				go.transform.localPosition = Vector3.zero;
-				
-				EnegyCandySlot slot = go.GetComponent<EnegyCandySlot>();
-				slot.SetData(pair.Key);
-				mEnegyCandySlots.Add(slot);
-				
-				slot.GetComponent<UIDragCamera>().draggableCamera = cam;
-			}
-		}
-		content.repositionNow = true;
+		return slots;
 	}
 	
 	public void ResetGemList()

@@ -16,12 +16,7 @@ public class GiftBox1yuanWindow : PopupWindow
 			return;
 		}
 		Hide();
-		if (RollManager.Instance.IsRandomPrize)
-		{
-			RollManager.Instance.startDiscountPay(18);
-			return;
-		}
-		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_SuperGodLight);
+		RollManager.Instance.payGiftBag(18, SRPayManager.PayType.GiftBox_SuperGodLight);
 	}
 
 	void OnDisable()

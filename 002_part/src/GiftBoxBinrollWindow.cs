@@ -16,12 +16,7 @@ public class GiftBoxBinrollWindow : PopupWindow
 			return;
 		}
 		Hide();
-		if (RollManager.Instance.IsRandomPrize)
-		{
-			RollManager.Instance.startDiscountPay(17);
-			return;
-		}
-		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_binroll);
+		RollManager.Instance.payGiftBag(17, SRPayManager.PayType.GiftBox_binroll);
 	}
 
 	void OnDisable()

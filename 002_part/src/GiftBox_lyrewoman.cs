@@ -16,12 +16,7 @@ public class GiftBox_lyrewoman : PopupWindow
 			return;
 		}
 		Hide();
-		if (RollManager.Instance.IsRandomPrize)
-		{
-			RollManager.Instance.startDiscountPay(15);
-			return;
-		}
-		SRPayManager.Instance.StartPay(SRPayManager.PayType.GiftBox_LyreWoman);
+		RollManager.Instance.payGiftBag(15, SRPayManager.PayType.GiftBox_LyreWoman);
 	}
 
 	void OnDisable()

@@ -16,12 +16,7 @@ public class GiftBoxredhatWindow : PopupWindow
 			return;
 		}
 		Hide();
-		if (RollManager.Instance.IsRandomPrize)
-		{
-			RollManager.Instance.startDiscountPay(16);
-			return;
-		}
-		SRPayManager.Instance.StartPay(SRPayManager.PayType.Gift_redhat);
+		RollManager.Instance.payGiftBag(16, SRPayManager.PayType.Gift_redhat);
 	}
 
 	void OnDisable()

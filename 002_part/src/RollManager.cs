@@ -1018,6 +1018,20 @@ public class RollManager : MonoBehaviour
     }
 
     /// <summary>
+    /// A bag window's purchase: at the discount when the wheel's prize opened it, else at the bag's
+    /// own price.
+    /// </summary>
+    public void payGiftBag(int id, SRPayManager.PayType payType)
+    {
+        if (IsRandomPrize)
+        {
+            startDiscountPay(id);
+            return;
+        }
+        SRPayManager.Instance.StartPay(payType);
+    }
+
+    /// <summary>
     /// Grants randedData; a Bag prize already bought is not granted again, and a message is shown.
     /// </summary>
     private void addReward()

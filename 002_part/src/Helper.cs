@@ -203,9 +203,7 @@ internal class Helper
 			var camera = obj.camera;
 			if (camera != null)
 			{
-				// The w and h arguments are not used here; this always fits to 800x480 without
-				// bands.
-				SetupResolution(800, 480, camera, false);
+				SetupResolution(w, h, camera, useBackScissor);
 			}
 		}
 	}
@@ -332,16 +330,18 @@ internal class Helper
 		var x = pos.x;
 		float floory = -1000f;
 		hit = new RaycastHit();
-		// Casts five rays from 2 terms right to 2 terms left; hit ends up as the last ray's
-		// result, not the one that set the highest floor.
+		// Casts five rays from 2 terms right to 2 terms left; hit is the one that set the highest
+		// floor.
 		for (int i = 2; i > -3; i--)
 		{
 			pos.x = x + term * i;
-			if (Physics.Raycast(pos, VEC3_DOWN, out hit, 520f, layerMask))
+			RaycastHit rayHit;
+			if (Physics.Raycast(pos, VEC3_DOWN, out rayHit, 520f, layerMask))
 			{
-				if (floory < hit.point.y)
+				if (floory < rayHit.point.y)
 				{
-					floory = hit.point.y;
+					floory = rayHit.point.y;
+					hit = rayHit;
 				}
 			}
 		}
@@ -751,7 +751,7 @@ internal class Helper
 					continue;
 				}
 
-				if (nickname.Contains(s)) {
+				if (nickname.Contains(s.Trim())) {
 					check = true;
 						break;
 					}

@@ -95,6 +95,7 @@ public class Hurdle : Animatable
 	private void HideMaster()
 	{
 		CCSys.Unspawn(master_item_mark);
+		master_item_mark = null;
 	}
 	
 	public override void Spawn ()
@@ -122,7 +123,7 @@ public class Hurdle : Animatable
 					
 					master_item_mark.transform.position = NewgosPos;
 					// The pointer is returned to the pool after two seconds; Update keeps moving
-					// it above the obstacle until then.
+					// it above the obstacle until then, and leaves it alone after.
 					Invoke("HideMaster",2);
 				}
 			}
@@ -432,8 +433,8 @@ public class Hurdle : Animatable
 			else if(mType == TYPE.WIREUP)
 			{
 				mShowElapsedTime += Time.deltaTime;
-				// This branch runs again on every frame after 0.4 s, so the queued animation and
-				// sound are requested again each frame.
+				// After 0.4 s the stay animation is queued and the sound played once; then the
+				// movement branch stops running for this spawn.
 				if(mShowElapsedTime > 0.4f)
 				{
 					SetAnimationSpeed(1f);
@@ -464,6 +465,7 @@ public class Hurdle : Animatable
 						CCSound.Play("hurdle_up05");
 						break;
 					}
+					mNeedUpdate = false;
 				}
 			}
 		}
@@ -472,7 +474,7 @@ public class Hurdle : Animatable
 		//为了让新手的引导手显示在障碍物上
 		if(NetModuleLocal.db.IngameCount <= 5)
 		{
-			if(this.name.StartsWith("hurdle_candy01_low")&&InGameManager.mMarkCount1==1)
+			if(this.name.StartsWith("hurdle_candy01_low")&&InGameManager.mMarkCount1==1&&master_item_mark!=null)
 			{
 				// Pointer sits two thirds of the collider width to the right and 3.5 collider
 				// heights above the obstacle's origin.
@@ -481,7 +483,7 @@ public class Hurdle : Animatable
 				master_item_mark.transform.position = NewgosPos;
 			}
 			
-			if(this.name.StartsWith("hurdle_lolli_low")&&InGameManager.mMarkCount2==1)
+			if(this.name.StartsWith("hurdle_lolli_low")&&InGameManager.mMarkCount2==1&&master_item_mark!=null)
 			{
 				NewgosPos = new Vector3(this.gameObject.transform.position.x+colliderSize.x*2/3,this.gameObject.transform.position.y + colliderSize.y*3.5f,this.gameObject.transform.position.z);
 				

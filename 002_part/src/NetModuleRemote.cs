@@ -66,8 +66,15 @@ public class NetModuleRemote : NetModule
 				ProtocolID pid = outstandingRAR.Req.ProtocolID;
 				NetClass requstNet = null;
 
-				SysDlg_OK.Push("Not handled protocol" + outstandingRAR.Req.ProtocolID,
-					"Not handled", "确定");
+				// A protocol with no request built for it is reported and dropped, and the loop goes
+				// on with the next.
+				if (requstNet == null)
+				{
+					SysDlg_OK.Push("Not handled protocol" + outstandingRAR.Req.ProtocolID,
+						"Not handled", "确定");
+					requestQueue.RemoveAt(0);
+					continue;
+				}
 
 				// Keeps only one timeout pending. Each request restarts a fresh 15-second timer.
 				if (IsInvoking("NetworkTimeOut") == true)
@@ -126,7 +133,7 @@ public class NetModuleRemote : NetModule
 	
 	/// <summary>
 	/// Runs when 15 s pass without a reply. StopAllCoroutines also ends the Start loop, and the
-	/// head request is dropped from the queue.
+	/// head request is dropped from the queue; the loop then starts again for the rest.
 	/// </summary>
 	private void NetworkTimeOut()
 	{
@@ -134,6 +141,7 @@ public class NetModuleRemote : NetModule
 		SysDlg_OK.Push("网络连接超时", "错误", "确定");
 		LFCoverTouch.Instance.End();
 		requestQueue.RemoveAt(0);
+		StartCoroutine(Start());
 	}
 	
 	/// <summary>

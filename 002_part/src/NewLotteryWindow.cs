@@ -100,9 +100,9 @@ public  class NewLotteryWindow : PopupWindow
 	public void rolldone()
 	{
 		var r = mPrizeParent.transform.rotation.eulerAngles;
-		// Snaps the wheel onto a 45° slot boundary by dropping the remainder. For example, 93°
-		// becomes 90°.
-		mPrizeParent.transform.rotation = Quaternion.Euler(0,0,r.z - r.z%45);
+		// Snaps the wheel onto the nearest 45° slot boundary. For example, 93° becomes 90° and
+		// 134.99° becomes 135°.
+		mPrizeParent.transform.rotation = Quaternion.Euler(0,0,Mathf.Round(r.z/45)*45);
 		RollManager.Instance.openResultDialog();
 		running = false;
 		updateRollLeft();
@@ -135,10 +135,12 @@ public  class NewLotteryWindow : PopupWindow
 			if(tech.state == 1)
 			{
 				yes.enabled = true;
+				no.enabled = false;
 			}
 			else
 			{
 				no.enabled = true;
+				yes.enabled = false;
 			}
 		}
 		RollManager.RMStageData mainTech = RollManager.Instance.getCurStageTarget();

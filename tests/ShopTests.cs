@@ -139,6 +139,31 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ADrawIsRefusedOnlyWhenEveryPetOfItsClassIsAtLevelTen()
+	{
+		// class 1 gives pets 1 to 9: all at 10 but the last one listed, then all at 10
+		Assert.Equal(true, Launch.Run(typeof(ShopTests), nameof(DrawnOfFullClass), Launch.NewDevice(), 5));
+		Assert.Equal(false, Launch.Run(typeof(ShopTests), nameof(DrawnOfFullClass), Launch.NewDevice(), 10));
+	}
+
+	static bool DrawnOfFullClass(string device, int lastLevel)
+	{
+		Play.ToLobby(device, db =>
+		{
+			db.NumCoins = 3500;
+			for (int sid = 2; sid <= 9; sid++)
+				db.AddCandymon(sid);
+			db.CandymonInven.ForEach(c => c.Level = 10);
+			db.CandymonInven[db.CandymonInven.Count - 1].Level = lastLevel;
+		});
+		Lobby.SendMessage("ShopCandymonBuy");
+		Lobby.SendMessage("CandyMonBuy1");
+		EngineHost.Frames(5);
+		Assert.Equal(lastLevel == 10, SysDlg.IsPushedAny);
+		return NetModuleLocal.db.NumCoins != 3500;
+	}
+
+	[Fact]
 	public void ACoinPackIsBoughtWithDiamonds()
 	{
 		AssertKept(nameof(CoinPack));

@@ -153,11 +153,12 @@ public class OutGameManager : MonoBehaviour
 	{
 		if (NetUtil.Failed(rar.Result))
 		{
+			StartCoroutine(EnableCheckEnergyCandy());
 			return;
 		}
 
-		// The re-enable is started only when the call did not fail. On failure mIsCheckEnergyCandy
-		// stays set and UpdateTime sends no new check.
+		// The re-enable is started whether or not the call failed, so UpdateTime checks again
+		// after 10 s.
 		StartCoroutine(EnableCheckEnergyCandy());
 		
 		// A result of 0 or 1 both carry a CheckEnergyCandyRes whose candy state is applied.
@@ -525,9 +526,9 @@ public class OutGameManager : MonoBehaviour
 		}
 
 		DateTime cur = DateTime.Now;
-		// gifttime is compared with the day of the month here but stores the day of the year in
-		// ShowTimeLimitGift1. GiftTimeLimit is reset to 0 whenever the two differ.
-		if (NetModuleLocal.db.gifttime != cur.Day) {
+		// gifttime holds the day of the year of the last gift display (ShowTimeLimitGift1).
+		// GiftTimeLimit is reset to 0 whenever that is not today.
+		if (NetModuleLocal.db.gifttime != cur.DayOfYear) {
 			NetModuleLocal.db.GiftTimeLimit = 0;
 			NetModuleLocal.db.Save();
 		}
@@ -893,7 +894,7 @@ public class OutGameManager : MonoBehaviour
 					shopflag.SetActive(true);					
 					break;
 				}
-				else
+				else if(flagcount == 0)
 				{
 					shopflag.SetActive(false);
 				}
@@ -4377,12 +4378,12 @@ public class OutGameManager : MonoBehaviour
 		foreach( NetLocalDB.CandymonInfo socket in NetModuleLocal.db.CandymonInven ){
 			if (_ballsSid.Contains(socket.Sid))
 			{
-				_have++;
-				
 				if (socket.Level < 10)
 				{
 					break;
 				}
+				
+				_have++;
 			}
 		}
 

@@ -170,6 +170,9 @@ public class PopupWindow : MonoBehaviour
         outPos.y = originalPos.y;
         outPos.z = mZ;
         gameObject.transform.localPosition = outPos;
+        // A slide-out still running from a Hide must not move the window or hide it.
+        mOutTweenPosition.eventReceiver = null;
+        mOutTweenPosition.enabled = false;
         CCSound.Play("ui_pop");
 
         IsShow = true;

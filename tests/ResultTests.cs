@@ -140,6 +140,13 @@ public class ResultTests
 		Assert.True(MyBestWindow.Self.IsShow);
 		MyBestWindow.Self.SendMessage("Ok");
 		Assert.True(Rankingup.Self.gameObject.activeSelf);
+		// OK fades the rank out; shown again, the next OK fades it with the same fade
+		Rankingup.Self.SendMessage("OK");
+		EngineHost.Frames(15);
+		Assert.False(Rankingup.Self.gameObject.activeSelf);
+		Rankingup.Self.Show();
+		Rankingup.Self.SendMessage("OK");
+		Assert.Single(Rankingup.Self.GetComponents<TweenAlpha>());
 		Rankingup.Self.SendMessage("Hide");
 		Assert.True(LevelUpWindow.Self.IsShow);
 		Assert.Equal("2", LevelUpWindow.Self.transform.FindChild("Level").GetComponent<UILabel>().text);

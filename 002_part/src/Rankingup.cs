@@ -26,6 +26,13 @@ public class Rankingup : MonoBehaviour
 	public void Show()
 	{
 		this.gameObject.SetActive(true);
+		// An earlier OK's fade is stopped and set back to full alpha.
+		TweenAlpha fade = GetComponent<TweenAlpha>();
+		if(fade != null)
+		{
+			fade.enabled = false;
+			fade.Reset();
+		}
 		Ranking();
 		mHighSocre.text = string.Format("{0}分", NetModuleLocal.db.Highscore);
 	}
@@ -107,13 +114,15 @@ public class Rankingup : MonoBehaviour
 	
 	private void OK()
 	{
-		// The reverse play of the existing tweener ends in HideTrue; the added TweenAlpha fades
-		// over 0.3 s alongside it.
+		// The reverse play of the existing tweener ends in HideTrue; the TweenAlpha, added at the
+		// first OK and reused after, fades over 0.3 s alongside it.
 		mTweener.eventReceiver = gameObject;
 		mTweener.callWhenFinished = "HideTrue";
 		mTweener.Play(false);
 		
-		TweenAlpha ta = gameObject.AddComponent<TweenAlpha>();
+		TweenAlpha ta = gameObject.GetComponent<TweenAlpha>();
+		if(ta == null)
+			ta = gameObject.AddComponent<TweenAlpha>();
 		ta.method = UITweener.Method.EaseInOut;
 		ta.delay = 0.0f;
 		ta.duration = 0.3f;

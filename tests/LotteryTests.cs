@@ -87,6 +87,33 @@ public class LotteryTests
 	}
 
 	[Fact]
+	public void TheFreeDailySpinComesBackWhenTheDayTurnsWithTheLobbyOpen()
+	{
+		Launch.Run(typeof(LotteryTests), nameof(NextDaysFreeSpin), Launch.NewDevice());
+	}
+
+	static void NextDaysFreeSpin(string device)
+	{
+		// today's free spin (daily goal 1) is taken when the wheel opens; it is closed, and the day turns
+		Play.ToLobby(device, db =>
+		{
+			db.RollFreshDay = DateTime.Now.DayOfYear;
+			db.RollDailyTargetIds = "1,2,3,4,5";
+			db.RollDailyFinishedIds = "1";
+		});
+		NetLocalDB d = NetModuleLocal.db;
+		Lobby.SendMessage("ShowLottery");
+		EngineHost.Frames(10);
+		int left = d.RollCountLeft;
+		GameObject.Find("TopLayer/Anchor/NewLotteryWindow").SendMessage("Hide");
+		d.RollFreshDay = DateTime.Now.AddDays(-1).DayOfYear;
+		Lobby.SendMessage("ShowLottery");
+		EngineHost.Frames(10);
+		Assert.Equal(left + 1, d.RollCountLeft);
+		Assert.Equal("1", d.RollDailyFinishedIds);
+	}
+
+	[Fact]
 	public void TheWheelsDiscountPrizeChargesTheDiscountRowForItsBag()
 	{
 		Launch.Run(typeof(LotteryTests), nameof(DiscountPrize), Launch.NewDevice());

@@ -115,8 +115,7 @@ public class RollManager : MonoBehaviour
             id = int.Parse(ss[0]);
             desc = ss[1].Replace("{x}", ss[2]);
             num = int.Parse(ss[2]);
-            // State 0 means not done; getDailyList sets it to 1 on the shared instance, and
-            // nothing shown sets it back to 0.
+            // State 0 means not done; getDailyList sets it from today's finished goals.
             state = 0;
         }
     }
@@ -357,9 +356,9 @@ public class RollManager : MonoBehaviour
         {
             int randRate = randRates[runR];
             // Sequential pick: each entry is tested against the weight still remaining, e.g. rates
-            // 10, 30, 60 give the first a roll in 0..99 at or below 10.
+            // 10, 30, 60 give the first a roll in 0..99 below 10.
             int rand = UnityEngine.Random.Range(0, randSum);
-            if (rand <= randRate)
+            if (rand < randRate)
             {
                 randedData = mData[runR];
                 break;
@@ -675,6 +674,7 @@ public class RollManager : MonoBehaviour
         {
             int curId = int.Parse(totalIds[i]);
             RMDailyData ld = mDailyData[curId];
+            ld.state = 0;
             foreach (string cid in checkIds)
             {
                 if (int.Parse(cid) == curId)

@@ -244,8 +244,8 @@ public class TutorialHomeManager : PopupWindow
 		{
 			tutorialList = new Dictionary<int, TutorialDataClass>(50);
 		}
-		// A level tutorial rebuilds the dictionary from scratch. Otherwise a reload adds to the
-		// old entries, and Add throws on a duplicate id.
+		// A level tutorial rebuilds the dictionary from scratch. Otherwise a reload writes over
+		// the old entries by id.
 		if(GameSystem.leveltutorial == 2 || GameSystem.leveltutorial == 3)
 		{
 			tutorialList = new Dictionary<int, TutorialDataClass>(50);
@@ -295,7 +295,7 @@ public class TutorialHomeManager : PopupWindow
 				sData.scriptType = int.Parse(data[1]);
 				sData.scriptString = data[2];
 				
-				tutorialList.Add(sData.id,sData);
+				tutorialList[sData.id] = sData;
 			}
 		}
 	}
@@ -501,9 +501,9 @@ public class TutorialHomeManager : PopupWindow
 		else if (nindex == 1)
 		{
 			OutGameManager.Instance.ShowLottery();
-			// Adds 2 to a static value that is never reset. When mScale is exactly 2,
-			// BoxCoordinateCalculation offsets the flipped arrow by +10 instead of -20.
-			mScale+=2;
+			// Once this step has run, mScale is 2 and BoxCoordinateCalculation offsets the flipped
+			// arrow by +10 instead of -20, on a replay too.
+			mScale=2;
 			BoxCoordinateCalculation(activeIndex3.transform, activeIndex3.transform.FindChild("Background"), rootCamera, 60.0f, 0.0f);
 		}
 		

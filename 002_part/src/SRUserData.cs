@@ -153,15 +153,15 @@ public class SRUserData : MonoBehaviour
 
     void Awake()
     {
-        // DontDestroyOnLoad runs before the duplicate check. Destroy(this) removes only the
-        // component, so a duplicate's GameObject survives scene loads.
+        // DontDestroyOnLoad runs before the duplicate check, so a duplicate's whole GameObject is
+        // destroyed, not only this component.
         DontDestroyOnLoad(gameObject);
         // 如果不是第一次进入游戏
         if (instance != null && instance != this)
         {
             // 切换Scene的时候，先把先前的那个Object调用Destroy方法，
             // 然后才生成下一个Object
-            Destroy(this);
+            Destroy(gameObject);
         }
         else
         {
@@ -1097,12 +1097,11 @@ public class SRUserData : MonoBehaviour
     public void TriggerDelayMission(string _type, int count)
     {
         // This throws if no daily task reply has arrived yet, because mDeilyTaskData starts out
-        // null. Progress is capped at maxcount, and finished is set only when the count passes the
-        // cap, not when it reaches it exactly.
+        // null. Progress is capped at maxcount, and finished is set once the count reaches it.
         if(mDeilyTaskData.taskType == _type)
         {
             mDeilyTaskData.nowcount += count;
-            if(mDeilyTaskData.nowcount > mDeilyTaskData.maxcount)
+            if(mDeilyTaskData.nowcount >= mDeilyTaskData.maxcount)
             {
                 mDeilyTaskData.nowcount = mDeilyTaskData.maxcount;
                 mDeilyTaskData.isFinished = true;

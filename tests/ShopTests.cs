@@ -164,6 +164,36 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheGiftPetForEightPetsIsClaimedInTheLobbyAfterARun()
+	{
+		Launch.Run(typeof(ShopTests), nameof(GiftPetAfterRun), Launch.NewDevice());
+	}
+
+	static void GiftPetAfterRun(string device)
+	{
+		Play.ToLobby(device, db =>
+		{
+			db.NumEnergyCandies = 3;
+			db.Highscore = 1000000;
+			for (int sid = 2; sid <= 8; sid++)
+				db.AddCandymon(sid);
+		});
+		Play.StartRun();
+		Play.ToScene("InGame");
+		Play.DeclineRevives();
+		ResultWindow.Self.Ok();
+		Play.ToScene("OutGame");
+		EngineHost.Frames(30);
+		Lobby.SendMessage("ShowGiftPartnerWindow");
+		GameObject.Find("TopLayer/Anchor/SRPartnerGiftWindow/0").SendMessage("Get");
+		Assert.NotNull(NetModuleLocal.db.GetCandymon(9));
+		Assert.True(GameObject.Find("TopLayer/Anchor/SRPartnerGiftWindow/0/Geted").activeSelf);
+		// only this lobby's two slots are refreshed
+		Assert.Equal(2, SRGiftPartnerSlot.mParts.Count);
+		Assert.DoesNotContain(SRGiftPartnerSlot.mParts, s => s == null);
+	}
+
+	[Fact]
 	public void ACoinPackIsBoughtWithDiamonds()
 	{
 		AssertKept(nameof(CoinPack));

@@ -88,6 +88,15 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 	{
 		
 	}
+	
+	// A slot leaves the list with its scene, so ResetAll touches only live slots.
+	void OnDestroy()
+	{
+		if(mParts != null)
+		{
+			mParts.Remove(this);
+		}
+	}
 
 	
 	/// <summary>

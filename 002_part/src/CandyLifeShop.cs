@@ -18,8 +18,11 @@ public class CandyLifeShop : PopupWindow
 	{
 
 		// Looked up by the bare name "Offset", so the first active object with that name gets the
-		// grid.
-		UIGrid Grid = GameObject.Find("Offset").AddComponent<UIGrid>();
+		// grid, added at the first show and reused after.
+		GameObject offset = GameObject.Find("Offset");
+		UIGrid Grid = offset.GetComponent<UIGrid>();
+		if (Grid == null)
+			Grid = offset.AddComponent<UIGrid>();
 		Object obj = Resources.Load ("UI/EnegyCandySlot");		
 		// Each Show rebuilds the list: old slots are destroyed right away so reopening does not
 		// stack copies.

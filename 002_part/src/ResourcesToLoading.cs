@@ -26,9 +26,9 @@ public static class ResourcesToLoading
         {
             if (list.Count == 0)
                 return 1f;
-            // Counts the current item as done, so the value reaches 1 at the last item. For
-            // example, cursor 2 of 10 gives 0.3.
-            return (cursor + 1f) / list.Count;
+            // Counts the current item as done, so the value reaches 1 at the last item and stays
+            // there. For example, cursor 2 of 10 gives 0.3.
+            return Mathf.Min(cursor + 1f, list.Count) / list.Count;
         }
     }
 

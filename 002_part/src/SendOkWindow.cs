@@ -35,6 +35,8 @@ public class SendOkWindow : PopupWindow
 
         mBoard.transform.localScale = new Vector3(scaleX + 80, 78, 1);
         this.Show();
+        // A new message starts its own delay; an earlier one's hide is dropped.
+        StopAllCoroutines();
         StartCoroutine(AutoHide(deley));
     }
 

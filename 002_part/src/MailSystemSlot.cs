@@ -142,12 +142,12 @@ public class MailSystemSlot : MonoBehaviour
         mContent.text = d.theme;
         string strA = string.Empty;
         List<SRGiftClass> giftList = d.reward;
-        // Only the first reward is shown; a mail with no rewards keeps the previous icon and
-        // count.
+        // Only the first reward is shown; a mail with no rewards, or with an unlisted type code,
+        // shows no icon or count.
+        this.mMailSprite.spriteName = strA;
+        mLabel.text = string.Empty;
         if (giftList.Count > 0)
         {
-            // Unlisted type codes leave strA empty, so the sprite and count label stay from the
-            // last mail shown in this slot.
             switch (giftList[0].type)
             {
                 case "001":

@@ -45,7 +45,9 @@ public class SRMailContentWindow : PopupWindow
 		string temp = string.Empty;
 		List<SRGiftClass> giftArray = mData.reward;
 		
-		// Types not listed here leave the previous sprite and count on screen.
+		// No reward, or a type not listed here, shows no sprite or count.
+		mGiftSprite.spriteName = temp;
+		mLabel.text = string.Empty;
 		if (giftArray.Count>0)
 		{
 			switch (giftArray[0].type)

@@ -117,7 +117,7 @@ public class SocialTests
 		Tap(add.TrimEnd('/'), "ShowAddFriendByIDLayer");
 		Play.Find<UIInput>(add + "InputIdWindow/InputLabel").text = bob.Id;
 		Tap(add.TrimEnd('/'), "SearchButton");
-		Assert.Equal(bob.Id, Text(add + "AddFriendById/slot/Name"));
+		Assert.Equal(bob.Data["gameName"].ToString(), Text(add + "AddFriendById/slot/Name"));
 		Tap(add + "AddFriendById/slot", "AddFriendButton");
 		Assert.True(GameObject.Find(add + "AddFriendById/slot/Sent").activeSelf);
 		Assert.Contains(GameServer.Store.Requests, r => r.From == me.Id && r.To == bob.Id);

@@ -161,11 +161,10 @@ public class SRAddSweetFriendWindow : PopupWindow
         if (jd["ret"].ToString() == "1000")
         {
             JsonData data = jd["data"];
-            // Name is filled from gameId, not gameName.
             StrangerSlot newData = new StrangerSlot();
             newData.uid = data["userId"].ToString();
             newData.gameid = data["gameId"].ToString();
-            newData.name = data["gameId"].ToString();
+            newData.name = data["gameName"].ToString();
             newData.lv = (int)data["gameLv"];
             newData.headIcon = (int)data["headIcon"];
             m_SearchPeople.FlushByData(newData);

@@ -49,7 +49,11 @@ public class SRAlertManager : MonoBehaviour
         instanceSpriteTemp.transform.localScale = Vector3.one;
         instanceSpriteTemp.transform.localPosition = Vector3.zero;
         SRAlert sra = instanceSpriteTemp.GetComponent<SRAlert>();
-        // The title argument is never applied.
+        // An empty title keeps the popup's own.
+        if (titletext != string.Empty)
+        {
+            sra.SetTitleLabel(titletext);
+        }
         sra.SetContectLabel(contecttext);
     }
 

@@ -89,7 +89,7 @@ public class SRPlayerInfoWindow : PopupWindow {
         _player.transform.parent = mModelRoot.transform;
         _player.transform.localScale = _playLocalScale;
         _player.transform.localPosition = new Vector3(287, -20, -1);
-        if (mModelName != "____________________" && mData.heroid == 20)
+        if (mModelName != "____________________" && roleid == 20)
         {
             _player.GetComponent<tk2dSpineSkeleton>().SetSkin("Basic");
         }

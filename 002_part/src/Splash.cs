@@ -158,9 +158,8 @@ public class Splash : MonoBehaviour
                     || interruptedByUser
                     )
                 {
-                    // Hold goes straight to NextSlide, so FadeOut is never entered and the slide
-                    // cuts instead of fading.
-                    GotoFlow(Flow.NextSlide);
+                    // The hold's end fades the slide out; a tap cuts it at once.
+                    GotoFlow(interruptedByUser ? Flow.NextSlide : Flow.FadeOut);
                 }
                 break;
 

@@ -27,8 +27,8 @@ public class TutorialPictureWindow : MonoBehaviour {
 	void OnDragFinished()
     {
 		int index = GetPictureIndex();
-		// Drag snapping updates only pages 0 to 6.
-		if (index >= 0 && index <= 6){
+		// Drag snapping updates pages 0 to 7, one radio button each.
+		if (index >= 0 && index <= 7){
 			mUICheckboxs[index].isChecked = true;
 		}
 	}	

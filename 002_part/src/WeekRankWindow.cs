@@ -65,8 +65,7 @@ public class WeekRankWindow : PopupWindow
 	}
 	
 	/// <summary>
-	/// Name and photo are only filled when the ranker is a friend; otherwise the labels keep
-	/// earlier text.
+	/// Name and photo are only filled when the ranker is a friend; otherwise they are left empty.
 	/// </summary>
 	void SetRanker(int index, WeekRankRewardRes res)
 	{
@@ -84,6 +83,10 @@ public class WeekRankWindow : PopupWindow
 			if(Helper.IsShowPortrait(friend) == true){
 				mPhotos[index].TextureName = friend.portrait_url;
 			}
+		}
+		else{
+			mNames[index].text = string.Empty;
+			mPhotos[index].TextureName = string.Empty;
 		}
 		
 		// N0 adds group separators, e.g. 1234567 shows as 1,234,567.

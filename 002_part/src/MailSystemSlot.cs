@@ -144,7 +144,7 @@ public class MailSystemSlot : MonoBehaviour
         List<SRGiftClass> giftList = d.reward;
         // Only the first reward is shown; a mail with no rewards, or with an unlisted type code,
         // shows no icon or count.
-        this.mMailSprite.spriteName = strA;
+        this.mMailSprite.spriteName = string.Empty;
         mLabel.text = string.Empty;
         if (giftList.Count > 0)
         {

@@ -151,15 +151,14 @@ public class OutGameManager : MonoBehaviour
 
 	void OnCheckEnergyCandy(NFUN.ReqAndRes rar)
 	{
-		if (NetUtil.Failed(rar.Result))
-		{
-			StartCoroutine(EnableCheckEnergyCandy());
-			return;
-		}
-
 		// The re-enable is started whether or not the call failed, so UpdateTime checks again
 		// after 10 s.
 		StartCoroutine(EnableCheckEnergyCandy());
+
+		if (NetUtil.Failed(rar.Result))
+		{
+			return;
+		}
 		
 		// A result of 0 or 1 both carry a CheckEnergyCandyRes whose candy state is applied.
 		if ((rar.Result == 0) || (rar.Result == 1))

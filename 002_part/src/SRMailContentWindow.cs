@@ -46,7 +46,7 @@ public class SRMailContentWindow : PopupWindow
 		List<SRGiftClass> giftArray = mData.reward;
 		
 		// No reward, or a type not listed here, shows no sprite or count.
-		mGiftSprite.spriteName = temp;
+		mGiftSprite.spriteName = string.Empty;
 		mLabel.text = string.Empty;
 		if (giftArray.Count>0)
 		{

@@ -2,7 +2,7 @@ using System.Security.Cryptography;
 using UnityEngine;
 using Debug = AppDebug;
 
-using WELRETRA; 
+using NFUN;
 
 /// <summary>
 /// 網路連線物件

@@ -1116,14 +1116,14 @@ public class OutGameManager : MonoBehaviour
 		}
 		int countRestrict=0;
 		int limit;
-		DateTime ccc = DateTime.Now;
-		int nowDayofTime=ccc.Hour;
+		DateTime now = DateTime.Now;
+		int nowDayofTime=now.Hour;
 
 		// The remaining-count text is random but shrinks through the day. Each hour band uses a
 		// step of 11, 25, 33 or 41 per hour.
-		if (ccc.Hour>=0 && ccc.Hour<=8)
+		if (now.Hour>=0 && now.Hour<=8)
 		{
-			if(ccc.Hour==0 || ccc.Hour==1)
+			if(now.Hour==0 || now.Hour==1)
 			{
 				nowDayofTime=1;
 			}
@@ -1146,7 +1146,7 @@ public class OutGameManager : MonoBehaviour
 			mTimeLimitGiftCount.text = string.Format("今日仅剩{0}份（共1000份）",
 			                                         countRestrict -Count);
 			
-		}if (ccc.Hour>8 && ccc.Hour<=12){
+		}if (now.Hour>8 && now.Hour<=12){
 			if(NetModuleLocal.db.GiftTimeLimit == 0)
 			{
 				limit = nowDayofTime*25;			
@@ -1158,13 +1158,13 @@ public class OutGameManager : MonoBehaviour
 			
 			// Range's upper bound is exclusive. At 10:00 this draws 225..249, which shows 751..775
 			// remaining out of the total.
-			int RanC1 = UnityEngine.Random.Range((ccc.Hour-1)*25,(ccc.Hour)*25); 
+			int RanC1 = UnityEngine.Random.Range((now.Hour-1)*25,(now.Hour)*25); 
 			countRestrict=1000-RanC1;
 			mTimeLimitGiftCount.text = string.Format("今日仅剩{0}份（共1000份）",
 			                                         countRestrict -Count);
 			NetModuleLocal.db.GiftTimeLimit = countRestrict;
 			NetModuleLocal.db.Save();
-		}if (ccc.Hour>12 && ccc.Hour<=18){
+		}if (now.Hour>12 && now.Hour<=18){
 			if(NetModuleLocal.db.GiftTimeLimit == 0)
 			{
 				limit = nowDayofTime*33;
@@ -1174,13 +1174,13 @@ public class OutGameManager : MonoBehaviour
 				limit = Mathf.Min(1000- nowDayofTime*33 , NetModuleLocal.db.GiftTimeLimit);
 			}
 			
-			int RanC1 = UnityEngine.Random.Range((ccc.Hour-1)*33,(ccc.Hour)*33); 
+			int RanC1 = UnityEngine.Random.Range((now.Hour-1)*33,(now.Hour)*33); 
 			countRestrict=1000-RanC1;
 			mTimeLimitGiftCount.text = string.Format("今日仅剩{0}份（共1000份）",
 			                                         countRestrict -Count);
 			NetModuleLocal.db.GiftTimeLimit = countRestrict;
 			NetModuleLocal.db.Save();
-		}if (ccc.Hour>18 && ccc.Hour<= 22){
+		}if (now.Hour>18 && now.Hour<= 22){
 			if(NetModuleLocal.db.GiftTimeLimit == 0)
 			{
 				limit = nowDayofTime*41;
@@ -1190,13 +1190,13 @@ public class OutGameManager : MonoBehaviour
 				limit = Mathf.Min(1000- nowDayofTime*41 , NetModuleLocal.db.GiftTimeLimit);
 			}
 			
-			int RanC1 = UnityEngine.Random.Range((ccc.Hour-1)*41,(ccc.Hour)*41); 
+			int RanC1 = UnityEngine.Random.Range((now.Hour-1)*41,(now.Hour)*41); 
 			countRestrict=1000-RanC1;
 			mTimeLimitGiftCount.text = string.Format("今日仅剩{0}份（共1000份）",
 			                                         countRestrict -Count);
 			NetModuleLocal.db.GiftTimeLimit = countRestrict;
 			NetModuleLocal.db.Save();
-		}if (ccc.Hour>22 && ccc.Minute>20 && ccc.Minute<60 && ccc.Hour<=23){
+		}if (now.Hour>22 && now.Minute>20 && now.Minute<60 && now.Hour<=23){
 			mTimeLimitGiftCount.text = string.Format("今日仅剩{0}份（共1000份）",
 			                                         1);
 		}

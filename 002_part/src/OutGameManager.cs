@@ -3962,8 +3962,8 @@ public class OutGameManager : MonoBehaviour
 		GameObject createObj = Helper.CreateCharacterModel(Account.Instance.SelectCharacter.Data.ModelName);
 		createObj.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 		
-		tk2dSpineAnimation tkdk = createObj.GetComponent<tk2dSpineAnimation>();
-		tkdk.animationName = "RUN";
+		tk2dSpineAnimation spineAnim = createObj.GetComponent<tk2dSpineAnimation>();
+		spineAnim.animationName = "RUN";
 		
 		if (createObj != null)
 		{

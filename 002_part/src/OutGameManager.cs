@@ -961,9 +961,9 @@ public class OutGameManager : MonoBehaviour
 	{
 		highlight.SetActive(false);
 		starlight01.SetActive(true);
-		Quaternion QQ = Quaternion.Euler(transform.eulerAngles);
+		Quaternion rotation = Quaternion.Euler(transform.eulerAngles);
 		TweenScale tween = TweenScale.Begin(starlight01, 0.6f, new Vector3(0f, 0f, 0f));
-		TweenRotation  tween1 = TweenRotation.Begin(starlight01, 0.4f, QQ);
+		TweenRotation  tween1 = TweenRotation.Begin(starlight01, 0.4f, rotation);
 		tween.from = new Vector3(0.1f, 0.1f, 0.1f);		
 		tween1.from = new Vector3(0f, 0f, 0f);
 		tween.to = new Vector3(93f, 83f, 1f);
@@ -976,9 +976,9 @@ public class OutGameManager : MonoBehaviour
 	{
 		starlight01.SetActive(false);
 		starlight02.SetActive(true);
-		Quaternion QQ = Quaternion.Euler(transform.eulerAngles);
+		Quaternion rotation = Quaternion.Euler(transform.eulerAngles);
 		TweenScale tween = TweenScale.Begin(starlight02, 0.6f, new Vector3(0f, 0f, 0f));
-		TweenRotation  tween1 = TweenRotation.Begin(starlight02, 0.4f, QQ);
+		TweenRotation  tween1 = TweenRotation.Begin(starlight02, 0.4f, rotation);
 		tween.from = new Vector3(0.1f, 0.1f, 0.1f);		
 		tween1.from = new Vector3(0f, 0f, 0f);
 		tween.to = new Vector3(93f, 83f, 1f);
@@ -991,9 +991,9 @@ public class OutGameManager : MonoBehaviour
 	{
 		starlight02.SetActive(false);
 		starlight03.SetActive(true);
-		Quaternion QQ = Quaternion.Euler(transform.eulerAngles);
+		Quaternion rotation = Quaternion.Euler(transform.eulerAngles);
 		TweenScale tween = TweenScale.Begin(starlight03, 0.6f, new Vector3(0f, 0f, 0f));
-		TweenRotation  tween1 = TweenRotation.Begin(starlight03, 0.4f, QQ);
+		TweenRotation  tween1 = TweenRotation.Begin(starlight03, 0.4f, rotation);
 		tween.from = new Vector3(0.1f, 0.1f, 0.1f);		
 		tween1.from = new Vector3(0f, 0f, 0f);
 		tween.to = new Vector3(93f, 83f, 1f);

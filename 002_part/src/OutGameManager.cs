@@ -2266,9 +2266,9 @@ public class OutGameManager : MonoBehaviour
 			switch (mMenu)
 			{
 				case MENU.READY:
-					Vector3 temp = mMenuRoot.transform.localPosition;
-					temp.y = 0f;
-					mMenuRoot.transform.localPosition = temp;
+					Vector3 menuPos = mMenuRoot.transform.localPosition;
+					menuPos.y = 0f;
+					mMenuRoot.transform.localPosition = menuPos;
 					
 					mCharacterSelectMenuRoot.transform.localPosition = new Vector3(0f, -10000f, 0f);
 					HideListUI();
@@ -2279,9 +2279,9 @@ public class OutGameManager : MonoBehaviour
 					break;
 					
 				case MENU.PLAY:
-					temp = mMenuRoot.transform.localPosition;
-					temp.y = 0f;
-					mMenuRoot.transform.localPosition = temp;
+					menuPos = mMenuRoot.transform.localPosition;
+					menuPos.y = 0f;
+					mMenuRoot.transform.localPosition = menuPos;
 					
 					mCharacterSelectMenuRoot.transform.localPosition = new Vector3(0f, -10000f, 0f);
 					SetBoosterItemCount();
@@ -2289,9 +2289,9 @@ public class OutGameManager : MonoBehaviour
 					break;
 					
 				case MENU.SELECT:
-					temp = mMenuRoot.transform.localPosition;
-					temp.y = -10000f;
-					mMenuRoot.transform.localPosition = temp;
+					menuPos = mMenuRoot.transform.localPosition;
+					menuPos.y = -10000f;
+					mMenuRoot.transform.localPosition = menuPos;
 					
 					mCharacterSelectMenuRoot.transform.localPosition = new Vector3(0f, 0f, 0f);
 					break;

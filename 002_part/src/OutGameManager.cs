@@ -2524,12 +2524,12 @@ public class OutGameManager : MonoBehaviour
 		}
 		else
 		{
-			float val = exp / max;
+			float expRatio = exp / max;
 			// The bar is mapped into 0.1..1 so it never looks empty: 50% experience gives 0.55.
 			// Bar and text are capped at 0.99 and 99% so a full bar is never shown before
 			// levelling.
-			float sliderValue = val * 0.9f + 0.1f;
-			float percent = val * 100f;
+			float sliderValue = expRatio * 0.9f + 0.1f;
+			float percent = expRatio * 100f;
 			
 			if (sliderValue >= 1f)
 			{

@@ -2740,26 +2740,26 @@ public class OutGameManager : MonoBehaviour
 
 	public void SetLifeCount()
 	{
-		int l = Mathf.Max(Account.Instance.Life, 0);
+		int life = Mathf.Max(Account.Instance.Life, 0);
 
 		// Above the slot count, every slot is lit and the label shows the total: with 3 slots and
 		// 5 lives, all lit and "+5".
-		if (l >= mLifeSlots.Length)
+		if (life >= mLifeSlots.Length)
 		{
 			for (int i = 0; i < mLifeSlots.Length; ++i)
 			{
 				mLifeSlots[i].enabled = true;
 			}
 			
-			mLifeCountText.text = "+" + l;
+			mLifeCountText.text = "+" + life;
 		}
 		else
 		{
-			for (int i = 0; i < l; ++i)
+			for (int i = 0; i < life; ++i)
 			{
 				mLifeSlots[i].enabled = true;
 			}
-			for (int i = l; i < mLifeSlots.Length; ++i)
+			for (int i = life; i < mLifeSlots.Length; ++i)
 			{
 				mLifeSlots[i].enabled = false;
 			}

@@ -2768,10 +2768,10 @@ public class OutGameManager : MonoBehaviour
 	
 	private IEnumerator SetRandomBoosterFX()
 	{
-		Transform gameobject = mRandomBoostTextRoot.transform.FindChild("boost_randomboost_back");
-		gameobject.localPosition = new Vector3(-10000,0,0);
+		Transform randomBoostBack = mRandomBoostTextRoot.transform.FindChild("boost_randomboost_back");
+		randomBoostBack.localPosition = new Vector3(-10000,0,0);
 		yield return new WaitForSeconds(0.5f);
-		gameobject.transform.localPosition = new Vector3(-486.05f, 5f, -25f);
+		randomBoostBack.transform.localPosition = new Vector3(-486.05f, 5f, -25f);
 	}
 
 	IEnumerator UpdateRandomBoosterText()

@@ -2865,38 +2865,38 @@ public class OutGameManager : MonoBehaviour
 	{
 		for (int i = 0; i < mBoostItemCounts.Length; ++i)
 		{
-			int c = 0;
+			int count = 0;
 			
 			// mBoostItemCounts has three entries, so i never reaches 3 and booster types 1 to 3
 			// are shown.
 			if (i == 3)
 			{
-				c = Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.CANDYPOWERPLUS);
+				count = Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.CANDYPOWERPLUS);
 			}
 			else
 			{
-				c = Account.Instance.GetBoosterItemCount((SysTable.BOOSTER.TYPE)(i + 1));
+				count = Account.Instance.GetBoosterItemCount((SysTable.BOOSTER.TYPE)(i + 1));
 			}
 			
-			if (c == 0)
+			if (count == 0)
 			{
 				mBoostItemCounts[i].SetActive(false);
 			}
 			else
 			{
 				mBoostItemCounts[i].SetActive(true);
-				mBoostItemCountTexts[i].text = c.ToString();
+				mBoostItemCountTexts[i].text = count.ToString();
 			}
 		}
 		
-		int rc = Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.RANDOM);
-		if (rc > 0)
+		int randomCount = Account.Instance.GetBoosterItemCount(SysTable.BOOSTER.TYPE.RANDOM);
+		if (randomCount > 0)
 		{
 			mRandomBoostTextRoot.SetActive(true);
 			
 			// The random booster count is used as the RANDOMBOOSTER row ID to get the name to
 			// show.
-			mBoostItemCountTexts[5].text = SysTable.Get<SysTable.RANDOMBOOSTER>(rc).Name;
+			mBoostItemCountTexts[5].text = SysTable.Get<SysTable.RANDOMBOOSTER>(randomCount).Name;
 		}
 		else
 		{

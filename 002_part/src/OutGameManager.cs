@@ -3122,7 +3122,7 @@ public class OutGameManager : MonoBehaviour
 		UIDraggableCamera cam = mSelectListRoots[(int)menu].GetComponent<UIDraggableCamera>();
 		UIGrid content = mSelectLists[(int)menu];
 		
-		UnityEngine.Object g =  Resources.Load("UI/" + typeof(T).Name);
+		UnityEngine.Object prefab =  Resources.Load("UI/" + typeof(T).Name);
 		
 		if (slots != null)
 		{
@@ -3144,7 +3144,7 @@ public class OutGameManager : MonoBehaviour
 		{
 			if (pair.Value.ShopType == type)
 			{
-				GameObject go = Instantiate(g) as GameObject;
+				GameObject go = Instantiate(prefab) as GameObject;
 				go.transform.parent = content.transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;
@@ -3178,7 +3178,7 @@ public class OutGameManager : MonoBehaviour
 		UIDraggableCamera cam = mSelectListRoots[(int)SELECTMENU.GEM].GetComponent<UIDraggableCamera>();
 		UIGrid content = mSelectLists[(int)SELECTMENU.GEM];
 		
-		UnityEngine.Object g =  Resources.Load("UI/GemSlot");
+		UnityEngine.Object prefab =  Resources.Load("UI/GemSlot");
 		
 		if (mGemSlots != null)
 		{
@@ -3197,7 +3197,7 @@ public class OutGameManager : MonoBehaviour
 		
 		foreach (KeyValuePair<int, SysTable.DATACASH> pair in datas)
 		{
-			GameObject go = Instantiate(g) as GameObject;
+			GameObject go = Instantiate(prefab) as GameObject;
 			go.transform.parent = content.transform;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;

@@ -3295,7 +3295,7 @@ public class OutGameManager : MonoBehaviour
 		BuyWindow.Self.mBuyItemIconBg.spriteName = "upgrade_button_back";
 		BuyWindow.Self.mBuyItemIcon.transform.localPosition = new Vector3(0.5f, 72f, 0f);
 		
-		int t = 0;
+		int nextLv = 0;
 
 		if (item == SHOPITEM.CANDYPOINT_UPGRADE)
 		{
@@ -3307,13 +3307,13 @@ public class OutGameManager : MonoBehaviour
 			SysTable.AVILITY cur = SysTable.Get<SysTable.AVILITY>(Account.Instance.PointUpLv);
 
 			BuyAbWindow.Self.mOldLevel.text = "" + Account.Instance.PointUpLv;
-			t = Account.Instance.PointUpLv + 1;
+			nextLv = Account.Instance.PointUpLv + 1;
 			BuyAbWindow.Self.mBuyItemIcon.spriteName = "upgrade_icon_candy";
 			BuyAbWindow.Self.mOldDesc.text = string.Format(StringTable.Get(162), System.Math.Round((cur.PointUp * 100.0f), 1));
 			
 			// Abilities top out at level 30. At the cap the buy button is disabled, no cost is
 			// charged, and the next level shows the max text.
-			if (t > 30)
+			if (nextLv > 30)
 			{
 				BuyAbWindow.Self.BuyBtnEnable(false);
 				bool enble = true;
@@ -3325,7 +3325,7 @@ public class OutGameManager : MonoBehaviour
 				BuyAbWindow.Self.mNewDesc.text = StringTable.Get(748);
 				BuyAbWindow.Self.mNewLevel.text = string.Empty;
 
-				t = 30;
+				nextLv = 30;
 				mUseCoin = 0;
 			}
 			else
@@ -3342,11 +3342,11 @@ public class OutGameManager : MonoBehaviour
 					BuyAbWindow.Self.OneKeyFullButton(true);
 					
 				}
-				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(t);
+				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(nextLv);
 				mUseCoin = req.PointUpCost;
 				
 				BuyAbWindow.Self.mNewDesc.text = string.Format(StringTable.Get(162), System.Math.Round((req.PointUp * 100), 1));
-				BuyAbWindow.Self.mNewLevel.text = t.ToString();
+				BuyAbWindow.Self.mNewLevel.text = nextLv.ToString();
 			}
 			
 			BuyAbWindow.Self.mBuyItemName.text = "糖果分数升级";
@@ -3362,10 +3362,10 @@ public class OutGameManager : MonoBehaviour
 			BuyAbWindow.Self.mOldDesc.text = string.Format(StringTable.Get(163), System.Math.Round((cur.XpUp * 100.0f), 1));
 			
 			BuyAbWindow.Self.mOldLevel.text = "" + Account.Instance.XpUpLv;
-			t = Account.Instance.XpUpLv + 1;
+			nextLv = Account.Instance.XpUpLv + 1;
 			BuyAbWindow.Self.mBuyItemIcon.spriteName = "upgrade_icon_xp";
 			
-			if (t > 30)
+			if (nextLv > 30)
 			{
 				BuyAbWindow.Self.BuyBtnEnable(false);
 				bool enble = true;
@@ -3374,7 +3374,7 @@ public class OutGameManager : MonoBehaviour
 				{
 					BuyAbWindow.Self.OneKeyFullButton(false);
 				}
-				t = 30;
+				nextLv = 30;
 				mUseCoin = 0;
 				BuyAbWindow.Self.mNewDesc.text = StringTable.Get(748);
 				BuyAbWindow.Self.mNewLevel.text = string.Empty;
@@ -3393,11 +3393,11 @@ public class OutGameManager : MonoBehaviour
 				{
 					BuyAbWindow.Self.OneKeyFullButton(true);
 				}
-				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(t);
+				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(nextLv);
 				mUseCoin = req.XpUpCost;
 				
 				BuyAbWindow.Self.mNewDesc.text = string.Format(StringTable.Get(163), System.Math.Round((req.XpUp * 100), 1));
-				BuyAbWindow.Self.mNewLevel.text = t.ToString();
+				BuyAbWindow.Self.mNewLevel.text = nextLv.ToString();
 			}
 			
 			BuyAbWindow.Self.mBuyItemName.text = "经验值升级";
@@ -3412,10 +3412,10 @@ public class OutGameManager : MonoBehaviour
 			BuyAbWindow.Self.mOldDesc.text = string.Format(StringTable.Get(165), cur.FeverTimeUp);
 			
 			BuyAbWindow.Self.mOldLevel.text = "" + Account.Instance.FeverTimeUpLv;
-			t = Account.Instance.FeverTimeUpLv + 1;
+			nextLv = Account.Instance.FeverTimeUpLv + 1;
 			BuyAbWindow.Self.mBuyItemIcon.spriteName = "upgrade_icon_fever";
 			
-			if (t > 30)
+			if (nextLv > 30)
 			{
 				BuyAbWindow.Self.BuyBtnEnable(false);
 				bool enble = true;
@@ -3424,7 +3424,7 @@ public class OutGameManager : MonoBehaviour
 				{
 					BuyAbWindow.Self.OneKeyFullButton(false);
 				}
-				t = 30;
+				nextLv = 30;
 				mUseCoin = 0;
 				BuyAbWindow.Self.mNewDesc.text = StringTable.Get(748);
 				BuyAbWindow.Self.mNewLevel.text = string.Empty;
@@ -3444,10 +3444,10 @@ public class OutGameManager : MonoBehaviour
 					BuyAbWindow.Self.OneKeyFullButton(true);
 					
 				}
-				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(t);
+				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(nextLv);
 				mUseCoin = req.FeverTimeUpCost;
 				BuyAbWindow.Self.mNewDesc.text = string.Format(StringTable.Get(165), req.FeverTimeUp);
-				BuyAbWindow.Self.mNewLevel.text = t.ToString();
+				BuyAbWindow.Self.mNewLevel.text = nextLv.ToString();
 			}
 			
 			BuyAbWindow.Self.mBuyItemName.text = "狂欢时间升级";
@@ -3463,10 +3463,10 @@ public class OutGameManager : MonoBehaviour
 			BuyAbWindow.Self.mOldDesc.text = string.Format(StringTable.Get(164), cur.CandyPowerUp);
 			
 			BuyAbWindow.Self.mOldLevel.text = "" + Account.Instance.CandyPowerUpLv;
-			t = Account.Instance.CandyPowerUpLv + 1;
+			nextLv = Account.Instance.CandyPowerUpLv + 1;
 			BuyAbWindow.Self.mBuyItemIcon.spriteName = "upgrade_icon_power";
 			
-			if (t > 30)
+			if (nextLv > 30)
 			{
 				BuyAbWindow.Self.BuyBtnEnable(false);
 				bool enble = true;
@@ -3476,7 +3476,7 @@ public class OutGameManager : MonoBehaviour
 					BuyAbWindow.Self.OneKeyFullButton(false);
 				}
 				
-				t = 30;
+				nextLv = 30;
 				mUseCoin = 0;
 				BuyAbWindow.Self.mNewDesc.text = StringTable.Get(748);
 				BuyAbWindow.Self.mNewLevel.text = string.Empty;
@@ -3496,11 +3496,11 @@ public class OutGameManager : MonoBehaviour
 					BuyAbWindow.Self.OneKeyFullButton(true);
 					
 				}
-				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(t);
+				SysTable.AVILITY req = SysTable.Get<SysTable.AVILITY>(nextLv);
 				mUseCoin = req.CandyPowerUpCost;
 				
 				BuyAbWindow.Self.mNewDesc.text = string.Format(StringTable.Get(164), req.CandyPowerUp);
-				BuyAbWindow.Self.mNewLevel.text = t.ToString();
+				BuyAbWindow.Self.mNewLevel.text = nextLv.ToString();
 			}
 			
 			BuyAbWindow.Self.mBuyItemName.text = "体力升级";

@@ -3826,28 +3826,28 @@ public class OutGameManager : MonoBehaviour
 				
 				DateTime cur = DateTime.Now;
 				
-				DayOfWeek d = cur.DayOfWeek;
+				DayOfWeek dayOfWeek = cur.DayOfWeek;
 				
-				DateTime tt;
-				if (d == DayOfWeek.Sunday)
+				DateTime nextSunday;
+				if (dayOfWeek == DayOfWeek.Sunday)
 				{
-					tt = cur;
+					nextSunday = cur;
 					if (cur.Hour >= 22)
 					{
-						tt = tt.AddDays(7);
+						nextSunday = nextSunday.AddDays(7);
 					}
 				}
 				else
 				{
 					// This finds the coming Sunday at 22:00. On a Sunday from 22:00 on, the target
 					// moves a week ahead.
-					tt = cur.AddDays(7 - (int)cur.DayOfWeek);
+					nextSunday = cur.AddDays(7 - (int)cur.DayOfWeek);
 				}
 				
 				
-				tt = new DateTime(tt.Year, tt.Month, tt.Day, 22, 0, 0);
+				nextSunday = new DateTime(nextSunday.Year, nextSunday.Month, nextSunday.Day, 22, 0, 0);
 				
-				TimeSpan ts2 = tt - cur;
+				TimeSpan untilSunday = nextSunday - cur;
 			}
 		}
 	

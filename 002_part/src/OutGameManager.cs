@@ -855,14 +855,14 @@ public class OutGameManager : MonoBehaviour
 		int flagcount = 0;
 		int counts = 0;
 		int boxcount = 0;
-		foreach( NetLocalDB.CharacterInfo socket in NetModuleLocal.db.CharacterInven )
+		foreach( NetLocalDB.CharacterInfo character in NetModuleLocal.db.CharacterInven )
 		{
 			counts++;
-			mData = SysTable.Get<SysTable.CHARACTER>(socket.Sid);
+			mData = SysTable.Get<SysTable.CHARACTER>(character.Sid);
 			mSkillData = SysTable.Get<SysTable.CHARACTERSKILL>(mData.CharacterSkill);
-			if(socket.Level < 10)
+			if(character.Level < 10)
 			{
-				int requireCoin = mSkillData.C_upcostLv[socket.Level];
+				int requireCoin = mSkillData.C_upcostLv[character.Level];
 				if(requireCoin <= Account.Instance.Coin)
 				{
 					flagcount++;
@@ -879,14 +879,14 @@ public class OutGameManager : MonoBehaviour
 			if( counts >= 10 )
 				break;
 		}
-		foreach( NetLocalDB.CandymonInfo socket2 in NetModuleLocal.db.CandymonInven )
+		foreach( NetLocalDB.CandymonInfo partner in NetModuleLocal.db.CandymonInven )
 		{
 			boxcount++;			
-			mDatas = SysTable.Get<SysTable.PARTNER>(socket2.Sid);
+			mDatas = SysTable.Get<SysTable.PARTNER>(partner.Sid);
             mSkillDatas = SysTable.Get<SysTable.PARTNERSKILL>(mDatas.Skill);
-			if(socket2.Level < 10)
+			if(partner.Level < 10)
 			{
-				int requireCoin2 = mSkillDatas.P_upcostLv[socket2.Level];
+				int requireCoin2 = mSkillDatas.P_upcostLv[partner.Level];
 				if(requireCoin2 <= Account.Instance.Coin)
 				{
 					flagcount++;
@@ -2420,25 +2420,25 @@ public class OutGameManager : MonoBehaviour
 			bool isSex = true;
 			bool isLupin = true;
 			bool isPiano = true;
-			foreach (NetLocalDB.CharacterInfo socket in NetModuleLocal.db.CharacterInven)
+			foreach (NetLocalDB.CharacterInfo character in NetModuleLocal.db.CharacterInven)
 			{
-				if (socket.Sid == 14)
+				if (character.Sid == 14)
 				{
 					isSex = false;
 					break;
 				}
 			}
-			foreach (NetLocalDB.CharacterInfo socket1 in NetModuleLocal.db.CharacterInven)
+			foreach (NetLocalDB.CharacterInfo character in NetModuleLocal.db.CharacterInven)
 			{
-				if (socket1.Sid == 20)
+				if (character.Sid == 20)
 				{
 					isLupin = false;
 					break;
 				}
 			}
-			foreach (NetLocalDB.CharacterInfo socket2 in NetModuleLocal.db.CharacterInven)
+			foreach (NetLocalDB.CharacterInfo character in NetModuleLocal.db.CharacterInven)
 			{
-				if (socket2.Sid == 12 && IsPartner == false)
+				if (character.Sid == 12 && IsPartner == false)
 				{
 					isPiano = false;
 					break;
@@ -4374,10 +4374,10 @@ public class OutGameManager : MonoBehaviour
 			}
 		}
 
-		foreach( NetLocalDB.CandymonInfo socket in NetModuleLocal.db.CandymonInven ){
-			if (_ballsSid.Contains(socket.Sid))
+		foreach( NetLocalDB.CandymonInfo partner in NetModuleLocal.db.CandymonInven ){
+			if (_ballsSid.Contains(partner.Sid))
 			{
-				if (socket.Level < 10)
+				if (partner.Level < 10)
 				{
 					break;
 				}

@@ -337,7 +337,7 @@ public class RollManager : MonoBehaviour
     {
         int randSum = 0;
         Dictionary<int, int> randRates = new Dictionary<int, int>();
-        int runRolled = (int)NetModuleLocal.db.RollCountRunned;
+        int runRolled = NetModuleLocal.db.RollCountRunned;
         // Runs at or past HIGH_QUALITY_COUNT limit the draw to S and A.
         bool highMode = runRolled >= HIGH_QUALITY_COUNT;
         for (int i = 0; i < mReward.Count; i++)
@@ -410,8 +410,7 @@ public class RollManager : MonoBehaviour
         {
             return null;
         }
-        RMStageData tmpData = mStageData[stageId];
-        return tmpData;
+        return mStageData[stageId];
     }
 
     public bool isStageFinished(int sid)
@@ -529,7 +528,7 @@ public class RollManager : MonoBehaviour
             return;
         }
         //
-        int curLevel = (int)NetModuleLocal.db.Level;
+        int curLevel = NetModuleLocal.db.Level;
         if (curLevel >= curData.num)
         {
             finishStageTarget(curData);

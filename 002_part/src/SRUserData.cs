@@ -565,7 +565,7 @@ public class SRUserData : MonoBehaviour
         if (NetModuleLocal.db.Highscore>1000000 && NetModuleLocal.db.IsVip == 0)
         {
             num3 = 52000;
-            int num4 = (int)NetModuleLocal.db.Highscore;
+            int num4 = NetModuleLocal.db.Highscore;
             // Worked example for a non-VIP score of 1,250,000: (1,250,000 - 1,000,000) / 10,000 =
             // 25, so myrank = 2000 - 25 = 1975.
             num4 = (num4 - 1000000)/10000;
@@ -574,9 +574,9 @@ public class SRUserData : MonoBehaviour
             {
                 // Random.Range with int arguments excludes its upper bound. If the score were
                 // exactly at the lower end of a range, equal min and max would return min.
-                mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore - 50000, (int)NetModuleLocal.db.Highscore));
+                mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 50000, NetModuleLocal.db.Highscore));
             }
-            mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore , (int)NetModuleLocal.db.Highscore + 30000));
+            mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore , NetModuleLocal.db.Highscore + 30000));
             // After sorting, index 6 holds the single value drawn at or above the player's score.
             // Indexes 0 to 5 hold the six values drawn below it.
             mhighscore.Sort();
@@ -584,7 +584,7 @@ public class SRUserData : MonoBehaviour
         if (NetModuleLocal.db.Highscore > 3000000 && NetModuleLocal.db.IsVip == 1)
         {
             num3 = 52010;
-            int num4 = (int)NetModuleLocal.db.Highscore;
+            int num4 = NetModuleLocal.db.Highscore;
             // Worked example for a VIP score of 4,200,000: (4,200,000 - 3,000,000) / 500,000 = 2,
             // so myrank = 8. Any result below 3 is clamped to 3.
             num4 = (num4 - 3000000)/500000;
@@ -594,50 +594,50 @@ public class SRUserData : MonoBehaviour
             }
             for (int i = 0; i < 6; i++)
             {
-                mhighscore.Add(Random.Range(3000000, (int)NetModuleLocal.db.Highscore));
+                mhighscore.Add(Random.Range(3000000, NetModuleLocal.db.Highscore));
             }
-            mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore, (int)NetModuleLocal.db.Highscore + 500000));
+            mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore, NetModuleLocal.db.Highscore + 500000));
             mhighscore.Sort();
         }
         if (NetModuleLocal.db.Highscore > 1000000 && NetModuleLocal.db.Highscore <= 3000000 && NetModuleLocal.db.IsVip == 1)
         {
             num3 = 52000;
-            int num4 = (int)NetModuleLocal.db.Highscore;
+            int num4 = NetModuleLocal.db.Highscore;
             // Worked example for a VIP score of 1,500,000: 500,000 / 1,000 = 500, so myrank = 2000
             // - 500 + 10 = 1510.
             num4 = (num4 - 1000000)/1000;
             myrank = 2000 - num4 + 10;
             for (int i = 0; i < 6; i++)
             {
-                mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore - 5000, (int)NetModuleLocal.db.Highscore));
+                mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 5000, NetModuleLocal.db.Highscore));
             }
-            mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore, (int)NetModuleLocal.db.Highscore + 3000));
+            mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore, NetModuleLocal.db.Highscore + 3000));
             mhighscore.Sort();
         }
         if (NetModuleLocal.db.Highscore > 100000 && NetModuleLocal.db.Highscore <= 1000000) {
             num1 = 50000;
-            int num4 = (int)NetModuleLocal.db.Highscore;
+            int num4 = NetModuleLocal.db.Highscore;
             // Worked example for a score of 400,000: 400,000 * 5 / 100 = 20,000, so myrank =
             // 50,000 - 20,000 + 2010 = 32,010.
             num4 = num4*5/100;
             myrank = 50000 - num4 + 2010;
             for (int i = 0; i < 6; i++) {
-                mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore - 100, (int)NetModuleLocal.db.Highscore));
+                mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 100, NetModuleLocal.db.Highscore));
             }
-            mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore, (int)NetModuleLocal.db.Highscore + 60));
+            mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore, NetModuleLocal.db.Highscore + 60));
             mhighscore.Sort();
         }
         if (NetModuleLocal.db.Highscore >= 0 && NetModuleLocal.db.Highscore <= 100000) {
             rank1 = 250000;
-            int num4 = (int)NetModuleLocal.db.Highscore;
+            int num4 = NetModuleLocal.db.Highscore;
             // myrank still holds its starting value of 299,999 here. Worked example for a score of
             // 40,000: 40,000 * 25 / 10 = 100,000, so myrank = 199,999.
             num4 = (num4*25)/10;
             myrank -= num4;
             for (int i = 0; i < 6; i++) {
-                mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore - 5, (int)NetModuleLocal.db.Highscore));
+                mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 5, NetModuleLocal.db.Highscore));
             }
-            mhighscore.Add(Random.Range((int)NetModuleLocal.db.Highscore, (int)NetModuleLocal.db.Highscore + 3));
+            mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore, NetModuleLocal.db.Highscore + 3));
             mhighscore.Sort();
         }
         
@@ -659,7 +659,7 @@ public class SRUserData : MonoBehaviour
                 slot.herolv = 0;
                 slot.candymonid = 0;
                 slot.lv = 0;
-                if ((int)NetModuleLocal.db.Highscore == 0)
+                if (NetModuleLocal.db.Highscore == 0)
                 {
                     slot.highscore = 0;
                 }
@@ -689,7 +689,7 @@ public class SRUserData : MonoBehaviour
                 slot.herolv = 1;
                 slot.candymonid = 1;
                 slot.lv = 1;
-                slot.highscore = (int)NetModuleLocal.db.Highscore;
+                slot.highscore = NetModuleLocal.db.Highscore;
                 slot.highcoin = 1; 
                 slot.headIcon =  count;
                 slot.lastplay_date = DateTime.Now;
@@ -705,7 +705,7 @@ public class SRUserData : MonoBehaviour
                 slot.herolv = 0;
                 slot.candymonid = 0;
                 slot.lv = 0;
-                if ((int)NetModuleLocal.db.Highscore == 0) {
+                if (NetModuleLocal.db.Highscore == 0) {
                     slot.highscore = 0;
                 }
                 else {
@@ -1158,20 +1158,20 @@ public class SRUserData : MonoBehaviour
     {
         Account.Instance.SetCoin(NetModuleLocal.db.NumCoins);
         Account.Instance.SetDiamond(NetModuleLocal.db.NumDiamonds);
-        Account.Instance.SetEnergyCandy((int)NetModuleLocal.db.NumEnergyCandies);
+        Account.Instance.SetEnergyCandy(NetModuleLocal.db.NumEnergyCandies);
         
         // The UI booster counts use item ids 1, 2, 3, 5 and 7. A missing item leaves the shown
         // count unchanged rather than setting it to zero.
         if(NetModuleLocal.db.GetItem(1) != null)
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.EXPx2, (int)NetModuleLocal.db.GetItem(1).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.EXPx2, NetModuleLocal.db.GetItem(1).Count);
         if (NetModuleLocal.db.GetItem(2) != null)
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.ZETCOASTER, (int)NetModuleLocal.db.GetItem(2).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.ZETCOASTER, NetModuleLocal.db.GetItem(2).Count);
         if (NetModuleLocal.db.GetItem(3) != null)
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, (int)NetModuleLocal.db.GetItem(3).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, NetModuleLocal.db.GetItem(3).Count);
         if (NetModuleLocal.db.GetItem(5) != null)
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, (int)NetModuleLocal.db.GetItem(5).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, NetModuleLocal.db.GetItem(5).Count);
         if (NetModuleLocal.db.GetItem(7) != null)
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.CANDYPOWERPLUS, (int)NetModuleLocal.db.GetItem(7).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.CANDYPOWERPLUS, NetModuleLocal.db.GetItem(7).Count);
 
         OutGameManager.Instance.SetCoin();
         OutGameManager.Instance.SetCash();
@@ -1272,7 +1272,7 @@ public class SRUserData : MonoBehaviour
 		}
 		else
 		{
-			NetModuleLocal.db.ItemInven.Add(new NetLocalDB.ItemInfo() { Sid = (int)sid, Count = (int)count });
+			NetModuleLocal.db.ItemInven.Add(new NetLocalDB.ItemInfo() { Sid = (int)sid, Count = count });
 		}
 	}
     

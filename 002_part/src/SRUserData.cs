@@ -548,7 +548,7 @@ public class SRUserData : MonoBehaviour
 
         mWorldLBData.Add(selfSlot);
         mWorldLBData.Clear();
-        int count = 0;
+        int headIcon = 0;
         int myrank = 299999;
         int mycoin = 0;
         int myscore = 0;
@@ -565,11 +565,11 @@ public class SRUserData : MonoBehaviour
         if (NetModuleLocal.db.Highscore>1000000 && NetModuleLocal.db.IsVip == 0)
         {
             num3 = 52000;
-            int num4 = NetModuleLocal.db.Highscore;
+            int rankOffset = NetModuleLocal.db.Highscore;
             // Worked example for a non-VIP score of 1,250,000: (1,250,000 - 1,000,000) / 10,000 =
             // 25, so myrank = 2000 - 25 = 1975.
-            num4 = (num4 - 1000000)/10000;
-            myrank = 2000 - num4;
+            rankOffset = (rankOffset - 1000000)/10000;
+            myrank = 2000 - rankOffset;
             for (int i = 0; i < 6; i++)
             {
                 // Random.Range with int arguments excludes its upper bound. If the score were
@@ -584,11 +584,11 @@ public class SRUserData : MonoBehaviour
         if (NetModuleLocal.db.Highscore > 3000000 && NetModuleLocal.db.IsVip == 1)
         {
             num3 = 52010;
-            int num4 = NetModuleLocal.db.Highscore;
+            int rankOffset = NetModuleLocal.db.Highscore;
             // Worked example for a VIP score of 4,200,000: (4,200,000 - 3,000,000) / 500,000 = 2,
             // so myrank = 8. Any result below 3 is clamped to 3.
-            num4 = (num4 - 3000000)/500000;
-            myrank = 10 - num4;
+            rankOffset = (rankOffset - 3000000)/500000;
+            myrank = 10 - rankOffset;
             if (myrank <= 3) {
                 myrank = 3;
             }
@@ -602,11 +602,11 @@ public class SRUserData : MonoBehaviour
         if (NetModuleLocal.db.Highscore > 1000000 && NetModuleLocal.db.Highscore <= 3000000 && NetModuleLocal.db.IsVip == 1)
         {
             num3 = 52000;
-            int num4 = NetModuleLocal.db.Highscore;
+            int rankOffset = NetModuleLocal.db.Highscore;
             // Worked example for a VIP score of 1,500,000: 500,000 / 1,000 = 500, so myrank = 2000
             // - 500 + 10 = 1510.
-            num4 = (num4 - 1000000)/1000;
-            myrank = 2000 - num4 + 10;
+            rankOffset = (rankOffset - 1000000)/1000;
+            myrank = 2000 - rankOffset + 10;
             for (int i = 0; i < 6; i++)
             {
                 mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 5000, NetModuleLocal.db.Highscore));
@@ -616,11 +616,11 @@ public class SRUserData : MonoBehaviour
         }
         if (NetModuleLocal.db.Highscore > 100000 && NetModuleLocal.db.Highscore <= 1000000) {
             num1 = 50000;
-            int num4 = NetModuleLocal.db.Highscore;
+            int rankOffset = NetModuleLocal.db.Highscore;
             // Worked example for a score of 400,000: 400,000 * 5 / 100 = 20,000, so myrank =
             // 50,000 - 20,000 + 2010 = 32,010.
-            num4 = num4*5/100;
-            myrank = 50000 - num4 + 2010;
+            rankOffset = rankOffset*5/100;
+            myrank = 50000 - rankOffset + 2010;
             for (int i = 0; i < 6; i++) {
                 mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 100, NetModuleLocal.db.Highscore));
             }
@@ -629,11 +629,11 @@ public class SRUserData : MonoBehaviour
         }
         if (NetModuleLocal.db.Highscore >= 0 && NetModuleLocal.db.Highscore <= 100000) {
             rank1 = 250000;
-            int num4 = NetModuleLocal.db.Highscore;
+            int rankOffset = NetModuleLocal.db.Highscore;
             // myrank still holds its starting value of 299,999 here. Worked example for a score of
             // 40,000: 40,000 * 25 / 10 = 100,000, so myrank = 199,999.
-            num4 = (num4*25)/10;
-            myrank -= num4;
+            rankOffset = (rankOffset*25)/10;
+            myrank -= rankOffset;
             for (int i = 0; i < 6; i++) {
                 mhighscore.Add(Random.Range(NetModuleLocal.db.Highscore - 5, NetModuleLocal.db.Highscore));
             }
@@ -649,7 +649,7 @@ public class SRUserData : MonoBehaviour
         {
             LBSlot slot = new LBSlot();
 
-            count = Random.Range(1, 6);
+            headIcon = Random.Range(1, 6);
             if (i == 0) {
                 slot.uid = "1";
                 slot.gameid = "1";
@@ -670,7 +670,7 @@ public class SRUserData : MonoBehaviour
                     slot.highscore = mhighscore[6];
                 }
                 slot.highcoin = 1;
-                slot.headIcon = count;
+                slot.headIcon = headIcon;
                 slot.lastplay_date = DateTime.Now;
                 slot.last_recv_energy_candy_date = GetServerDate(0);
                 num2--;
@@ -691,7 +691,7 @@ public class SRUserData : MonoBehaviour
                 slot.lv = 1;
                 slot.highscore = NetModuleLocal.db.Highscore;
                 slot.highcoin = 1; 
-                slot.headIcon =  count;
+                slot.headIcon =  headIcon;
                 slot.lastplay_date = DateTime.Now;
                 slot.last_recv_energy_candy_date = GetServerDate(0);
             }
@@ -713,7 +713,7 @@ public class SRUserData : MonoBehaviour
                 }
                 slot.highcoin = 1;
 
-                slot.headIcon = count;
+                slot.headIcon = headIcon;
                 slot.lastplay_date = DateTime.Now;
                 slot.last_recv_energy_candy_date = GetServerDate(0);
             }

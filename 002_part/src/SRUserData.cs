@@ -1089,9 +1089,7 @@ public class SRUserData : MonoBehaviour
         // The result is UTC seconds since the Unix epoch shifted by a fixed eight hours, so 0
         // gives 1970-01-01 08:00. No time zone conversion is applied, and the DateTime Kind is
         // left unspecified.
-        DateTime newTime = parseTime.AddSeconds(seconds).AddHours(8);
-        
-        return newTime;
+        return parseTime.AddSeconds(seconds).AddHours(8);
     }
     // 接收请求
     public void TriggerDelayMission(string _type, int count)
@@ -1314,10 +1312,7 @@ public class SRUserData : MonoBehaviour
         int randOne = Random.Range(0, count);
         int randTwo = Random.Range(0, count2);
 
-        string str1 = FirstName[randOne];
-        string str2 = LastName[randTwo];
-
-        return str1 + str2;
+        return FirstName[randOne] + LastName[randTwo];
     }
 
     public LBSlot checkFriendRand(AHInt score)

@@ -981,17 +981,17 @@ public class InGameManager : MonoBehaviour
 			// The count runs in about 20 steps of 20 ms each, and a step is at least 1. For
 			// example, 1000 uses a step of 50, while 7 uses a step of 1 over 7 ticks. The last
 			// value is clamped to the exact total.
-			int trem = count / 20;
+			int step = count / 20;
 
-			if(trem <= 0)
+			if(step <= 0)
 			{
-				trem = 1;
+				step = 1;
 			}
 
 			int i = 0;
 			while(i < count)
 			{
-				i += trem;
+				i += step;
 				if(i > count)
 				{
 					i = count;
@@ -1062,8 +1062,8 @@ public class InGameManager : MonoBehaviour
 		}
 		else
 		{
-			bool boolbool;
-			boolbool = true;
+			bool noCharacter11;
+			noCharacter11 = true;
 			mAskWalkTag = true;
 			// FuHuo[0] holds the day of the month as a string and FuHuo[1] holds a count as a
 			// string. A free revive is offered when the stored day differs from today, or when
@@ -1090,16 +1090,16 @@ public class InGameManager : MonoBehaviour
 					{
 						if(info.Sid == 11)
 						{
-							boolbool= false;
+							noCharacter11= false;
 							break;
 						}
 					}
 					// The stored day is written and saved before the early return, so today's date
 					// is kept even when the player never takes the offer.
-					if( boolbool || AskWalktagWindows.IsShowfuhuo == false)
+					if( noCharacter11 || AskWalktagWindows.IsShowfuhuo == false)
 					{
 						NetModuleLocal.db.FuHuo[0] = dd;
-						if(boolbool == false)
+						if(noCharacter11 == false)
 						{
 							MianfeiLastRunWindows1.Instance.Show();
 						}

@@ -186,11 +186,11 @@ internal class Helper
 			// Two BackScissor cameras fill the cut top and bottom bands.
 			if (useBackScissor)
 			{
-				var obj = (GameObject)GameObject.Instantiate(res);
-				obj.camera.rect = new Rect(0, 0, 1, (Screen.height * a / Screen.height));
+				var bottomScissor = (GameObject)GameObject.Instantiate(res);
+				bottomScissor.camera.rect = new Rect(0, 0, 1, (Screen.height * a / Screen.height));
 
-				var obj2 = (GameObject)GameObject.Instantiate(res);
-				obj2.camera.rect = new Rect(0, (Screen.height - Screen.height * a) / Screen.height, 1, (Screen.height * a / Screen.height));
+				var topScissor = (GameObject)GameObject.Instantiate(res);
+				topScissor.camera.rect = new Rect(0, (Screen.height - Screen.height * a) / Screen.height, 1, (Screen.height * a / Screen.height));
 			}
 		}
 	}
@@ -228,11 +228,11 @@ internal class Helper
 
 			if (useBackScissor)
 			{
-				var obj = (GameObject)GameObject.Instantiate(res);
-				obj.camera.rect = new Rect(0, 0, (Screen.width * a / Screen.width), 1);
+				var leftScissor = (GameObject)GameObject.Instantiate(res);
+				leftScissor.camera.rect = new Rect(0, 0, (Screen.width * a / Screen.width), 1);
 
-				var obj2 = (GameObject)GameObject.Instantiate(res);
-				obj2.camera.rect = new Rect((Screen.width - Screen.width * a) / Screen.width, 0, (Screen.width * a / Screen.width), 1);
+				var rightScissor = (GameObject)GameObject.Instantiate(res);
+				rightScissor.camera.rect = new Rect((Screen.width - Screen.width * a) / Screen.width, 0, (Screen.width * a / Screen.width), 1);
 			}
 		}
 		// 위아래가 짤림 
@@ -244,11 +244,11 @@ internal class Helper
 
 			if (useBackScissor)
 			{
-				var obj = (GameObject)GameObject.Instantiate(res);
-				obj.camera.rect = new Rect(0, 0, 1, (Screen.height * a / Screen.height));
+				var bottomScissor = (GameObject)GameObject.Instantiate(res);
+				bottomScissor.camera.rect = new Rect(0, 0, 1, (Screen.height * a / Screen.height));
 
-				var obj2 = (GameObject)GameObject.Instantiate(res);
-				obj2.camera.rect = new Rect(0, (Screen.height - Screen.height * a) / Screen.height, 1, (Screen.height * a / Screen.height));
+				var topScissor = (GameObject)GameObject.Instantiate(res);
+				topScissor.camera.rect = new Rect(0, (Screen.height - Screen.height * a) / Screen.height, 1, (Screen.height * a / Screen.height));
 			}
 		}
 	}
@@ -256,8 +256,8 @@ internal class Helper
 	public static StringReader LoadTextAsset(string path)
 	{
 		// The asset bytes are decoded as text and the whole text is loaded into memory.
-		var nsa = DownloadableAssets.Get<TextAsset>(path);
-		return new StringReader(new StreamReader(new MemoryStream(nsa.bytes)).ReadToEnd());
+		var textAsset = DownloadableAssets.Get<TextAsset>(path);
+		return new StringReader(new StreamReader(new MemoryStream(textAsset.bytes)).ReadToEnd());
 	}
 
 	public static void SaveTextAsset(string path, string fileName, string text)
@@ -397,10 +397,10 @@ internal class Helper
 
 	public static GameObject CreateCharacterModelFromInGame(string name)
 	{
-		UnityEngine.Object nsa = Resources.Load ("Models/Characters/" + name);
-		if (nsa != null)
+		UnityEngine.Object asset = Resources.Load ("Models/Characters/" + name);
+		if (asset != null)
 		{
-			GameObject go = (GameObject) GameObject.Instantiate (nsa);
+			GameObject go = (GameObject) GameObject.Instantiate (asset);
 			tk2dSpineAnimation anim = go.GetComponent<tk2dSpineAnimation> ();
 			anim.animationName = "RUN";
 			anim.loop = true;
@@ -443,10 +443,10 @@ internal class Helper
 	}
 	public static GameObject CreateCandymonModelFromInGame(string name)
     {
-        UnityEngine.Object nsa = Resources.Load("Models/Candymons/" + name);		
-        if (nsa != null)
+        UnityEngine.Object asset = Resources.Load("Models/Candymons/" + name);		
+        if (asset != null)
         {
-            GameObject go = (GameObject)GameObject.Instantiate(nsa);          	
+            GameObject go = (GameObject)GameObject.Instantiate(asset);          	
 			tk2dSpineAnimation anim = go.GetComponent<tk2dSpineAnimation>(); 
 			anim.animationName = "RUN";
 			anim.loop = true;		
@@ -472,14 +472,14 @@ internal class Helper
 	public static Vector3 CalculateBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3)
 	{
 		float u = 1f - t;
-		float num1 = t * t;
-		float num2 = u * u;
-		float num3 = num2 * u;
-		float num4 = num1 * t;
-		Vector3 vector3_1 = num3 * p0;
-		Vector3 vector3_2 = vector3_1 + 3f * num2 * t * p1;
-		Vector3 vector3_3 = vector3_2 + 3f * u * num1 * p2;
-		Vector3 vector3_4 = vector3_3 + num4 * p3;
+		float tSquared = t * t;
+		float uSquared = u * u;
+		float uCubed = uSquared * u;
+		float tCubed = tSquared * t;
+		Vector3 vector3_1 = uCubed * p0;
+		Vector3 vector3_2 = vector3_1 + 3f * uSquared * t * p1;
+		Vector3 vector3_3 = vector3_2 + 3f * u * tSquared * p2;
+		Vector3 vector3_4 = vector3_3 + tCubed * p3;
 		return vector3_4;
 	}
 
@@ -496,8 +496,8 @@ internal class Helper
 	public static float GetFontWidth (UILabel label)
 	{
 		Vector2 relativeSize = label.relativeSize;
-		int num = label.font.size;
-		return relativeSize.x * num;
+		int fontSize = label.font.size;
+		return relativeSize.x * fontSize;
 	}
 
 	public static string GetClassIconName(string className)
@@ -555,28 +555,28 @@ internal class Helper
 	/// </summary>
 	public static void SetFriendblocktype(ref byte data, eFriendBlockType type, bool value)
 	{
-		byte temp = data;
+		byte oldData = data;
 		data = 0;
 		
 		if(type == eFriendBlockType.BLOCK)
 		{
 			if(value)
 				data |= 0x01;
-		}else if((temp & 0x01) != 0)
+		}else if((oldData & 0x01) != 0)
 			data |= 0x01;
 		
 		if(type == eFriendBlockType.BLOCK_RECV)
 		{
 			if(value)
 				data |= 0x02;
-		}else if((temp & 0x02) != 0)
+		}else if((oldData & 0x02) != 0)
 			data |= 0x02;
 		
 		if(type == eFriendBlockType.BLOCK_SEE)
 		{
 			if(value)
 				data |= 0x04;
-		}else if((temp & 0x04) != 0)
+		}else if((oldData & 0x04) != 0)
 			data |= 0x04;
 		
 		if(type == eFriendBlockType.BLOCK_SEE_RECV)
@@ -585,14 +585,14 @@ internal class Helper
 			// the enum order here.
 			if(value)
 				data |= 0x10;
-		}else if((temp & 0x10) != 0)
+		}else if((oldData & 0x10) != 0)
 			data |= 0x10;
 		
 		if(type == eFriendBlockType.BLOCK_SEE_SEND)
 		{
 			if(value)
 				data |= 0x08;
-		}else if((temp & 0x08) != 0)
+		}else if((oldData & 0x08) != 0)
 			data |= 0x08;
 	}
 
@@ -740,11 +740,11 @@ internal class Helper
 	public static bool checkName(string nickname)
 	{
 		StringReader sr = Helper.LoadTextAsset("Tables/ban");
-		string ns;
+		string line;
 		bool check = false;
-		while ((ns = sr.ReadLine())!=null) {
-			ns.Trim();
-			var strs = ns.Split(new char[]{'\t'});
+		while ((line = sr.ReadLine())!=null) {
+			line.Trim();
+			var strs = line.Split(new char[]{'\t'});
 			foreach (string s in strs) {
 				if(s.Trim().Length == 0)
 				{
@@ -767,19 +767,19 @@ internal class Helper
 	public static int mRandomNumber (Dictionary<string,int> dic) 
 	{
 		int result = 0;
-		int tmpdic = 0;
+		int remainingWeight = 0;
 		
 		for (int i = 1; i <= dic.Count; i++) {
-			tmpdic += dic[i.ToString ()];
+			remainingWeight += dic[i.ToString ()];
 		}
 		
 		for (int i = 1; i <= dic.Count; i++) {
-			result = UnityEngine.Random.Range (1, tmpdic + 1);
+			result = UnityEngine.Random.Range (1, remainingWeight + 1);
 			if (result <= dic[i.ToString()]) {
 				result = i;
 				break;
 			} else {
-				tmpdic -= dic[i.ToString()];
+				remainingWeight -= dic[i.ToString()];
 			}
 		}
 		

@@ -353,8 +353,7 @@ internal class Helper
         UnityEngine.Object prefab = Resources.Load("UI/FX/"+name);
         if (prefab != null)
         {            
-            GameObject e = (GameObject)GameObject.Instantiate(prefab);            
-            return e;    
+            return (GameObject)GameObject.Instantiate(prefab);            
         }
         return null;
     }
@@ -476,11 +475,7 @@ internal class Helper
 		float uSquared = u * u;
 		float uCubed = uSquared * u;
 		float tCubed = tSquared * t;
-		Vector3 vector3_1 = uCubed * p0;
-		Vector3 vector3_2 = vector3_1 + 3f * uSquared * t * p1;
-		Vector3 vector3_3 = vector3_2 + 3f * u * tSquared * p2;
-		Vector3 vector3_4 = vector3_3 + tCubed * p3;
-		return vector3_4;
+		return uCubed * p0 + 3f * uSquared * t * p1 + 3f * u * tSquared * p2 + tCubed * p3;
 	}
 
 	/// <summary>

@@ -629,7 +629,7 @@ public class GameGate : MonoBehaviour
 
             int vipStatus = NetModuleLocal.db.IsVip;
 
-            int headNo = (int)NetModuleLocal.db.UserHeadId;
+            int headNo = NetModuleLocal.db.UserHeadId;
             int lotterynum = (int)NetModuleLocal.db.mLotteryPointNifo.mLotteryPoint;
 
             MyInfo myInfo = NetModuleLocal.MakeMyInfo();
@@ -719,9 +719,9 @@ public class GameGate : MonoBehaviour
         }
     }
 
-    private void DownLoadPicFunc(Texture _text)
+    private void DownLoadPicFunc(Texture texture)
     {
-        if (_text == null)
+        if (texture == null)
             return;
 
         string path;
@@ -733,7 +733,7 @@ public class GameGate : MonoBehaviour
         {
             path = Application.dataPath + "/picturenotic";
         }
-        newTexture = _text as Texture2D;
+        newTexture = texture as Texture2D;
         byte[] PNG = newTexture.EncodeToPNG();
         print(path);
         try

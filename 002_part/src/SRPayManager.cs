@@ -217,17 +217,17 @@ public class SRPayManager : MonoBehaviour
     {
         int paytype = 0;
         PayType _type = PayType.def;
-        int flag = 0;
+        int matchedId = 0;
         for (int i = 1; i <= mDatas.Count; i++)
         {
             if (mDatas[i].paycode_lt == pid || mDatas[i].paycode_mm == pid || mDatas[i].paycode_dx == pid || mDatas[i].paycode_jd == pid)
             {
-                flag = i;
+                matchedId = i;
                 break;
             }
         }
 
-        paytype = flag;
+        paytype = matchedId;
         _type = (PayType)paytype;
 
         if (_type == PayType.Discount)
@@ -333,7 +333,7 @@ public class SRPayManager : MonoBehaviour
                 OutGameManager.Instance.SetBoosterItemCount();
                 Account.Instance.SetCoin(NetModuleLocal.db.NumCoins);
                 OutGameManager.Instance.SetCoin();
-                Account.Instance.SetEnergyCandy((int)NetModuleLocal.db.NumEnergyCandies);
+                Account.Instance.SetEnergyCandy(NetModuleLocal.db.NumEnergyCandies);
                 OutGameManager.Instance.SetLifeCount();
                 
                 if (OutGameManager.Instance.provenance == 2)
@@ -587,26 +587,26 @@ public class SRPayManager : MonoBehaviour
     {
         Account.Instance.SetCoin(NetModuleLocal.db.NumCoins);
         Account.Instance.SetDiamond(NetModuleLocal.db.NumDiamonds);
-        Account.Instance.SetEnergyCandy((int)NetModuleLocal.db.NumEnergyCandies);
+        Account.Instance.SetEnergyCandy(NetModuleLocal.db.NumEnergyCandies);
         if (NetModuleLocal.db.GetItem(1) != null)
         {
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.EXPx2, (int)NetModuleLocal.db.GetItem(1).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.EXPx2, NetModuleLocal.db.GetItem(1).Count);
         }
         if (NetModuleLocal.db.GetItem(2) != null)
         {
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.ZETCOASTER, (int)NetModuleLocal.db.GetItem(2).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.ZETCOASTER, NetModuleLocal.db.GetItem(2).Count);
         }
         if (NetModuleLocal.db.GetItem(3) != null)
         {
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, (int)NetModuleLocal.db.GetItem(3).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.WALKTAG, NetModuleLocal.db.GetItem(3).Count);
         }
         if (NetModuleLocal.db.GetItem(5) != null)
         {
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, (int)NetModuleLocal.db.GetItem(5).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.LIFEPLUS, NetModuleLocal.db.GetItem(5).Count);
         }
         if (NetModuleLocal.db.GetItem(7) != null)
         {
-            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.CANDYPOWERPLUS, (int)NetModuleLocal.db.GetItem(7).Count);
+            Account.Instance.SetBoosterItem(SysTable.BOOSTER.TYPE.CANDYPOWERPLUS, NetModuleLocal.db.GetItem(7).Count);
         }
         SRUserData.Instance.mIsVIP = NetModuleLocal.db.IsVip;
         OutGameManager.Instance.SetCoin();

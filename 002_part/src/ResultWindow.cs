@@ -496,7 +496,7 @@ public class ResultWindow : MonoBehaviour
 			Account.Instance.WeeklyHighscore = (int)mTotalScore;
 		}
 		
-		mHighScore.text = string.Format("{0:N0}", (int)Account.Instance.HighScore);
+		mHighScore.text = string.Format("{0:N0}", Account.Instance.HighScore);
 		mLevelBonusLabel.text = string.Format("{0:N0}", (int)mLevelBonusScore);
 		mXPLabel.text = string.Format("{0:N0}", (int)mTotalXP);
 		

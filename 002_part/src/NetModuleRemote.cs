@@ -62,7 +62,7 @@ public class NetModuleRemote : NetModule
 		{
 			while (errorOccurred == false && requestQueue.Count > 0)
 			{
-				NFUN.ReqAndRes outstandingRAR = (NFUN.ReqAndRes)requestQueue[0];
+				NFUN.ReqAndRes outstandingRAR = requestQueue[0];
 				ProtocolID pid = outstandingRAR.Req.ProtocolID;
 				NetClass requstNet = null;
 
@@ -221,8 +221,7 @@ public class NetModuleRemote : NetModule
 		// Every handled reply is marked Success, because only ret "1000" reaches this method.
 		if(res != null)
 		{
-			Result result1 = Result.Success;
-			rar.Result = (short)result1;
+			rar.Result = (short)Result.Success;
 			rar.Res = res;
 			
 			// Enqueue for result handling
@@ -353,30 +352,30 @@ public class NetModuleRemote : NetModule
 		BuyRandomBoosterItemRes buyRandomBoosterItemRes = new BuyRandomBoosterItemRes();
 		// Maps the server's item id to a client booster Sid: 1→7, 2→5, 3→1, 4→3, 5→2. Any other
 		// value passes through unchanged.
-		int watID = (int)data["randPropItemId"];
+		int boosterSid = (int)data["randPropItemId"];
 		
-		switch(watID)
+		switch(boosterSid)
 		{
 		case 1:
-			watID = 7;
+			boosterSid = 7;
 			break;
 		case 2:
-			watID = 5;
+			boosterSid = 5;
 			break;
 		case 3:
-			watID = 1;
+			boosterSid = 1;
 			break;
 		case 4:
-			watID = 3;
+			boosterSid = 3;
 			break;
 		case 5:
-			watID = 2;
+			boosterSid = 2;
 			break;
 		}
 		
 		buyRandomBoosterItemRes.MyCoin = (int)data["coinCount"];
 		buyRandomBoosterItemRes.MyFortunePoint =Account.Instance.FortunePoint;
-		buyRandomBoosterItemRes.Sid = watID;
+		buyRandomBoosterItemRes.Sid = boosterSid;
 
 		return buyRandomBoosterItemRes;
 	}
@@ -388,28 +387,28 @@ public class NetModuleRemote : NetModule
 		
 		BuyBoosterItemRes buyBoosterItemRes = new BuyBoosterItemRes();
 		// Uses the same id-to-Sid mapping as the random booster reply.
-		int watID = (int)data["buyIndex"];
+		int boosterSid = (int)data["buyIndex"];
 		
-		switch(watID)
+		switch(boosterSid)
 		{
 		case 1:
-			watID = 7;
+			boosterSid = 7;
 			break;
 		case 2:
-			watID = 5;
+			boosterSid = 5;
 			break;
 		case 3:
-			watID = 1;
+			boosterSid = 1;
 			break;
 		case 4:
-			watID = 3;
+			boosterSid = 3;
 			break;
 		case 5:
-			watID = 2;
+			boosterSid = 2;
 			break;
 		}
 		
-		buyBoosterItemRes.Sid = watID;
+		buyBoosterItemRes.Sid = boosterSid;
 		buyBoosterItemRes.MyFortunePoint = Account.Instance.FortunePoint;
 		buyBoosterItemRes.MyCoin = (int)data["coinCount"];
 		buyBoosterItemRes.BoosterCount = (int)data["propItemCount"];
@@ -547,28 +546,28 @@ public class NetModuleRemote : NetModule
 		myinfo.ItemInven.Items.Add(new ItemInfo{Sid =7, Count =(int)data["propItemArray"][0]["count"]});
 		
 		// Uses the same 1→7, 2→5, 3→1, 4→3, 5→2 mapping as the booster replies.
-		int val = (int)data["randPropItemId"];
+		int randomBoosterSid = (int)data["randPropItemId"];
 		
-		switch(val)
+		switch(randomBoosterSid)
 		{
 		case 1:
-			val = 7;
+			randomBoosterSid = 7;
 			break;
 		case 2:
-			val = 5;
+			randomBoosterSid = 5;
 			break;
 		case 3:
-			val = 1;
+			randomBoosterSid = 1;
 			break;
 		case 4:
-			val = 3;
+			randomBoosterSid = 3;
 			break;
 		case 5:
-			val = 2;
+			randomBoosterSid = 2;
 			break;
 		}
 		
-		myinfo.ItemInven.RandomBoosterSid = val;
+		myinfo.ItemInven.RandomBoosterSid = randomBoosterSid;
 
 		return myinfo;
 	}

@@ -207,8 +207,8 @@ public class NetConn : SingletonMonoBehaviour<NetConn>
 	private HandShakeReq MakeHandShakeReq()
 	{
 		HandShakeReq req = new HandShakeReq();
-		req.VersionMajor = (short)PROTOCOL_VER_MAJOR;
-		req.VersionMinor = (short)PROTOCOL_VER_MINOR;
+		req.VersionMajor = PROTOCOL_VER_MAJOR;
+		req.VersionMinor = PROTOCOL_VER_MINOR;
 		return req;
 	}
 

@@ -35,19 +35,19 @@ public class GameLoader : MonoBehaviour
         uiTipText = GameObject.Find("UI Root/TipText").GetComponent<UILabel>();
 		// Rotating tip counter kept across launches. It counts 1..TipsCount and then wraps to 0,
 		// so tip 0 is shown for both stored 0 and stored 1.
-		int tpIndex = AHPlayerPrefs.GetInt("GameloaderIndex",0) + 1;
-		if(tpIndex > TipsCount)
-			tpIndex = 0;
+		int tipIndex = AHPlayerPrefs.GetInt("GameloaderIndex",0) + 1;
+		if(tipIndex > TipsCount)
+			tipIndex = 0;
 
-		AHPlayerPrefs.SetInt("GameloaderIndex",tpIndex);
+		AHPlayerPrefs.SetInt("GameloaderIndex",tipIndex);
 
-		if(tpIndex == 0)
+		if(tipIndex == 0)
 		{
 			uiTipText.text = TipTexts.GetText(0);
 		}
 		else
 		{
-			uiTipText.text = TipTexts.GetText(tpIndex -1);
+			uiTipText.text = TipTexts.GetText(tipIndex -1);
 		}
         // Random.Range with int bounds excludes the max, so r is 1 to 7 and picks loading_tuto01
         // to loading_tuto07.
@@ -129,8 +129,7 @@ public class GameLoader : MonoBehaviour
     {
         // Preloading fills 95% of the bar and the scene load the last 5%. For example, p1=1 and
         // p2=0.4 give 0.97.
-        var t = p1 * 0.95f + p2 * 0.05f; //95:5
-        uiSlider.sliderValue = t;
+        uiSlider.sliderValue = p1 * 0.95f + p2 * 0.05f; //95:5
     }
 
     void LoadResources()
@@ -297,7 +296,6 @@ public class GameLoader : MonoBehaviour
             CCRtSequence.NextSheet();
 		}
 
-		CCSequenceDataV2 tpC= GameSystem.Instance.Sequence;
-		tpC.Precache ();
+		GameSystem.Instance.Sequence.Precache ();
     }
 }

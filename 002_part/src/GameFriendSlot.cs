@@ -186,8 +186,7 @@ public class GameFriendSlot : MonoBehaviour
         }
         else
         {
-            string tmpString = SRUserData.Instance.GetRandName();
-            mSelfName.text = tmpString;
+            mSelfName.text = SRUserData.Instance.GetRandName();
         }
                 
         mScore.text = mInfo.highscore.ToString();
@@ -231,7 +230,7 @@ public class GameFriendSlot : MonoBehaviour
         // non-empty uid must parse as an int.
         if (mInfo.uid == string.Empty)
         {
-            NetReqWindow.Request(new SetMsgBlockReq() { friendblocktype = (byte)Account.Instance.MyInfo.friendblocktype }, NetReqWindow.Self.OnSetMsgBlock, true);
+            NetReqWindow.Request(new SetMsgBlockReq() { friendblocktype = Account.Instance.MyInfo.friendblocktype }, NetReqWindow.Self.OnSetMsgBlock, true);
         }
         else
         {

@@ -20,7 +20,7 @@ public class TheCountdown : MonoBehaviour
     private bool isReceive=false;
     public string begin;
     public int mTime;
-    private string name;
+    private string bannerName;
     public int totalSeconds;
     public TimeSpan lifeTime;
     private  string fileContent ;
@@ -39,10 +39,10 @@ public class TheCountdown : MonoBehaviour
         chouqu = transform.FindChild("chouqu").GetComponent<UISprite>();
         // Every Start subtracts the seconds elapsed since the recorded begin time from the stored
         // countdown.
-        DateTime begin1 = DateTime.Parse(OutGameManager.Instance.begin);
-        TimeSpan timeSpan1 = System.DateTime.Now.Subtract(begin1);
+        DateTime beginTime = DateTime.Parse(OutGameManager.Instance.begin);
+        TimeSpan elapsed = System.DateTime.Now.Subtract(beginTime);
 
-        mTime = (int)(timeSpan1.TotalSeconds);
+        mTime = (int)(elapsed.TotalSeconds);
         Countdown = PlayerPrefs.GetInt("Countdown", 300);
         PlayerPrefs.SetInt("Countdown", Countdown - mTime);
         // the stored countdown now counts from this start
@@ -51,7 +51,7 @@ public class TheCountdown : MonoBehaviour
         chouqu.gameObject.SetActive(false);
         Petdraw.gameObject.SetActive(false);
         
-        name = PlayerPrefs.GetString("names", "banner_binggan");
+        bannerName = PlayerPrefs.GetString("names", "banner_binggan");
 
 	}
 	
@@ -76,7 +76,7 @@ public class TheCountdown : MonoBehaviour
 
         for (int index = 0; index < jsondata.Count; index++)
         {
-            JsonData b = jsondata[index];
+            JsonData row = jsondata[index];
             if (Mark == index)
             {
                 switch (Mark)
@@ -112,17 +112,17 @@ public class TheCountdown : MonoBehaviour
                         break;
                 }
 
-                ATMSdk.Instance.onEvent(b["Umeng"].ToString());               //友盟统计
+                ATMSdk.Instance.onEvent(row["Umeng"].ToString());               //友盟统计
                 // The next countdown is the row's Time plus the current elapsed time, so the
                 // remaining time restarts at Time. For example, Time 600 and lifeTime 1000 store
                 // 1600, which leaves 600.
-                PlayerPrefs.SetInt("Countdown", (int)b["Time"] + (int)lifeTime.TotalSeconds);
-                PlayerPrefs.SetString("names", b["imgName"].ToString());
+                PlayerPrefs.SetInt("Countdown", (int)row["Time"] + (int)lifeTime.TotalSeconds);
+                PlayerPrefs.SetString("names", row["imgName"].ToString());
 
                 // Only the first five stages show a tip and switch back to the timer view.
                 if (Mark < 5)
                 { 
-				TheCountTipsWindow.Self.Show(b["Tips"].ToString(), 2f);
+				TheCountTipsWindow.Self.Show(row["Tips"].ToString(), 2f);
                 isReceive = true;      
                 }
     			break;
@@ -135,8 +135,8 @@ public class TheCountdown : MonoBehaviour
         lifeTime = (System.DateTime.Now - DateTime.Parse(begin));
         Mark = PlayerPrefs.GetInt("Mark", 0);
 		Countdown = PlayerPrefs.GetInt("Countdown", 300);
-        name = PlayerPrefs.GetString("names", "banner_binggan");
-        mBack.spriteName = name;
+        bannerName = PlayerPrefs.GetString("names", "banner_binggan");
+        mBack.spriteName = bannerName;
         // Remaining seconds = stored countdown minus elapsed seconds.
         totalSeconds = Countdown - (int)lifeTime.TotalSeconds;
 
@@ -154,18 +154,17 @@ public class TheCountdown : MonoBehaviour
             return;
         }
 
-        // Despite the names, "seconds" holds minutes and "minutes" holds seconds. For example,
-        // 3725 s gives hours 1, minutes 62 % 60 = 2, seconds 5, shown as 01:02:05.
-        int seconds = Mathf.Max(totalSeconds / 60, 0);
-        if (seconds >= 60)
+        // For example, 3725 s gives hours 1, minutes 62 % 60 = 2, seconds 5, shown as 01:02:05.
+        int minutes = Mathf.Max(totalSeconds / 60, 0);
+        if (minutes >= 60)
         {
-            seconds = Mathf.Max((totalSeconds / 60) % 60, 0);
+            minutes = Mathf.Max((totalSeconds / 60) % 60, 0);
         }
-        int minutes = Mathf.Max(totalSeconds % 60, 0);
+        int seconds = Mathf.Max(totalSeconds % 60, 0);
 
         int hours = Mathf.Max((totalSeconds / 60) / 60, 0);
 
-        mLifeCountText.text = string.Format("{0:00}:{1:00}:{2:00}", hours, seconds, minutes);
+        mLifeCountText.text = string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
     }
 
     void getMyGift()

@@ -34,7 +34,7 @@ public class SRMainTaskSlot : MonoBehaviour
 	void Awake()
 	{
 		mTransform = transform;
-		mDragPanelContents = GetComponent<UIDragPanelContents>() as UIDragPanelContents;
+		mDragPanelContents = GetComponent<UIDragPanelContents>();
 		mIndex = int.Parse(name);
 		mTaskDesLabel = mTransform.FindChild("mTaskDesLabel").GetComponent<UILabel>();
 		mCoutnLabel = mTransform.FindChild("mCoutnLabel").GetComponent<UILabel>();
@@ -74,10 +74,10 @@ public class SRMainTaskSlot : MonoBehaviour
 			// offset used as the scroll baseline.
 			mStartListY = mDraggablePanelTransform.localPosition.y - mStartListY;
 		}
-		float scale = mDraggablePanelTransform.localPosition.y - mStartListY ;
+		float scrolled = mDraggablePanelTransform.localPosition.y - mStartListY ;
 		// Scrolling past 201 units moves the slot down 603 units, three rows of 201, to show the
 		// entry nine further on; at the end of the data it stays put.
-		if(scale > 201)
+		if(scrolled > 201)
 		{	
 			mIndex += 9;
 			if(mIndex >= mainTaskData.Count)
@@ -94,7 +94,7 @@ public class SRMainTaskSlot : MonoBehaviour
 			}
 		}
 		
-		else if(scale < -402)
+		else if(scrolled < -402)
 		{
 			mIndex -= 9;
 			if(mIndex < 0)
@@ -173,19 +173,19 @@ public class SRMainTaskSlot : MonoBehaviour
 		}
 		NetModuleLocal.db.NumDiamonds -= 20;
 		NetModuleLocal.db.Save();
-		StringReader stingreader = Helper.LoadTextAsset("Tables/maintask");
-		fileContent = stingreader.ReadToEnd ();
+		StringReader reader = Helper.LoadTextAsset("Tables/maintask");
+		fileContent = reader.ReadToEnd ();
 		GetFun(fileContent);
-		stingreader.Close();
-		stingreader.Dispose ();	
+		reader.Close();
+		reader.Dispose ();	
 	}
 	void Ok()
 	{
-		StringReader stingreader = Helper.LoadTextAsset("Tables/maintask");
-		fileContent = stingreader.ReadToEnd ();
+		StringReader reader = Helper.LoadTextAsset("Tables/maintask");
+		fileContent = reader.ReadToEnd ();
 		GetFun(fileContent);	
-		stingreader.Close();
-		stingreader.Dispose ();	
+		reader.Close();
+		reader.Dispose ();	
 	}
 	void GetFun(string _text)
 	{
@@ -198,15 +198,15 @@ public class SRMainTaskSlot : MonoBehaviour
 		ResetAll();
 		for (int i=0;i<jd.Count;i++)
 		{
-			JsonData temp = jd[i];
-			string temp2 = temp["_id"].ToString();
+			JsonData row = jd[i];
+			string rowId = row["_id"].ToString();
 			// Finds this slot's task in the table by _id; the matching row index i is used as the
 			// MainTask save key.
-			if(SRUserData.Instance.mMainTaskData[mIndex].taskId.Equals(temp2))
+			if(SRUserData.Instance.mMainTaskData[mIndex].taskId.Equals(rowId))
 			{
 				// A task whose nextid points at its own row counts as the last one, setting
 				// IsFinish.
-				if ((int)temp["nextid"] == i)
+				if ((int)row["nextid"] == i)
 				{
 					IsFinish =true;
 				}

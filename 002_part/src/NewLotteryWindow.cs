@@ -119,20 +119,20 @@ public  class NewLotteryWindow : PopupWindow
 			prize.spriteName = "turnplate_icon" + rewardData.id;
 		}	
 		mPrizeParent.transform.rotation = Quaternion.Euler(0,0,0);
-		var techlist = RollManager.Instance.getDailyList(false);
+		var dailyList = RollManager.Instance.getDailyList(false);
 		int total = (int)NetModuleLocal.db.RollUpLimit;
 		// At most 5 rows, because only 5 label and marker slots exist, and never more rows than
 		// the list holds.
 		if(total > 5) total = 5;
-		if(total> techlist.Count) total = techlist.Count;
+		if(total> dailyList.Count) total = dailyList.Count;
 		for(int i = 0; i<total; i++)
 		{
-			RollManager.RMDailyData tech = techlist[i];
+			RollManager.RMDailyData goal = dailyList[i];
 			UILabel text = mLotteryTaskDec[i];
 			UISprite yes = IsComplete_Yes[i];
 			UISprite no = IsComplete_No[i];
-			text.text = tech.desc;
-			if(tech.state == 1)
+			text.text = goal.desc;
+			if(goal.state == 1)
 			{
 				yes.enabled = true;
 				no.enabled = false;
@@ -143,11 +143,11 @@ public  class NewLotteryWindow : PopupWindow
 				yes.enabled = false;
 			}
 		}
-		RollManager.RMStageData mainTech = RollManager.Instance.getCurStageTarget();
-		mMainDec.text = mainTech.desc;
+		RollManager.RMStageData stageTarget = RollManager.Instance.getCurStageTarget();
+		mMainDec.text = stageTarget.desc;
 		// The reward text updates only for a stage with an id above 0.
-		if(mainTech.id>0)
-			mMainReward.text = mainTech.rewardDesc;
+		if(stageTarget.id>0)
+			mMainReward.text = stageTarget.rewardDesc;
 	}
 
 	public void updateRollLeft()

@@ -23,8 +23,8 @@ public class SRMailContentWindow : PopupWindow
 	void Awake()
 	{
 		Self = this; 
-		mTitle = transform.FindChild("Title").GetComponent<UILabel>() as UILabel;
-		mContent = transform.FindChild("Desc").GetComponent<UILabel>() as UILabel;
+		mTitle = transform.FindChild("Title").GetComponent<UILabel>();
+		mContent = transform.FindChild("Desc").GetComponent<UILabel>();
 		mGiftSprite = transform.FindChild("Gift").GetComponent<UISprite>();
 		mLabel = transform.FindChild("Gift/Count").GetComponent<UILabel>();
 	} 
@@ -42,7 +42,7 @@ public class SRMailContentWindow : PopupWindow
 		mData = _mail;
 		mTitle.text = mData.title;
 		mContent.text = mData.content;
-		string temp = string.Empty;
+		string spriteName = string.Empty;
 		List<SRGiftClass> giftArray = mData.reward;
 		
 		// No reward, or a type not listed here, shows no sprite or count.
@@ -53,45 +53,45 @@ public class SRMailContentWindow : PopupWindow
 			switch (giftArray[0].type)
 			{
 			case "001"://金币
-				temp="store_img_coin01";
+				spriteName="store_img_coin01";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "002"://钻石
-				temp="store_img_dia01";
+				spriteName="store_img_dia01";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "003"://体力
-				temp="store_img_energy01";
+				spriteName="store_img_energy01";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "010":
-				temp="Mail_Physical";
+				spriteName="Mail_Physical";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "011":
-				temp="Mail_Shield";
+				spriteName="Mail_Shield";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "012":
-				temp="Mail_Exp";
+				spriteName="Mail_Exp";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "013":
-				temp="Mail_Relay";
+				spriteName="Mail_Relay";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "014":
-				temp="Mail_Soda";
+				spriteName="Mail_Soda";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			case "022":
-				temp="Partner_Box";
+				spriteName="Partner_Box";
 				mLabel.text = "x"+giftArray[0].count.ToString();
 				break;
 			}
-			if (temp.Length>0)
+			if (spriteName.Length>0)
 			{
-				mGiftSprite.spriteName = temp;
+				mGiftSprite.spriteName = spriteName;
 			}
 		}
 		base.Show ();
@@ -107,9 +107,9 @@ public class SRMailContentWindow : PopupWindow
 
 		for (int i=0;i<mData.reward.Count;i++)
 		{
-			SRGiftClass temp = mData.reward[i];
-			Debug.Log("++++++get mail gift index : "+i +" _gift.type : "+temp.type+" , _gift.count :" +temp.count);
-			SRUserData.Instance.AddItem(temp);
+			SRGiftClass gift = mData.reward[i];
+			Debug.Log("++++++get mail gift index : "+i +" _gift.type : "+gift.type+" , _gift.count :" +gift.count);
+			SRUserData.Instance.AddItem(gift);
 		}
 		mData.reward.Clear();
 		base.Hide();

@@ -64,9 +64,9 @@ public class SRAddSweetFriendWindow : PopupWindow
         // Grid children must be named "0" to "19"; a missing one throws here.
         for (int i = 0; i < 20; i++)
         {
-            SRNearPeopleSlot temp = transform.FindChild("SelectFriendWindow/List/Grid/" + i).GetComponent<SRNearPeopleSlot>();
-            temp.m_index = i;
-            mNearPeopleSlots.Add(temp);
+            SRNearPeopleSlot slot = transform.FindChild("SelectFriendWindow/List/Grid/" + i).GetComponent<SRNearPeopleSlot>();
+            slot.m_index = i;
+            mNearPeopleSlots.Add(slot);
         }
 
         m_SearchPeople = transform.FindChild("AddFriendById/slot").GetComponent<SRNearPeopleSlot>();

@@ -75,8 +75,8 @@ public class shopflag : MonoBehaviour {
 	/// </summary>
 	private void levelupflag()
 	{
-		int flag = 0;
-		int flag1 = 0;
+		int affordableCharacters = 0;
+		int affordablePartners = 0;
 		
 		foreach(NetLocalDB.CharacterInfo info in NetModuleLocal.db.CharacterInven)
 		{
@@ -86,10 +86,10 @@ public class shopflag : MonoBehaviour {
 			{
 				// Cost is read at the current level, so level 3 reads the fourth entry; level 10
 				// and up is skipped.
-				int cost = mSkillData.C_upcostLv[(int)info.Level];
+				int cost = mSkillData.C_upcostLv[info.Level];
 				if(cost <= Account.Instance.Coin)
 				{
-					flag++;
+					affordableCharacters++;
 					// One affordable upgrade is enough, so the scan stops early.
 					break;
 				}
@@ -104,17 +104,17 @@ public class shopflag : MonoBehaviour {
 			
 			if(info.Level < 10)
 			{
-				int cost1 = mSkillDatas.P_upcostLv[(int)info.Level];
+				int cost1 = mSkillDatas.P_upcostLv[info.Level];
 				if(cost1 <= Account.Instance.Coin)
 				{
-					flag1++;
+					affordablePartners++;
 					break;
 				}
 			}
 		}
 		
 		
-		if(flag == 0)
+		if(affordableCharacters == 0)
 		{
 			for(int i = 0; i < 5;i++)
 			{
@@ -129,7 +129,7 @@ public class shopflag : MonoBehaviour {
 			}
 		}
 		
-		if(flag1 == 0)
+		if(affordablePartners == 0)
 		{
 			for(int i = 0; i < 5;i++)
 			{

@@ -40,9 +40,9 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 		Transform ts = transform;
 		mIndex = int.Parse(name);
 		
-		mName = ts.FindChild("Name").GetComponent<UILabel>() as UILabel;
-		mDesc = ts.FindChild("desc").GetComponent<UILabel>() as UILabel;
-		mClassIcon  = ts.FindChild("ClassIcon").GetComponent<UISprite>() as UISprite;
+		mName = ts.FindChild("Name").GetComponent<UILabel>();
+		mDesc = ts.FindChild("desc").GetComponent<UILabel>();
+		mClassIcon  = ts.FindChild("ClassIcon").GetComponent<UISprite>();
 		
 		mLockIcon = ts.FindChild("lock").gameObject;
 		mGetedIcon = ts.FindChild("Geted").gameObject;
@@ -57,10 +57,10 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 			GameObject obj =  Helper.CreateCandymonModel(mData.ModelName);
 			if(obj != null){
 				tk2dSpineAnimation spineAnim = obj.GetComponent<tk2dSpineAnimation>();			
-				Vector3 vec = obj.transform.localScale;
+				Vector3 scale = obj.transform.localScale;
 				obj.transform.parent = this.transform;
 				obj.transform.localPosition = new Vector3(0, 10, -10);
-				obj.transform.localScale = vec;
+				obj.transform.localScale = scale;
 			}
 			
 			Reset();
@@ -119,11 +119,11 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 		
 		
 
-		List<AHCandymonInfo> mRows = Account.Instance.MyPartners();
+		List<AHCandymonInfo> ownedPartners = Account.Instance.MyPartners();
 		bool geted = false;
-		for(int i = 0;i<mRows.Count;++i)
+		for(int i = 0;i<ownedPartners.Count;++i)
 		{
-			AHCandymonInfo row = mRows[i];
+			AHCandymonInfo row = ownedPartners[i];
 			if(row.Sid == SRUserData.Instance.mGiftPartnerArr[mIndex].mPid)
 			{
 				geted = true;
@@ -139,7 +139,7 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 			mGetedIcon.SetActive(true);
 		}
 		
-		else if(SRUserData.Instance.mGiftPartnerArr[mIndex].mUnlockCount > mRows.Count)
+		else if(SRUserData.Instance.mGiftPartnerArr[mIndex].mUnlockCount > ownedPartners.Count)
 		{
 			mLockIcon.SetActive(true);
 		}
@@ -170,12 +170,12 @@ public class SRGiftPartnerSlot : MonoBehaviour {
 	/// </summary>
 	void GetConnectionFinc()
 	{
-		int mid = SRUserData.Instance.mGiftPartnerArr[mIndex].mPid;
+		int partnerId = SRUserData.Instance.mGiftPartnerArr[mIndex].mPid;
 		
-		NetModuleLocal.db.AddCandymon(mid);
+		NetModuleLocal.db.AddCandymon(partnerId);
 		NetModuleLocal.db.Save();
 		
-		Account.Instance.AddMyPartner(mid);
+		Account.Instance.AddMyPartner(partnerId);
 		OutGameManager.Instance.SetPartnerList();
 		CandymonBookSlot.SetDatas();
 		

@@ -115,35 +115,35 @@ public class SRMailManager : PopupWindow
 	{
 		// Index 0 is sweet mail, 1 is friend mail, 2 is system mail; the total feeds the main
 		// screen badge.
-		int[] tempCount = new int[3];
+		int[] mailCounts = new int[3];
 		int totalCount = 0;
-		tempCount[0]+=SRUserData.Instance.mSweetyMailData.Count;
-		tempCount[1]+=SRUserData.Instance.mFriendMailData.Count;
-		tempCount[2]+=SRUserData.Instance.mSystemMailData.Count;
-		totalCount = tempCount[0]+tempCount[1]+tempCount[2];
+		mailCounts[0]+=SRUserData.Instance.mSweetyMailData.Count;
+		mailCounts[1]+=SRUserData.Instance.mFriendMailData.Count;
+		mailCounts[2]+=SRUserData.Instance.mSystemMailData.Count;
+		totalCount = mailCounts[0]+mailCounts[1]+mailCounts[2];
 		OutGameManager.Instance.SetMailAlertCount(totalCount);
 		// All three labels of a kind show the same count, and a zero count hides the badge parent.
 		for (int i = 0;i<3;i++)
 		{
-			if (tempCount[0]!=0)
+			if (mailCounts[0]!=0)
 			{
-				SweetAlerts[i].text = tempCount[0].ToString();
+				SweetAlerts[i].text = mailCounts[0].ToString();
 				SweetAlerts[i].transform.parent.gameObject.SetActive(true);
 			}else
 			{
 				SweetAlerts[i].transform.parent.gameObject.SetActive(false);
 			}
-			if (tempCount[1]!=0)
+			if (mailCounts[1]!=0)
 			{
-				FriendAlerts[i].text = tempCount[1].ToString();
+				FriendAlerts[i].text = mailCounts[1].ToString();
 				FriendAlerts[i].transform.parent.gameObject.SetActive(true);
 			}else
 			{
 				FriendAlerts[i].transform.parent.gameObject.SetActive(false);
 			}
-			if (tempCount[2]!=0)
+			if (mailCounts[2]!=0)
 			{
-				SysAlerts[i].text = tempCount[2].ToString();
+				SysAlerts[i].text = mailCounts[2].ToString();
 				SysAlerts[i].transform.parent.gameObject.SetActive(true);
 			}else
 			{

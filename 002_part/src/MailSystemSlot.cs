@@ -140,7 +140,7 @@ public class MailSystemSlot : MonoBehaviour
         mName.text = "糖果酷跑官方团队";
         MailDataSlot d = SRUserData.Instance.mSystemMailData[mIndex];
         mContent.text = d.theme;
-        string strA = string.Empty;
+        string spriteName = string.Empty;
         List<SRGiftClass> giftList = d.reward;
         // Only the first reward is shown; a mail with no rewards, or with an unlisted type code,
         // shows no icon or count.
@@ -151,47 +151,47 @@ public class MailSystemSlot : MonoBehaviour
             switch (giftList[0].type)
             {
                 case "001":
-                    strA = "store_img_coin01";
+                    spriteName = "store_img_coin01";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "002":
-                    strA = "store_img_dia01";
+                    spriteName = "store_img_dia01";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "003":
-                    strA = "store_img_energy01";
+                    spriteName = "store_img_energy01";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "010":
-                    strA = "Mail_Physical";
+                    spriteName = "Mail_Physical";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "011":
-                    strA = "Mail_Shield";
+                    spriteName = "Mail_Shield";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "012":
-                    strA = "Mail_Exp";
+                    spriteName = "Mail_Exp";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "013":
-                    strA = "Mail_Relay";
+                    spriteName = "Mail_Relay";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "014":
-                    strA = "Mail_Soda";
+                    spriteName = "Mail_Soda";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 case "022":
-                    strA = "Partner_Box";
+                    spriteName = "Partner_Box";
                     mLabel.text = "x" + giftList[0].count;
                     break;
                 default:
                     break;
             }
-            if (strA.Length > 0)
+            if (spriteName.Length > 0)
             {
-                this.mMailSprite.spriteName = strA;
+                this.mMailSprite.spriteName = spriteName;
             }
         }
 	}

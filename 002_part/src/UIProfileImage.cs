@@ -42,7 +42,7 @@ public class UIProfileImage : MonoBehaviour
 				}
 				else
 				{
-					Texture2D tex = CCRemoteFileCache.Get(_textureName) as Texture2D;
+					Texture2D tex = CCRemoteFileCache.Get(_textureName);
 					if (tex == null)
 						SetTexture(null, false);
 					else
@@ -90,7 +90,7 @@ public class UIProfileImage : MonoBehaviour
 		Texture2D tex = null;
 		if (!string.IsNullOrEmpty(_textureName))
 		{
-			tex = CCRemoteFileCache.Get(_textureName) as Texture2D;
+			tex = CCRemoteFileCache.Get(_textureName);
 			if (tex == null)
 			{
 				// index 0 means no request is pending, so each missing picture is requested only

@@ -43,7 +43,7 @@ public class Rankingup : MonoBehaviour
 		// 1,000,000 with IsVip outside 0 and 1 matches no band and keeps the previous ranking.
 		if(NetModuleLocal.db.Highscore > 1000000 && NetModuleLocal.db.IsVip == 0)
 		{
-			int a = (int)NetModuleLocal.db.Highscore;
+			int a = NetModuleLocal.db.Highscore;
 			// Non-VIP above 1,000,000 loses one place per 10,000 points: 1,500,000 gives
 			// (500,000/10,000)=50, rank 1950.
 			a = (a - 1000000)/10000;
@@ -53,7 +53,7 @@ public class Rankingup : MonoBehaviour
 		
 		if(NetModuleLocal.db.Highscore > 3000000 && NetModuleLocal.db.IsVip == 1)
 		{
-			int a = (int)NetModuleLocal.db.Highscore;
+			int a = NetModuleLocal.db.Highscore;
 			// VIP above 3,000,000 loses one place per 500,000 points from 10, clamped to 3:
 			// 4,000,000 gives rank 8.
 			a = (a - 3000000)/500000;
@@ -68,7 +68,7 @@ public class Rankingup : MonoBehaviour
 		
 		if(NetModuleLocal.db.Highscore > 1000000 && NetModuleLocal.db.Highscore <= 3000000 && NetModuleLocal.db.IsVip == 1)
 		{
-			int a = (int)NetModuleLocal.db.Highscore;
+			int a = NetModuleLocal.db.Highscore;
 			// 1,000,000 to 3,000,000 for VIP: 2,000,000 gives a=1000, rank 1010.
 			a = (a - 1000000)/1000;
 			mRankingNumber.text = string.Format("{0}", (2000-a+10));
@@ -76,7 +76,7 @@ public class Rankingup : MonoBehaviour
 		}
 		if(NetModuleLocal.db.Highscore > 100000 && NetModuleLocal.db.Highscore <= 1000000)
 		{
-			int a = (int)NetModuleLocal.db.Highscore;
+			int a = NetModuleLocal.db.Highscore;
 			// Integer math, multiply before divide: 900,000*5/90 = 50,000, rank 2010. The product
 			// stays inside int for scores up to 1,000,000.
 			a = a*5/90;
@@ -85,7 +85,7 @@ public class Rankingup : MonoBehaviour
 		}
 		if(NetModuleLocal.db.Highscore >= 0 && NetModuleLocal.db.Highscore <= 100000)
 		{
-			int a = (int)NetModuleLocal.db.Highscore;
+			int a = NetModuleLocal.db.Highscore;
 			// 100,000*25/10 = 250,000, giving rank 49,999 at the top of this band.
 			a = a*25/10;
 			mRankingNumber.text = string.Format("{0}", (rankcount-a));

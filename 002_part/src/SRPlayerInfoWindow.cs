@@ -102,11 +102,11 @@ public class SRPlayerInfoWindow : PopupWindow {
             mModelName = "____________________";
         }
 
-        GameObject _player1 = Helper.CreateCandymonModel(mModelName);
-        _playLocalScale = _player1.transform.localScale;
-        _player1.transform.parent = mModelRoot.transform;
-        _player1.transform.localScale = _playLocalScale;
-        _player1.transform.localPosition = new Vector3(160, -20, -1);
+        GameObject _pet = Helper.CreateCandymonModel(mModelName);
+        _playLocalScale = _pet.transform.localScale;
+        _pet.transform.parent = mModelRoot.transform;
+        _pet.transform.localScale = _playLocalScale;
+        _pet.transform.localPosition = new Vector3(160, -20, -1);
 
         mNameLabel.gameObject.SetActive(true);
         mHeadBtn.SetActive(false);
@@ -200,10 +200,10 @@ public class SRPlayerInfoWindow : PopupWindow {
             return;
         }
 
-        JsonData Winbonus = JsonMapper.ToObject(_text);
-        if ((int)Winbonus["ret"] != 1000)
+        JsonData reply = JsonMapper.ToObject(_text);
+        if ((int)reply["ret"] != 1000)
         {
-            SysDlg_OK.Push(Winbonus["msg"].ToString() + "(code:" + (int)Winbonus["ret"] + ")", "错误", "确定", null, 0, SysDlg.TimeoutAction.Yes);
+            SysDlg_OK.Push(reply["msg"].ToString() + "(code:" + (int)reply["ret"] + ")", "错误", "确定", null, 0, SysDlg.TimeoutAction.Yes);
             return;
         }
         Hide();

@@ -132,14 +132,14 @@ public class NetModule : MonoBehaviour {
 	public bool Process(ReqAndRes rar) {
 		bool hasDispatched = false;
 		try {
-            int result = IndexOf(rar.Index);
-			if (result != -1) {
-				RequestItem r = requestQueue[result];
+            int index = IndexOf(rar.Index);
+			if (index != -1) {
+				RequestItem r = requestQueue[index];
 				// Dispatch catches handler exceptions itself, so a failing callback still lets the
 				// request be removed below.
 				r.Dispatch(rar);
 				
-				requestQueue.RemoveAt(result);
+				requestQueue.RemoveAt(index);
 				hasDispatched = true;
 			}
 		} catch (Exception e) {

@@ -49,11 +49,11 @@ public class StringTable
 				mStrings[i] = new Dictionary<int, string>();
 			}
 
-			string ns;
+			string line;
 
-			while ((ns = sr.ReadLine()) != null)
+			while ((line = sr.ReadLine()) != null)
 			{
-				string[] strValue = ns.Split('\t');
+				string[] strValue = line.Split('\t');
 
 				for (int i = 0; i < mStrings.Length; ++i) {
 					// Each row is id, then one column per language in enum order; a duplicate id

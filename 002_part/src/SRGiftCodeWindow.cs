@@ -55,21 +55,21 @@ public class SRGiftCodeWindow : PopupWindow
 			List<SRGiftClass> giftList = new List<SRGiftClass>();
 			for (int i=0;i<giftInfo.Count;i++)
 			{
-				SRGiftClass tempGift = new SRGiftClass();
-				tempGift.count = (int)giftInfo[i]["count"];
-				tempGift.type = giftInfo[i]["type"].ToString();
+				SRGiftClass gift = new SRGiftClass();
+				gift.count = (int)giftInfo[i]["count"];
+				gift.type = giftInfo[i]["type"].ToString();
 				
 				// Each reward is credited as it is parsed, so a malformed later entry leaves the
 				// earlier ones already added.
-				SRUserData.Instance.AddItem(tempGift);
-				giftList.Add(tempGift);
+				SRUserData.Instance.AddItem(gift);
+				giftList.Add(gift);
 			}
 			string giftDesc = "您已经成功领取";
 			// The summary lists every reward's desc followed by a period, in server order.
 			for (int i=0;i<giftList.Count;i++)
 			{
-				SRGiftClass tempGift = giftList[i];
-				giftDesc = giftDesc +tempGift.desc +".";
+				SRGiftClass gift = giftList[i];
+				giftDesc = giftDesc +gift.desc +".";
 			}
 			SRGiftCodeResult.Self.Show(true,giftDesc);
 		}else

@@ -48,13 +48,13 @@ public class SRNearPeopleSlot : MonoBehaviour {
 			gameObject.SetActive(false);
 		}
 	}
-	public void FlushByData(StrangerSlot tdata)
+	public void FlushByData(StrangerSlot stranger)
 	{
 		gameObject.SetActive(true);
-		m_id = tdata.gameid;
-		mName.text = tdata.name;
-		mLevel.text = "lv:"+ tdata.lv;
-		mIcon.spriteName = "player_head_"+tdata.headIcon;
+		m_id = stranger.gameid;
+		mName.text = stranger.name;
+		mLevel.text = "lv:"+ stranger.lv;
+		mIcon.spriteName = "player_head_"+stranger.headIcon;
 		// A stranger already in mFirendLBData shows the sent state instead of the add button.
 		bool hasSend = false;
 		for (int i=0;i<SRUserData.Instance.mFirendLBData.Count;i++)

@@ -42,8 +42,7 @@ public class OutGameLoader : MonoBehaviour
 	IEnumerator ProcessFlow()
 	{
 		// 내정보 요청
-		var req1 = new MyInfoReq();
-		NetConn.Request(req1, OnMyInfo);
+		NetConn.Request(new MyInfoReq(), OnMyInfo);
 		waitMyInfoResponse = true;
 		while (waitMyInfoResponse)
 			yield return null;

@@ -43,12 +43,12 @@ public class SRAlertManager : MonoBehaviour
         // unit scale and origin.
         Camera nguiCamera = GameObject.Find("SRAlert/Camera").camera;
 
-        UnityEngine.Object loadAssetTemp = Resources.Load("UI/AlertLayer");
-        GameObject instanceSpriteTemp = Instantiate(loadAssetTemp) as GameObject;
-        instanceSpriteTemp.transform.parent = nguiCamera.gameObject.transform;
-        instanceSpriteTemp.transform.localScale = Vector3.one;
-        instanceSpriteTemp.transform.localPosition = Vector3.zero;
-        SRAlert sra = instanceSpriteTemp.GetComponent<SRAlert>();
+        UnityEngine.Object alertPrefab = Resources.Load("UI/AlertLayer");
+        GameObject alertLayer = Instantiate(alertPrefab) as GameObject;
+        alertLayer.transform.parent = nguiCamera.gameObject.transform;
+        alertLayer.transform.localScale = Vector3.one;
+        alertLayer.transform.localPosition = Vector3.zero;
+        SRAlert sra = alertLayer.GetComponent<SRAlert>();
         // An empty title keeps the popup's own.
         if (titletext != string.Empty)
         {

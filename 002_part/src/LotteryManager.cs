@@ -64,7 +64,7 @@ public class LotteryManager : PopupWindow {
 		FortuneAskWindow.Self.Pick ();
 		// Takes 100 from the point value in the local db, not from SRUserData, and saves it before
 		// the panel refreshes.
-		NetModuleLocal.db.SetLotteryPoint((int)(NetModuleLocal.db.mLotteryPointNifo.mLotteryPoint -100));
+		NetModuleLocal.db.SetLotteryPoint(NetModuleLocal.db.mLotteryPointNifo.mLotteryPoint -100);
 		NetModuleLocal.db.Save();
 		refreshLotteryPanel();
 		OutGameManager.Instance.LotteryAlert();

@@ -272,7 +272,7 @@ public class RollManager : MonoBehaviour
         {
             int runId = runD.id;
             int runQ = (int)runD.quality;
-            // A quality with no rows keeps a null list, and the count at 272 then throws.
+            // A quality with no rows keeps a null list, and rmList.Count below then throws.
             List<RMData> tmpL = arrayInQuality[runQ];
             if (tmpL == null)
             {
@@ -625,7 +625,7 @@ public class RollManager : MonoBehaviour
                     ddList.Add(dd);
                 }
             }
-            // Needs at least three other goals in the table, or the index at 562 throws.
+            // Needs at least three other goals in the table, or ddList[randIdx] below throws.
             for (int i = 0; i < 3; i++)
             {
                 int randIdx = UnityEngine.Random.Range(0, ddList.Count);

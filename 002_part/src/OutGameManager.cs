@@ -1688,8 +1688,6 @@ public class OutGameManager : MonoBehaviour
 		yield return new WaitForSeconds(0.1f);
 
 		SubTutorialWindow.Self.Show((int)SubTutorialWindow.Type.Main);
-		// Once the candy count reaches the number of life slots, the countdown label is left as
-		// SetLifeCount wrote it.
 		SubTutorialWindow.Self.Show((int)SubTutorialWindow.Type.Character);
 
 		bool sendTutorialSubReq = false;
@@ -1703,8 +1701,6 @@ public class OutGameManager : MonoBehaviour
 		if ((lv >= 15) && ((Account.Instance.MyInfo.tutorial_sub & 256) == 0))
 		{
 			Account.Instance.MyInfo.tutorial_sub |= 256;
-			// If the local clock is behind the stored date, the span is negative and the remainder
-			// would go past 600. Clamping to 599 keeps the display at "9:59" at most.
 			sendTutorialSubReq = true;
 			targetLv = 15;
 		}
@@ -1712,9 +1708,6 @@ public class OutGameManager : MonoBehaviour
 		{
 			Account.Instance.MyInfo.tutorial_sub |= 128;
 			sendTutorialSubReq = true;
-			// The check is asked for only once per expiry. mIsCheckEnergyCandy stays set until
-			// EnableCheckEnergyCandy clears it 10 seconds after a successful reply, so a zero
-			// timer does not send a request every frame.
 			targetLv = 10;
 		}
 		else if ((lv >= 5) && ((Account.Instance.MyInfo.tutorial_sub & 64) == 0))
@@ -3791,6 +3784,8 @@ public class OutGameManager : MonoBehaviour
 		private void UpdateTime()
 		{
 
+				// Once the candy count reaches the number of life slots, the countdown label is left as
+				// SetLifeCount wrote it.
 				if (Account.Instance.MyInfo.NumEnergyCandies >= mLifeSlots.Length)
 				{
 
@@ -3801,6 +3796,8 @@ public class OutGameManager : MonoBehaviour
 						System.TimeSpan span = DateTime.Now - Account.Instance.EnergyCandyInfo.energyCandyCount_date;
 						int remainTime = (10 * 60) - (int)span.TotalSeconds;
 			
+						// If the local clock is behind the stored date, the span is negative and the remainder
+						// would go past 600. Clamping to 599 keeps the display at "9:59" at most.
 						if(remainTime >= 10 * 60 ){
 							remainTime = 10 * 60 - 1;
 						}
@@ -3808,6 +3805,9 @@ public class OutGameManager : MonoBehaviour
 						int minutes = Mathf.Max(remainTime / 60, 0);
 						int seconds = Mathf.Max(remainTime % 60, 0);
 						mLifeCountText.text = string.Format("{0}:{1:00}", minutes, seconds);
+						// The check is asked for only once per expiry. mIsCheckEnergyCandy stays set until
+						// EnableCheckEnergyCandy clears it 10 seconds after the reply, so a zero
+						// timer does not send a request every frame.
 						if ((minutes <= 0) && (seconds <= 0) && !mIsCheckEnergyCandy)
 					{
 						mIsCheckEnergyCandy = true;
